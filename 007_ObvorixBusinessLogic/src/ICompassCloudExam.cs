@@ -1,0 +1,7 @@
+namespace Obvorix.BusinessLogic
+{
+    public interface ICompassCloudExam
+    {
+        LaunchExamResponse LaunchExam(int candidateExamId, string autodeskVersion, string deliveryUrl);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Obvorix.Data
+{
+    public enum DriverEnvironments
+    {
+        TestCenterDesktop,
+        WebServer,
+        TerminalServices
+    }
+}

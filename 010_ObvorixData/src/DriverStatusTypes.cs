@@ -1,0 +1,13 @@
+namespace Obvorix.Data
+{
+    public enum DriverStatusTypes
+    {
+        None,
+        ExamResult,
+        Error,
+        Information,
+        NextQuestion,
+        PreviousQuestion,
+        EnteredReview
+    }
+}

@@ -1,0 +1,10 @@
+namespace Obvorix.Data.Enums
+{
+    public enum ExamResultFileTypes
+    {
+        Result,
+        Artifact,
+        Zip,
+        Log
+    }
+}

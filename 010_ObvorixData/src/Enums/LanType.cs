@@ -1,0 +1,9 @@
+namespace Obvorix.Data.Enums
+{
+    public enum LanType
+    {
+        StandAlone,
+        Host,
+        Client
+    }
+}

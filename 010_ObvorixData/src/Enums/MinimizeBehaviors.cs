@@ -1,0 +1,8 @@
+namespace Obvorix.Data.Enums
+{
+    public enum MinimizeBehaviors
+    {
+        SendToTaskbar,
+        SendToSystemTray
+    }
+}

@@ -1,0 +1,10 @@
+namespace Obvorix.Data.Enums
+{
+    public enum PathwayActivities
+    {
+        Unknown,
+        Study,
+        Practice,
+        Certify
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Obvorix.Data
+{
+    public enum ExamQuestionLoadingModes
+    {
+        Random,
+
+        Sequential
+    }
+}

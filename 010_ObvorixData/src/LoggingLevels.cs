@@ -1,0 +1,9 @@
+namespace Obvorix.Data
+{
+    public enum LoggingLevels
+    {
+        Standard,
+        High,
+        Verbose
+    }
+}

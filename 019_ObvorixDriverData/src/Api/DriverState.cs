@@ -1,0 +1,15 @@
+namespace Obvorix.Driver.Data.Api
+{
+    /// <summary>
+    /// Lifecycle of one exam run; values are fixed for integer exchange.
+    /// </summary>
+    public enum DriverState
+    {
+        UnStarted = 0,
+        Started = 1,
+        Paused = 2,
+        Completed = 3,
+        Errored = 4,
+        Uploaded = 5
+    }
+}
