@@ -275,8 +275,9 @@ namespace BELDEZO
             _browser.Messages = _secureConfiguration.Messages;
         }
         /// <summary>
-        /// _startURL is replaced by the configuration's StartUpURL. The browser is launched here
-        /// only on the secured path, because otherwise LoadBrowser has already done it.
+        /// Without a start URL from the command line, _startURL becomes the configuration's
+        /// StartUpURL. The browser is launched here only on the secured path, because otherwise
+        /// LoadBrowser has already done it.
         /// </summary>
         private void ConfigurationDownloadCompleted()
         {
@@ -285,7 +286,7 @@ namespace BELDEZO
             if (_secureConfiguration.Configuration != null)
             {
                 ConfigurationOptions configuration = _secureConfiguration.Configuration;
-                _startURL = configuration.StartUpURL;
+                _startURL = string.IsNullOrEmpty(_startURL) ? configuration.StartUpURL : _startURL;
                 pristineFilePath = configuration.PristineFilePath;
                 if (configuration.ForceStandardMode)
                 {
@@ -297,7 +298,7 @@ namespace BELDEZO
                 }
                 if (configuration.EnableLogging && !string.IsNullOrEmpty(_secureConfiguration.Configuration.LogPath))
                 {
-                    _browser.Logpath = _secureConfiguration.Configuration.LogPath;
+                    _browser.Logpath = Path.GetDirectoryName(_secureConfiguration.Configuration.LogPath) + Path.DirectorySeparatorChar;
                     SetLogPathtoPlugins(_secureConfiguration.Configuration.LogPath);
                 }
             }
@@ -462,44 +463,9 @@ namespace BELDEZO
             return wsUrl.Replace(sourcePageName, destinationPageName);
         }
 
-        /// <summary>
-        /// The URL-encoded text has SALT appended and is then hashed. Any party checking the code
-        /// must encode, salt and hash the same way.
-        /// </summary>
         private string GenerateScCode(string qs)
         {
-            string retValue = string.Empty;
-            string urlEncodeData = SBrowser.UrlEncode(qs);
-            urlEncodeData += SALT;
-            retValue = GetSHA1HashData(urlEncodeData);
-            return retValue;
-        }
-        /// <summary>
-        /// HttpUtility.UrlEncode writes lowercase escapes and '+' for spaces. The regex uppercases
-        /// only the hex escapes, for example "a b/c" becomes "a+b%2fc" and then "a+b%2Fc". The hash
-        /// depends on this exact form.
-        /// </summary>
-        private static string UrlEncode(string url)
-        {
-            string encoded = HttpUtility.UrlEncode(url);
-            Regex reg = new Regex("%[a-f0-9]{2}");
-            return reg.Replace(encoded, m => m.Value.ToUpperInvariant());
-        }
-
-        /// <summary>
-        /// SHA-1 gives 20 bytes, which become 40 lowercase hex characters. Encoding.Default is the
-        /// machine's ANSI code page, so non-ASCII input can hash differently on other systems.
-        /// </summary>
-        private string GetSHA1HashData(string data)
-        {
-            StringBuilder sb = new StringBuilder();
-            SHA1 shaM = SHA1.Create("SHA1");
-            byte[] hash = shaM.ComputeHash(Encoding.Default.GetBytes(data));
-            for (int i = 0; i < hash.Length; i++)
-            {
-                sb.Append(hash[i].ToString("x2"));
-            }
-            return sb.ToString();
+            return BRIDATOR.SCUtility.SCUtility.GenerateSCCode(qs, SALT);
         }
 
         /// <summary>
@@ -534,8 +500,9 @@ namespace BELDEZO
 
             SetInitialSecurity(rootList);
             // With initial security on, the start URL comes later from the downloaded
-            // configuration (StartUpURL), so startupURL is read only otherwise.
-            if (!_initialSecurity)
+            // configuration (StartUpURL), so startupURL is read only otherwise. A start URL from
+            // the command line comes first.
+            if (!_initialSecurity && string.IsNullOrEmpty(_startURL))
             {
                 _startURL = rootList.Item(0).SelectSingleNode("//startupURL").InnerText;
             }
@@ -914,15 +881,15 @@ namespace BELDEZO
             {
                 case SecureConfiguration.ErrorList.Exitlist:
                     quitCode = (int)5;
-                    _secureConfiguration.WriteLogEntry(string.Format("Quit Code {0} - Blacklist", quitCode));
+                    _secureConfiguration.WriteLogEntry(string.Format("Quit Code {0} - Exitlist", quitCode));
                     break;
                 case SecureConfiguration.ErrorList.Blacklist:
                     quitCode = (int)4;
-                    _secureConfiguration.WriteLogEntry(string.Format("Quit Code {0} - Not on whitelist", quitCode));
+                    _secureConfiguration.WriteLogEntry(string.Format("Quit Code {0} - Blacklist", quitCode));
                     break;
                 case SecureConfiguration.ErrorList.Unpaused:
                     quitCode = (int)6;
-                    _secureConfiguration.WriteLogEntry(string.Format("Quit Code {0} - Exitlist", quitCode));
+                    _secureConfiguration.WriteLogEntry(string.Format("Quit Code {0} - Not on whitelist", quitCode));
                     break;
                 default:
                     break;
@@ -963,7 +930,7 @@ namespace BELDEZO
         }
         private void ShowMessageBox(string key, string message, MessageBoxButtons buttonType)
         {
-            ShowMessageBox(key, message, MessageBoxButtons.OK, null, null);
+            ShowMessageBox(key, message, buttonType, null, null);
         }
         private void ShowMessage(string key, string message, string[] variables, string[] values)
         {

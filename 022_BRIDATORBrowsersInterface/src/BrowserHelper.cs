@@ -240,8 +240,8 @@ namespace BRIDATOR.BrowsersInterface
                     {
                         rv = string.Format("Mozilla/5.0 (Windows NT {1}; {2}; rv:{0}) like Gecko SecureBrowser/{3} WINGCOSB/{4} {5} {6}", strVersion, osversion, strVM, SBVersion, DownloadXMLID, plugins, wifi);
                     }
-
-                    rv = string.Format("Mozilla/5.0 (Windows NT {1}; {2}; Trident{7}; rv:{0}) like Gecko SecureBrowser/{3} WINGCOSB/{4} {5} {6}", strVersion, osversion, strVM, SBVersion, DownloadXMLID, plugins, wifi, trident);
+                    else
+                        rv = string.Format("Mozilla/5.0 (Windows NT {1}; {2}; Trident{7}; rv:{0}) like Gecko SecureBrowser/{3} WINGCOSB/{4} {5} {6}", strVersion, osversion, strVM, SBVersion, DownloadXMLID, plugins, wifi, trident);
                 }
             }
             catch (Exception ex)
@@ -306,21 +306,21 @@ namespace BRIDATOR.BrowsersInterface
                 { lstdomains = DomainWhitelist.ToList(); }
 
                 List<string> blackllist = new List<string>();
-                if (string.IsNullOrEmpty(URLBlackList))
+                if (!string.IsNullOrEmpty(URLBlackList))
                 { blackllist = URLBlackList.Split('|').ToList(); }
 
 
 
                 List<string> lstContains = lstdomains.Where(x => x.Contains(domain) || x == "*").ToList();
 
-                blackllist = blackllist.Where(x => !x.Contains(domain)).ToList();
+                blackllist = blackllist.Where(x => x.Contains(domain)).ToList();
 
 
 
                 if (lstContains.Count <= 0) { lParamTemp = 0; }
-                if (blackllist.Count >= 0) { lParamTemp = 1; }
+                if (blackllist.Count > 0) { lParamTemp = 1; }
 
-                if (lstContains.Count <= 0 && blackllist.Count >= 0)
+                if (lstContains.Count <= 0 || blackllist.Count > 0)
                 {
                     e.Cancel = true;
 
@@ -569,7 +569,7 @@ namespace BRIDATOR.BrowsersInterface
                     if (del != null)
                     {
                         log("Delegate created");
-                        pluginRouter.SetMethod(methodName, del);
+                        pluginRouter.SetMethod(virtualMethodName, del);
                         log(methodName + " routing completed");
                     }
                     else

@@ -438,9 +438,9 @@ namespace BRIDATOR.Plugin
                     {
                          DateTime date = Directory.GetLastWriteTime(zipRootPath);
                         date = date.Date;
-                        if (date.Subtract(DateTime.Now).Days >= GetExpireDays())
+                        if (DateTime.Now.Subtract(date).Days >= GetExpireDays())
                         {
-                            Directory.Delete(zipRootPath);
+                            Directory.Delete(zipRootPath, true);
                             result = ";$EE";
                         }
                         else
