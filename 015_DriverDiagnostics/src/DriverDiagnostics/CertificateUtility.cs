@@ -18,7 +18,7 @@ namespace DriverDiagnostics
     {
         public static string OutputDirectory = Resources.OutputDirectory;
         private static readonly ILog Log = LogManager.GetLogger(typeof(CertificateUtility));
-        private List<Certificate> Certificates { get; set; }
+        public List<Certificate> Certificates { get; private set; }
 
         public static string DefaultCertFilepath => Path.Combine(OutputDirectory, "certutil.txt");
 

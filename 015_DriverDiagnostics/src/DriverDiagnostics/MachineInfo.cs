@@ -78,9 +78,9 @@ namespace DriverDiagnostics
         public string DotNet_v2_Version { get; } = GetRegistryKeyValue(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v2.0.50727", "Version");
         /// <summary>
         /// Uses the Full Release value, else the Client one; the value must be above 379893. If
-        /// neither key exists int.Parse receives null and throws.
+        /// neither key exists the check is false.
         /// </summary>
-        public bool DotNet_4_5_2 => (379893 < int.Parse(GetRegistryKeyValue(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\", "Release") ?? GetRegistryKeyValue(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Client\", "Release")));
+        public bool DotNet_4_5_2 => (379893 < int.Parse(GetRegistryKeyValue(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\", "Release") ?? GetRegistryKeyValue(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Client\", "Release") ?? "0"));
         public string CPExamServiceDirectory { get; } = GetRegistryKeyValue(@"Software\Obvorix\ExamService", "InstallPath");
         /// <summary>
         /// False both when the service is stopped and when it is not installed.
