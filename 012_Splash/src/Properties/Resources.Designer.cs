@@ -46,5 +46,12 @@ namespace Splash.Properties {
                 resourceCulture = value;
             }
         }
+        
+        internal static global::System.Drawing.Bitmap ConsoleBG {
+            get {
+                object obj = ResourceManager.GetObject("ConsoleBG", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }
