@@ -997,7 +997,7 @@ namespace BELDEZO
         /// </summary>
         private void SBrowser_KeyDown(object sender, KeyEventArgs e)
         {
-            switch (e.KeyValue)
+            switch ((int)e.KeyCode)
             {
                 case 81:
                     if (e.Shift && e.Control)
