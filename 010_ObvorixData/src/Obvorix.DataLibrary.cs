@@ -73,6 +73,7 @@ namespace Obvorix.Data
         public string CustomerName { get; set; }
         public string EnableMOSOnAzure { get; set; }
         public TELBEZORole CenterRole { get; set; }
+        public bool OfflineEnabled { get; set; }
 
         /// <summary>
         /// Parameterless constructor so serializers can create an empty instance; all strings start

@@ -1,12 +1,16 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security;
+using System.Text;
 
 namespace Obvorix.Data
 {
     /// <summary>
     /// Converts plain strings to and from <see cref="SecureString"/>. A null value stays null both ways,
-    /// since unset credentials are read while JSON is written.
+    /// since unset credentials are read while JSON is written. Also holds the string helpers that
+    /// both Obvorix.Data and Obvorix.Common callers use.
     /// </summary>
     public static class StringExtensions
     {
@@ -49,5 +53,35 @@ namespace Obvorix.Data
         public static SecureString Secure(this string value) => value.ConvertToSecureString();
 
         public static string UnSecure(this SecureString value) => value.ConvertToUnsecureString();
+
+        public static bool IsNullOrEmptyTrim(this string value) => value == null || value.Trim().Length == 0;
+
+        public static bool EqualsIgnoreCase(this string value, string other) =>
+            string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// A null value contains nothing; a null part is contained in no value.
+        /// </summary>
+        public static bool ContainsIgnoreCase(this string value, string part) =>
+            value != null && part != null && value.IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0;
+
+        /// <summary>
+        /// Joins first and values with the separator, leaving out the null or empty ones.
+        /// For example ("", ",", "41", null, "42") gives "41,42".
+        /// </summary>
+        public static string JoinIgnoreNullOrEmpty(this string first, string separator, params string[] values) =>
+            string.Join(separator, new[] { first }.Concat(values ?? new string[0]).Where(v => !string.IsNullOrEmpty(v)));
+
+        /// <summary>
+        /// Reads the whole stream as UTF-8 text from its start.
+        /// </summary>
+        public static string ConvertMemoryStreamToJSON(this MemoryStream stream) =>
+            stream == null ? null : Encoding.UTF8.GetString(stream.ToArray());
+
+        public static int ToIntegerOrDefault(this object value, int defaultValue) =>
+            int.TryParse(Convert.ToString(value)?.Trim(), out int result) ? result : defaultValue;
+
+        public static long ToLongOrDefault(this object value, long defaultValue) =>
+            long.TryParse(Convert.ToString(value)?.Trim(), out long result) ? result : defaultValue;
     }
 }

@@ -15,7 +15,10 @@ namespace Common
 
         private static List<IAppender> LogAppenders { get; } = new List<IAppender>();
 
-        public static void ConfigureLogger(string logFileName, Level logLevel)
+        /// <summary>
+        /// Without a file name the log goes to Logs\Compass.log, without a level at Info.
+        /// </summary>
+        public static void ConfigureLogger(string logFileName = null, Level logLevel = null)
         {
             var hierarchy = (Hierarchy)LogManager.GetRepository();
             // Clear drops earlier loggers and appenders, so calling this again does not leave

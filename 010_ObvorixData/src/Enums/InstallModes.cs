@@ -26,6 +26,16 @@ namespace Obvorix.Data.Enums
         /// <summary>
         /// Updates previously installed components.
         /// </summary>
-        Update
+        Update,
+
+        /// <summary>
+        /// Installs the update service only, with no console window (command line "Service").
+        /// </summary>
+        Service,
+
+        /// <summary>
+        /// Installs the exam drivers only, with no console window (command line "DriversOnly").
+        /// </summary>
+        DriversOnly
     }
 }

@@ -50,9 +50,10 @@ namespace Obvorix.Data.Enums
         URD = 40,           // Urdu
         SWK = 41,           // Swahili
         /// <summary>
-        /// FPO is a French variant of bridator own, separate from FRA; values run on to 43 for AMH.
+        /// FPO is Filipino (the Windows three-letter name); values run on to 43 for AMH.
         /// </summary>
-        FPO = 42,           // French present only
-        AMH = 43            // Amharic
+        FPO = 42,           // Filipino
+        AMH = 43,           // Amharic
+        MRI = 44            // Maori
     }
 }

@@ -3,6 +3,7 @@ namespace Obvorix.Data.Enums
     public enum MinimizeBehaviors
     {
         SendToTaskbar,
-        SendToSystemTray
+        SendToSystemTray,
+        MinimizeAndShowInTaskBar = SendToTaskbar
     }
 }

@@ -7,7 +7,6 @@ using System.Security;
 using System.Security.Cryptography;
 using System.Text;
 using Obvorix.Data;
-using Obvorix.Data.Validation;
 
 namespace Obvorix.Common
 {

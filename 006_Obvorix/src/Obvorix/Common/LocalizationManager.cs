@@ -23,7 +23,7 @@ namespace Obvorix.Common
         public static LocalizedStrings localStrings { get; private set; } = new LocalizedStrings();
         public List<Font> MyFonts { get; set; }
 
-        public Languages LanguageCode { get; set; } = Languages.ENGLISH_UNITED_STATES;
+        public Languages LanguageCode { get; set; } = Languages.ENU;
 
         public PrivateFontCollection MyInternalFonts { get; set; }
 
@@ -42,14 +42,14 @@ namespace Obvorix.Common
         public static List<Languages> IgnoreLanguages =
             new List<Languages>
             {
-                Languages.MAORIMALAY_NZ,
-                Languages.ZULU,
-                Languages.CZECH,
-                Languages.DANISH,
-                Languages.EN_C_EN,
-                Languages.FINNISH,
-                Languages.POR_P_PT,
-                Languages.ICELANDIC
+                Languages.MRI,
+                Languages.ZUL,
+                Languages.CSY,
+                Languages.DAN,
+                Languages.ENC,
+                Languages.FIN,
+                Languages.PTG,
+                Languages.ISL
             };
 
         #region Localization
@@ -133,47 +133,47 @@ namespace Obvorix.Common
             // Every enum value not listed here, and any undefined value, is shown as "Unknown".
             switch (language)
             {
-                case Languages.AMHARIC: return "Amharic";
-                case Languages.ARABIC: return "Arabic";
-                case Languages.AZERBAIJANI: return "Azerbaijani";
-                case Languages.BAHASA_INDONESIA: return "Bahasa Indonesia";
-                case Languages.BAHASA_MALAYSIA: return "Bahasa Malaysia";
-                case Languages.BULGARIAN: return "Bulgarian";
-                case Languages.CHINESE_SIMPLIFIED: return "Chinese Simplified";
-                case Languages.CHINESE_TRADITIONAL: return "Chinese Traditional";
-                case Languages.CZECH: return "Czech";
-                case Languages.DANISH: return "Danish";
-                case Languages.DUTCH: return "Dutch";
-                case Languages.EN_C_EN: return "English (Canada)";
-                case Languages.ENGLISH_UNITED_STATES: return "English";
-                case Languages.FILIPINO: return "Filipino";
-                case Languages.FINNISH: return "Finnish";
-                case Languages.FRENCH: return "French";
-                case Languages.GERMAN: return "German";
-                case Languages.GREEK: return "Greek";
-                case Languages.HEBREW: return "Hebrew";
-                case Languages.HINDI: return "Hindi";
-                case Languages.HUNGARIAN: return "Hungarian";
-                case Languages.ITALIAN: return "Italian";
-                case Languages.JAPANESE: return "Japanese";
-                case Languages.KOREAN: return "Korean";
-                case Languages.NORWEGIAN: return "Norwegian";
-                case Languages.POLISH: return "Polish";
-                case Languages.POR_BRASIL: return "Portuguese (Brazil)";
-                case Languages.POR_P_PT: return "Portuguese (National)";
-                case Languages.ROMANIAN: return "Romanian";
-                case Languages.RUSSIAN: return "Russian";
-                case Languages.SPANISH_OTHER: return "Spanish (Latin America)";
-                case Languages.SPANISH_MEXICO: return "Spanish (Neutral)";
-                case Languages.SWAHILI: return "Swahili";
-                case Languages.SWEDISH: return "Swedish";
-                case Languages.THAI: return "Thai";
-                case Languages.TURKISH: return "Turkish";
-                case Languages.UKRAINIAN: return "Ukrainian";
-                case Languages.URDU: return "Urdu";
-                case Languages.VIETNAMESE: return "Vietnamese";
-                case Languages.ICELANDIC: return "Icelandic";
-                case Languages.ZULU: return "Zulu";
+                case Languages.AMH: return "Amharic";
+                case Languages.ARA: return "Arabic";
+                case Languages.AZE: return "Azerbaijani";
+                case Languages.IND: return "Bahasa Indonesia";
+                case Languages.MSL: return "Bahasa Malaysia";
+                case Languages.BGR: return "Bulgarian";
+                case Languages.CHS: return "Chinese Simplified";
+                case Languages.CHT: return "Chinese Traditional";
+                case Languages.CSY: return "Czech";
+                case Languages.DAN: return "Danish";
+                case Languages.NLD: return "Dutch";
+                case Languages.ENC: return "English (Canada)";
+                case Languages.ENU: return "English";
+                case Languages.FPO: return "Filipino";
+                case Languages.FIN: return "Finnish";
+                case Languages.FRA: return "French";
+                case Languages.DEU: return "German";
+                case Languages.ELL: return "Greek";
+                case Languages.HEB: return "Hebrew";
+                case Languages.HIN: return "Hindi";
+                case Languages.HUN: return "Hungarian";
+                case Languages.ITA: return "Italian";
+                case Languages.JPN: return "Japanese";
+                case Languages.KOR: return "Korean";
+                case Languages.NOR: return "Norwegian";
+                case Languages.PLK: return "Polish";
+                case Languages.PTB: return "Portuguese (Brazil)";
+                case Languages.PTG: return "Portuguese (National)";
+                case Languages.ROM: return "Romanian";
+                case Languages.RUS: return "Russian";
+                case Languages.ESM: return "Spanish (Latin America)";
+                case Languages.ESX: return "Spanish (Neutral)";
+                case Languages.SWK: return "Swahili";
+                case Languages.SVE: return "Swedish";
+                case Languages.THA: return "Thai";
+                case Languages.TRK: return "Turkish";
+                case Languages.UKR: return "Ukrainian";
+                case Languages.URD: return "Urdu";
+                case Languages.VIE: return "Vietnamese";
+                case Languages.ISL: return "Icelandic";
+                case Languages.ZUL: return "Zulu";
                 default: return "Unknown";
             }
         }
@@ -187,7 +187,7 @@ namespace Obvorix.Common
             {
                 case "am":
                 case "am-et":
-                    return Languages.AMHARIC;
+                    return Languages.AMH;
 
                 case "ar":
                 case "ar-bh":
@@ -206,46 +206,46 @@ namespace Obvorix.Common
                 case "ar-lb":
                 case "ar-kw":
                 case "ar-ae":
-                    return Languages.ARABIC;
+                    return Languages.ARA;
 
                 case "az":
                 case "az-cyrl":
                 case "az-latn":
-                    return Languages.AZERBAIJANI;
+                    return Languages.AZE;
 
                 // Only the full tag is matched for some languages, so a neutral "bg", "he", "id"
                 // or "ms" falls back to English.
                 case "bg-bg":
-                    return Languages.BULGARIAN;
+                    return Languages.BGR;
 
                 //Special case to check for simplified chinese, must first check here
                 case "zh":
-                    return Languages.CHINESE_SIMPLIFIED;
+                    return Languages.CHS;
                 
                 // Chinese full region names
                 case "zh-chs":
                 case "zh-hans":
                 case "zh-cn":
                 case "zh-sg":
-                    return Languages.CHINESE_SIMPLIFIED;
+                    return Languages.CHS;
 
                 //Special cases to check for traditional chinese, must first check here
                 case "zh-cht":
                 case "zh-hant":
-                    return Languages.CHINESE_TRADITIONAL;
+                    return Languages.CHT;
 
                 case "zh-tw":
                 case "zh-mo":
                 case "zh-hk":
-                    return Languages.CHINESE_TRADITIONAL;
+                    return Languages.CHT;
 
                 case "cs":
                 case "cs-cz":
-                    return Languages.CZECH;
+                    return Languages.CSY;
 
                 case "da":
                 case "da-dk":
-                    return Languages.DANISH;
+                    return Languages.DAN;
 
                 case "de":
                 case "de-de":
@@ -253,20 +253,20 @@ namespace Obvorix.Common
                 case "de-lu":
                 case "de-ch":
                 case "de-li":
-                    return Languages.GERMAN;
+                    return Languages.DEU;
 
                 case "el":
                 case "el-gr":
-                    return Languages.GREEK;
+                    return Languages.ELL;
 
                 case "enc":
-                    return Languages.EN_C_EN;
+                    return Languages.ENC;
 
                 case "en":
                 case "en-us":
-                    return Languages.ENGLISH_UNITED_STATES;
+                    return Languages.ENU;
 
-                // Mexican Spanish maps to SPANISH_OTHER, not SPANISH_MEXICO, like the other
+                // Mexican Spanish maps to ESM (Latin America), not ESX, like the other
                 // Spanish tags.
                 case "es-mx":
                 case "es-us":
@@ -289,15 +289,15 @@ namespace Obvorix.Common
                 case "es-hn":
                 case "es-ni":
                 case "es-pr":
-                    return Languages.SPANISH_OTHER;
+                    return Languages.ESM;
 
                 case "fil":
                 case "fil-ph":
-                    return Languages.FILIPINO;
+                    return Languages.FPO;
 
                 case "fi":
                 case "fi-fi":
-                    return Languages.FINNISH;
+                    return Languages.FIN;
 
                 case "fr":
                 case "fr-fr":
@@ -306,98 +306,98 @@ namespace Obvorix.Common
                 case "fr-be":
                 case "fr-lu":
                 case "fr-mc":
-                    return Languages.FRENCH;
+                    return Languages.FRA;
 
                 case "he-il":
-                    return Languages.HEBREW;
+                    return Languages.HEB;
                 
                 case "hi":
                 case "hi-in":
-                    return Languages.HINDI;
+                    return Languages.HIN;
 
                 case "hu":
                 case "hu-hu":
-                    return Languages.HUNGARIAN;
+                    return Languages.HUN;
 
                 case "id-id":
-                    return Languages.BAHASA_INDONESIA;
+                    return Languages.IND;
 
                 case "it":
                 case "it-it":
                 case "it-ch":
-                    return Languages.ITALIAN;
+                    return Languages.ITA;
 
                 case "ja":
                 case "ja-jp":
-                    return Languages.JAPANESE;
+                    return Languages.JPN;
 
                 case "ko":
                 case "ko-kr":
-                    return Languages.KOREAN;
+                    return Languages.KOR;
 
                 case "ms-my":
-                    return Languages.BAHASA_MALAYSIA;
+                    return Languages.MSL;
 
                 case "nl":
                 case "nl-nl":
                 case "nl-be":
-                    return Languages.DUTCH;
+                    return Languages.NLD;
 
                 case "no":
                 case "nb":
                 case "nn":
                 case "nb-no":
                 case "nn-no":
-                    return Languages.NORWEGIAN;
+                    return Languages.NOR;
 
                 case "pl":
                 case "pl-pl":
-                    return Languages.POLISH;
+                    return Languages.PLK;
 
                 // Neutral "pt" maps to Brazilian Portuguese; only "pt-pt" gives the national
                 // variant.
                 case "pt":
                 case "pt-br":
-                    return Languages.POR_BRASIL;
+                    return Languages.PTB;
 
                 case "pt-pt":
-                    return Languages.POR_P_PT;
+                    return Languages.PTG;
 
                 case "ru":
                 case "ru-ru":
-                    return Languages.RUSSIAN;
+                    return Languages.RUS;
 
                 case "sv":
                 case "sv-se":
                 case "sv-fi":
-                    return Languages.SWEDISH;
+                    return Languages.SVE;
 
                 case "sw":
                 case "sw-ke":
-                    return Languages.SWAHILI;
+                    return Languages.SWK;
 
                 case "th":
                 case "th-th":
-                    return Languages.THAI;
+                    return Languages.THA;
 
                 case "tr":
                 case "tr-tr":
-                    return Languages.TURKISH;
+                    return Languages.TRK;
 
                 case "ur":
                 case "ur-pk":
-                    return Languages.URDU;
+                    return Languages.URD;
 
                 case "vi":
                 case "vi-vn":
-                    return Languages.VIETNAMESE;
+                    return Languages.VIE;
 
                 case "zul":
-                    return Languages.ZULU;
+                    return Languages.ZUL;
                 // Any culture not listed, including other English regions such as en-gb, maps to
                 // US English.
                 default:
-                    return Languages.ENGLISH_UNITED_STATES;
+                    return Languages.ENU;
             }
         }
 
@@ -555,6 +555,25 @@ namespace Obvorix.Common
                 return override_f;
             }
             return defaultFont;
+        }
+
+        /// <summary>
+        /// A font of the family (the default one when none is named) at the size (the default pixel
+        /// size when 0), kept in MyFonts and handed out again for the same request.
+        /// </summary>
+        public virtual Font GetFont(string fontName, FontStyle style, float size)
+        {
+            fontName = string.IsNullOrEmpty(fontName) ? GetDefaultFontName() : fontName;
+            var unit = size == 0 ? GraphicsUnit.Pixel : GraphicsUnit.Point;
+            size = size == 0 ? WindowsControlUtilities.GetLocalizationFriendlyFontSize() : size;
+            MyFonts = MyFonts ?? new List<Font>();
+            var font = MyFonts.FirstOrDefault(f => f.OriginalFontName == fontName && f.Style == style && f.Size == size && f.Unit == unit);
+            if (font == null)
+            {
+                font = new Font(fontName, size, style, unit);
+                MyFonts.Add(font);
+            }
+            return font;
         }
 
         public void AddMemoryFont(IntPtr memory, int length)

@@ -30,17 +30,14 @@ namespace Common.Web.Services
             {
                 if (string.IsNullOrEmpty(path))
                 {
-                    // Replace rewrites the static Route itself, so after the first call the
-                    // placeholder is gone and later calls send the first machine name again.
-                    Route = Route.Replace("machineName=?", $"machineName={machinename}");
-                    Client client = new Client(Server, Route, Authorization, Proxy);
+                    // The machine name fills a copy of Route, so every call sends its own name.
+                    Client client = new Client(Server, Route.Replace("machineName=?", $"machineName={machinename}"), Authorization, Proxy);
                     var data = client.Get(true);
                     return (TestCenterData)JSONMethods.DeserializeObject(typeof(TestCenterData), data);
                 }
                 else
                 { 
-                    // In this branch the path is added to Route as it stands, including any
-                    // machine name already filled in.
+                    // In this branch the path is added to Route as it stands, placeholder included.
                     Client client = new Client(Server, Route + path, Authorization, Proxy);
                     var data = client.Get(true);
                     return (TestCenterData)JSONMethods.DeserializeObject(typeof(TestCenterData), data);

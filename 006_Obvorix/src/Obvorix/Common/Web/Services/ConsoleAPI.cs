@@ -8,6 +8,7 @@ using RestSharp;
 using Obvorix.Data;
 using Newtonsoft.Json;
 using Obvorix.Data.Request;
+using Candidate = Obvorix.Data.Request.Candidate;
 using System.Net;
 using log4net;
 
@@ -165,6 +166,39 @@ namespace Obvorix.Common.Web.Services
 
                 Log.Error("Portal response from " + Server + RouteConsole + path + ": " + ex.Message, ex);
                 Log.Debug(Server + RouteConsole + path);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Reads an offline-mode status from a LAN server or the update service, parsed from JSON;
+        /// null when the server does not answer.
+        /// </summary>
+        public static dynamic GetOfflineStatus(string server, string route, bool json)
+        {
+            try
+            {
+                return JsonConvert.DeserializeObject(new Client(server, route).Get(json));
+            }
+            catch (Exception ex)
+            {
+                Log.Error("Offline status from " + server + route + ": " + ex.Message, ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Posts data as JSON to server + route + path of the offline service; null on failure.
+        /// </summary>
+        public static dynamic PostToOffline<T>(string server, string path, T data, string route)
+        {
+            try
+            {
+                return JsonConvert.DeserializeObject(new Client(server, route + path).Post(JsonConvert.SerializeObject(data)));
+            }
+            catch (Exception ex)
+            {
+                Log.Error("Offline post to " + server + route + path + ": " + ex.Message, ex);
                 return null;
             }
         }

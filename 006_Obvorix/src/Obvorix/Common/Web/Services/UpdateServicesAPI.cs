@@ -362,6 +362,15 @@ namespace Obvorix.Common.Web.Services
         }
 
         /// <summary>
+        /// Number of package updates waiting, as JSON {"packagecount": n}; null when the service
+        /// does not answer.
+        /// </summary>
+        public static string GetUpdatesCount()
+        {
+            return GetIt("Status/updatesCount");
+        }
+
+        /// <summary>
         /// Retrieve the status of packages
         /// </summary>
         /// <returns></returns>
