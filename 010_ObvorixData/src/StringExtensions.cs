@@ -1,9 +1,7 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security;
-using System.Text;
 
 namespace Obvorix.Data
 {
@@ -71,12 +69,6 @@ namespace Obvorix.Data
         /// </summary>
         public static string JoinIgnoreNullOrEmpty(this string first, string separator, params string[] values) =>
             string.Join(separator, new[] { first }.Concat(values ?? new string[0]).Where(v => !string.IsNullOrEmpty(v)));
-
-        /// <summary>
-        /// Reads the whole stream as UTF-8 text from its start.
-        /// </summary>
-        public static string ConvertMemoryStreamToJSON(this MemoryStream stream) =>
-            stream == null ? null : Encoding.UTF8.GetString(stream.ToArray());
 
         public static int ToIntegerOrDefault(this object value, int defaultValue) =>
             int.TryParse(Convert.ToString(value)?.Trim(), out int result) ? result : defaultValue;

@@ -5,7 +5,7 @@ using System.Text;
 
 namespace Obvorix.Common
 {
-    public class JSONMethods
+    public static class JSONMethods
     {
         public static string
             SerializeObject(
@@ -108,7 +108,7 @@ namespace Obvorix.Common
 
         public static string
             ConvertMemoryStreamToJSON(
-            MemoryStream JSONData
+            this MemoryStream JSONData
         )
         {
             if (JSONData == null)

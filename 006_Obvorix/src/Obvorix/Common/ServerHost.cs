@@ -192,10 +192,12 @@ namespace Obvorix.Common
                 }
                 catch (WebException)
                 {
+                    _host?.Dispose();
                     continue;
                 }
                 catch (HttpListenerException)
                 {
+                    _host?.Dispose();
                     continue;
                 }
             }

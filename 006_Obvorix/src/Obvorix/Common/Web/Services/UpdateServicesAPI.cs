@@ -367,7 +367,7 @@ namespace Obvorix.Common.Web.Services
         /// </summary>
         public static string GetUpdatesCount()
         {
-            return GetIt("Status/updatesCount");
+            return GetIt("Status/updateCount");
         }
 
         /// <summary>
