@@ -67,8 +67,12 @@ namespace Obvorix.Tests.Common
             }
             finally
             {
-                manager.SwitchLanguage(null, "ENU");
+                // The strings are shared by the process: an empty file brings the built-in English back.
+                var english = Path.Combine(dir, "TELBEZOStrings_ENU.enc");
+                IonicZipUtilities.WriteDataToZip(english, null, key.ConvertToUnsecureString(), "{}", true);
+                manager.SwitchLanguage(english, "ENU");
             }
+            Assert.Equal("About Console 8", LocalizationManager.localStrings.AboutDialog_Title);
 
             var font = manager.GetFont(null, FontStyle.Bold, 0);
             Assert.True(font.Bold);
