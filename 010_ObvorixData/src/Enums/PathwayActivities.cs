@@ -5,6 +5,12 @@ namespace Obvorix.Data.Enums
         Unknown,
         Study,
         Practice,
-        Certify
+        Certify,
+        NA = Unknown,
+        UNDEFINED = Unknown,
+        PRACTICE = Practice,
+        PracticeTest = Practice,
+        List = Practice,
+        CERTIFY = Certify
     }
 }

@@ -9,6 +9,7 @@ namespace Obvorix.Data.Enums
         Inventory,
         Voucher,
         None,
-        UserLicense
+        UserLicense,
+        License = UserLicense
     }
 }

@@ -15,6 +15,7 @@ namespace Obvorix.Data.Enums
         FailedDuringExam,
         FailedDuringScoring,
         FailedDuringUploading,
-        FailedDuringCleanup
+        FailedDuringCleanup,
+        Uploaded = CompleteSuccess
     }
 }

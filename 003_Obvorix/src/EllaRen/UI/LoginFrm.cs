@@ -17,7 +17,7 @@ namespace EllaRen.UI
         private static readonly ILog Log = LogManager.GetLogger(typeof(LoginFrm));
 
         private System.ComponentModel.IContainer components;
-        private Obvorix.UI.Controls.DoubleBufferedTableLayoutPanel c_ContentPnl;
+        private DoubleBufferedTableLayoutPanel c_ContentPnl;
         private TELBEZOLinkLabel c_RegisterLnk;
         private TELBEZOLinkLabel c_ForgotPasswordLnk;
         private ClearTypeTextBox c_UsernameTxt;
@@ -31,7 +31,7 @@ namespace EllaRen.UI
         private System.Windows.Forms.PictureBox c_NewUserImg;
         private ClearTypeLabel c_NewUserLbl;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
-        private Obvorix.UI.Controls.DoubleBufferedTableLayoutPanel doubleBufferedTableLayoutPanel1;
+        private DoubleBufferedTableLayoutPanel doubleBufferedTableLayoutPanel1;
         private ClearTypeLabel _languageWarning;
 
         public User AuthenticatedUser { get; set; }
@@ -318,7 +318,7 @@ namespace EllaRen.UI
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LoginFrm));
-            this.c_ContentPnl = new Obvorix.UI.Controls.DoubleBufferedTableLayoutPanel(this.components);
+            this.c_ContentPnl = new DoubleBufferedTableLayoutPanel(this.components);
             this.c_RegistrationLayoutPnl = new System.Windows.Forms.TableLayoutPanel();
             this.c_NewUserImg = new System.Windows.Forms.PictureBox();
             this.c_ForgotPasswordLnk = new TELBEZOLinkLabel();
@@ -327,7 +327,7 @@ namespace EllaRen.UI
             this.c_NewUserLbl = new ClearTypeLabel();
             this.c_WelcomeLbl = new ClearTypeLabel();
             this.c_PleaseLoginLbl = new ClearTypeLabel();
-            this.doubleBufferedTableLayoutPanel1 = new Obvorix.UI.Controls.DoubleBufferedTableLayoutPanel(this.components);
+            this.doubleBufferedTableLayoutPanel1 = new DoubleBufferedTableLayoutPanel(this.components);
             this.c_PasswordTxt = new ClearTypeTextBox();
             this.c_UsernameTxt = new ClearTypeTextBox();
             this.c_UserNameLbl = new ClearTypeLabel();

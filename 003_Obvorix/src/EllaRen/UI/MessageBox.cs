@@ -9,8 +9,6 @@ using System.Windows.Forms.Design;
 using Obvorix.Common.Windows;
 using Obvorix.BusinessLogic;
 using Obvorix.Data;
-using Obvorix.BusinessLogic.ObvorixServices;
-using EllaRen.DataOperations;
 
 
 namespace EllaRen.UI

@@ -1,4 +1,3 @@
-using Obvorix.DataLibrary.UIEntities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,5 +1,6 @@
 using Obvorix.BusinessLogic;
 using Obvorix.Common;
+using Obvorix.UI.Controls;
 using Obvorix.UI.Controls.Properties;
 using System;
 using System.ComponentModel;

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Obvorix.Data;
 using System.Linq;
 using Obvorix.BusinessLogic;
+using Obvorix.UI.Controls;
 using System.Text;
 
 

@@ -207,10 +207,8 @@ namespace EllaRen.UI
 
         public void SetActivePage(int PageNumber)
         {
-            // An index equal to the page count passes this check. The tab lookup below then
-            // throws, and the method returns from the catch without changing CurrentPage or
-            // raising OnSetActivePage.
-            if( PageNumber < 0 || PageNumber > WizardTabCtrl.TabPages.Count )
+            // Only an existing page can be made active.
+            if( PageNumber < 0 || PageNumber >= WizardTabCtrl.TabPages.Count )
             {
                 return;
             }
@@ -417,9 +415,9 @@ namespace EllaRen.UI
                     data.StepControl.Padding = new Padding(0, 0, 0, 0);
                     if (ShowButtonNumbers)
                     {
-                        // Step numbers are one-based. The third step (index 2) gets "General.3,.
+                        // Step numbers are one-based. The third step (index 2) gets "General_3,.
                         // ," followed by the page's own tag.
-                        data.StepControl.Tag = "General." + (index + 1).ToString() + ",. ," + page.Tag;
+                        data.StepControl.Tag = "General_" + (index + 1).ToString() + ",. ," + page.Tag;
                     }
                     else
                     {

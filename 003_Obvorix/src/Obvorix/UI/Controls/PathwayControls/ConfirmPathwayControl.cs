@@ -18,6 +18,7 @@ using Obvorix.UI.Controls.Properties;
 using log4net;
 using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
+using CandidateExam = Obvorix.Data.CandidateExam;
 
 namespace Obvorix.UI.Controls.PathwayControls
 {
@@ -580,7 +581,7 @@ namespace Obvorix.UI.Controls.PathwayControls
 		private void RemoveEmptyRows()
 		{
 			ExamRequirementsMinimumRow = 2;
-			for (int row = c_ExamRequirementsPanel.RowCount; row >= 0; row--)
+			for (int row = c_ExamRequirementsPanel.RowCount - 1; row >= 0; row--)
 			{
 				bool rowHasControl = false;
 				for (int column = 0; column < c_ExamRequirementsPanel.ColumnCount; column++)
@@ -753,7 +754,7 @@ namespace Obvorix.UI.Controls.PathwayControls
 			User authenticatedUser = TELBEZOApplicationSettings.Instance.AuthenticatedUser;
 			if (!string.IsNullOrEmpty(authenticatedUser.UserInfo[0].ShipAddr1) || !string.IsNullOrEmpty(authenticatedUser.UserInfo[0].CandAddr1))
 			{
-				if (authenticatedUser.UserInfo[0].ShipAddr1.Equals(authenticatedUser.UserInfo[0].AlternateName))
+				if (string.Equals(authenticatedUser.UserInfo[0].ShipAddr1, authenticatedUser.UserInfo[0].AlternateName))
 				{
 					c_Address1Lbl.Text = authenticatedUser.UserInfo[0].ShipAddr2;
 					c_Address2Lbl.Text = authenticatedUser.UserInfo[0].ShipAddr3;

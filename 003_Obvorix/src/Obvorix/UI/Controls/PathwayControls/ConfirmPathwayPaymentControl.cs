@@ -11,6 +11,7 @@ using Obvorix.Data;
 using Obvorix.BusinessLogic;
 using System.Windows.Forms.VisualStyles;
 using Microsoft.Win32;
+using Enums = Obvorix.Data.Enums;
 
 namespace Obvorix.UI.Controls.PathwayControls
 {

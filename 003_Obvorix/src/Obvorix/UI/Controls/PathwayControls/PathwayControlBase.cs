@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Obvorix.Common;
-using Obvorix.DataLibrary;
-using Obvorix.Common.ObvorixTestCenterFrameworkDefines;
+using static Obvorix.Common.ObvorixTestCenterFrameworkDefines;
 using Obvorix.UI.Controls;
 using EllaRen.UI;
 using System.Windows.Forms.Design;

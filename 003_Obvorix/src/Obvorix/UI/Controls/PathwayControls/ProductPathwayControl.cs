@@ -1,17 +1,12 @@
 using Obvorix.BusinessLogic;
 using Obvorix.Common;
-using Obvorix.Common.Entities;
-using Obvorix.Common.LDAPService;
-using Obvorix.Common.LocalizationManager;
-using Obvorix.Common.Utilities;
+using static Obvorix.Common.LocalizationManager;
 using Obvorix.Common.Web.Services;
 using EllaRen.UI;
 using Obvorix.Data;
 using Obvorix.Data.CandidateExam;
-using Obvorix.Data.Configuration;
 using Obvorix.Data.Enums;
 using Obvorix.Data.Exams;
-using Obvorix.Data.Licensing;
 using log4net;
 using Newtonsoft.Json;
 using System;
@@ -443,7 +438,7 @@ namespace Obvorix.UI.Controls.PathwayControls
             this.c_DynamicTilePnl.MainPanel.AutoSize = true;
             this.c_DynamicTilePnl.MainPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this.c_DynamicTilePnl.MainPanel.Location = new System.Drawing.Point(0, 0);
-            this.c_DynamicTilePnl.MainPanel.Margin = new System.Windows.Forms.Padding(5040538, 72070728, 5040538, 72070728);
+            this.c_DynamicTilePnl.MainPanel.Margin = new System.Windows.Forms.Padding(8, 10, 8, 10);
             this.c_DynamicTilePnl.MainPanel.Name = "c_MainPnl";
             this.c_DynamicTilePnl.MainPanel.Size = new System.Drawing.Size(542, 120);
             this.c_DynamicTilePnl.MainPanel.TabIndex = 0;

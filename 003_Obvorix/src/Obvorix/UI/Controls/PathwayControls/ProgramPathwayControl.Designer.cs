@@ -75,7 +75,7 @@ namespace Obvorix.UI.Controls.PathwayControls
 
         #endregion
 
-        private Console.UI.ModernUIDynamicTilePanel c_DynamicTilePnl;
+        private EllaRen.UI.ModernUIDynamicTilePanel c_DynamicTilePnl;
 
     }
 }

@@ -120,8 +120,8 @@ namespace Obvorix.UI.Controls.PathwayControls
 
         private System.Windows.Forms.TableLayoutPanel c_ContentPnl;
         private System.Windows.Forms.TextBox c_CommentTxt;
-        private Console.UI.TELBEZOLinkLabel c_OkBtn;
-        private Console.UI.TELBEZOLinkLabel c_CancelBtn;
+        private EllaRen.UI.TELBEZOLinkLabel c_OkBtn;
+        private EllaRen.UI.TELBEZOLinkLabel c_CancelBtn;
 
     }
 }

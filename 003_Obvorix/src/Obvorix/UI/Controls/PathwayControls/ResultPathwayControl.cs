@@ -7,9 +7,7 @@ using log4net;
 using Obvorix.BusinessLogic;
 using Obvorix.Common;
 using EllaRen.UI;
-using Obvorix.Data.ExamDefinitions;
 using Obvorix.Data.ExamResults;
-using Obvorix.Data.Internationalization;
 
 using Obvorix.Data.Enums;
 
