@@ -227,7 +227,11 @@ namespace Obvorix.Lockdown.API
         {
             ERROR = 0,
             WARNING = 1,
-            INFORMATION = 2            
+            INFORMATION = 2,
+            INFO = INFORMATION,
+            Error = ERROR,
+            // written as information, as every message is when Debugging is set.
+            Debug = INFORMATION
         }
 
         #endregion

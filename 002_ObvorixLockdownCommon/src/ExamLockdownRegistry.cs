@@ -1,6 +1,7 @@
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
+using Obvorix.Lockdown.Common.Model;
 
 namespace Obvorix.Lockdown.Common
 {
@@ -11,7 +12,9 @@ namespace Obvorix.Lockdown.Common
         {
             SetValue = 1,     // Update or create a registry value
             RemoveValue = 2,  // Delete the registry value
-            GetValue = 3      // Returns the value
+            GetValue = 3,     // Returns the value
+            CreateOverwrite = SetValue,
+            Delete = RemoveValue
         }
 
         /// <summary>"HKEY_LOCAL_MACHINE", "HKEY_USERS", etc.</summary>

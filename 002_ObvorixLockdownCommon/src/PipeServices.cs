@@ -32,7 +32,8 @@ namespace Obvorix.Lockdown.Common
             Simple,
 
             // This will binary serialize the whole response.
-            Reflection
+            Reflection,
+            Binary = Reflection
         }
 
         //This class is not meant to be instantiable

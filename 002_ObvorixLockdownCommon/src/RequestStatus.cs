@@ -45,7 +45,23 @@ namespace Obvorix.Lockdown.Common
         ClientSerializationFailure = 503,
         ClientInvalidKey = 504,
         UnableToLoadXmlFile = 505,
-        InvalidLockdownRegistryActionItem = 506
+        InvalidLockdownRegistryActionItem = 506,
+
+        // The same statuses under the names the client, the service and the browser use.
+        SUCCESS = Success,
+        FailedToDeserialize = RegistryDeserializationFailure,
+        FailedToApplyRegistryItem = RegistryUpdateFailure,
+        FailedToCreatePredefinedRegistryItem = RegistryItemMissingImplementation,
+        EssentialRegistryItemMissing = RegistryItemNotFound,
+        RestoreDesktopFailed = RegistryRestoreStateError,
+        RegRemoteOpFailed = RegistryAccessSavedStateError,
+        UnlockDesktopForcedFailed = RegistryForcedResetError,
+        LocMachOpNotSupported = InvalidProcessAction,
+        LockdownDesktopFailed = LockdownDesktopError,
+        UnlockDesktopFailed = UnlockDesktopError,
+        RemoteRegMergeError = MergeFileFailure,
+        FileNotFound = MissingFile,
+        LockdownActionItemError = InvalidLockdownRegistryActionItem
     }
 
     /// <summary>

@@ -19,8 +19,9 @@ namespace Obvorix.Lockdown.Common
         /// </summary>
         public static ResourceManager GetResourceManager()
         {
-            // The manager is created on first use. This is not synchronized.
-            return _instance ?? (_instance = new ResourceManager("Obvorix.Lockdown.Common.CPExamResources", Assembly.GetExecutingAssembly()));
+            // The manager is created on first use. This is not synchronized. Keys ignore case, as
+            // the status names SUCCESS and Success (one value) give keys that differ only by case.
+            return _instance ?? (_instance = new ResourceManager("Obvorix.Lockdown.Common.CPExamResources", Assembly.GetExecutingAssembly()) { IgnoreCase = true });
         }
 
         /// <summary>

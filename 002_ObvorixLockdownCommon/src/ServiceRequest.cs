@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Security.Principal;
 using Microsoft.Win32.SafeHandles;
+using Obvorix.Lockdown.Common.Model;
 
 namespace Obvorix.Lockdown.Common
 {
@@ -20,7 +21,11 @@ namespace Obvorix.Lockdown.Common
             Lock,
             Unlock,
             UnlockForced,
-            Registry
+            Registry,
+            Lockdown = Lock,
+            ReleaseOriginalLockdown = Unlock,
+            ReleaseDefaultLockdown = UnlockForced,
+            REGISTRY = Registry
         }
 
         // the request action.
