@@ -218,7 +218,7 @@ namespace EllaRen.UI
                     {
                         // Settings are initialized lazily on the first key that needs them.
                         if (!TELBEZOApplicationSettings.Instance.IsInitialized)
-                            TELBEZOApplicationSettings.Instance.InitializeTELBEZOApplicationSettings(Common.ReflectionUtilities.GetCurrentExecutingDirectory(), true);
+                            TELBEZOApplicationSettings.Instance.InitializeTELBEZOApplicationSettings(ReflectionUtilities.GetCurrentExecutingDirectory(), true);
 
                         if (TELBEZOApplicationSettings.Instance.IsInitialized && TELBEZOApplicationSettings.Instance.TELBEZOLocalizationManager != null)
                         {

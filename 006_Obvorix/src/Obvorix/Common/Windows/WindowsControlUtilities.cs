@@ -43,11 +43,16 @@ namespace Obvorix.Common.Windows
 
         /// <summary>
         /// Full screen drops the border and keeps the form on top; otherwise the sizable frame
-        /// comes back.
+        /// comes back. Only a change is applied: a new border resizes the form, and forms call this
+        /// from their size handler.
         /// </summary>
         public static void ConfigureWindowsFormFullScreenMode(Form form, bool fullScreen)
         {
-            form.FormBorderStyle = fullScreen ? FormBorderStyle.None : FormBorderStyle.Sizable;
+            var border = fullScreen ? FormBorderStyle.None : FormBorderStyle.Sizable;
+            if (form.FormBorderStyle != border)
+            {
+                form.FormBorderStyle = border;
+            }
             form.TopMost = fullScreen;
         }
 

@@ -8,6 +8,7 @@ using Newtonsoft.Json.Linq;
 using Obvorix.BusinessLogic;
 using Obvorix.Common;
 using Obvorix.Common.Web.Services;
+using Obvorix.Data;
 using Obvorix.Data.CandidateExam;
 using Obvorix.Data.Enums;
 using Obvorix.Data.ExamResults;
