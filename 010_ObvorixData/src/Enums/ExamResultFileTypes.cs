@@ -5,6 +5,7 @@ namespace Obvorix.Data.Enums
         Result,
         Artifact,
         Zip,
-        Log
+        Log,
+        ExamLog
     }
 }

@@ -11,10 +11,8 @@ using Nancy.Responses.Negotiation;
 using log4net.Config;
 using Nancy.Json;
 using TorraVex.DataModel;
-using Obvorix.ExamDelivery;
 using Obvorix.Common;
 using System.Runtime.InteropServices;
-using static Obvorix.Common.Logging.ConsoleLogger;
 using Obvorix.Common.Logging;
 
 namespace TorraVex.Logic
@@ -201,7 +199,7 @@ namespace TorraVex.Logic
 
                 if (_requestObj.ErrorObj != null)
                 {
-                    Driver.DriverErrors = _requestObj.ErrorObj.ToList<Exception>();
+                    Driver.DriverErrors = GetErrors(_requestObj);
                 }
             }
             return CreateResponse(DriverFunction.Close);
@@ -311,7 +309,7 @@ namespace TorraVex.Logic
             {
                 Driver.IsErrorLogCleaned = true;
 
-                Driver.DriverErrors = _requestObj.ErrorObj.ToList<Exception>();
+                Driver.DriverErrors = GetErrors(_requestObj);
 
                 if(Driver.DriverErrors.Count == 0)
                 {
@@ -338,7 +336,7 @@ namespace TorraVex.Logic
                 try
                 {
 
-                    Driver.DriverErrors.AddRange(_requestObj.ErrorObj.ToList<Exception>());
+                    Driver.DriverErrors.AddRange(_requestObj.ErrorObj.ToObject<List<Exception>>());
                 
                 }
                 catch (Exception)
@@ -351,7 +349,7 @@ namespace TorraVex.Logic
                     catch (Exception)
                     {
                         // You cant add a null or string
-                        Driver.DriverErrors.Add(new Exception(_requestObj.ErrorObj));
+                        Driver.DriverErrors.Add(new Exception(_requestObj.ErrorObj.ToString()));
                         
                     }
                 }

@@ -16,10 +16,9 @@ namespace TorraVex.Logic
         public static int GetNextAvailablePort(string host, int startPort)
         {
             var timeout = System.TimeSpan.FromMilliseconds(3000);
-            // Loops while nothing accepts a connection, so it returns the first port with a
-            // listener; each miss can take up to 3 seconds, and the search never ends if none is
-            // found.
-            while (!IsPortOpen(host,startPort,timeout))
+            // Loops while something accepts a connection, so it returns the first port without a
+            // listener.
+            while (IsPortOpen(host,startPort,timeout))
             {
                 startPort++;
             }
@@ -47,9 +46,9 @@ namespace TorraVex.Logic
                         }
                     }
 
-                    // True only when the connect finished within the timeout; disposing the client
-                    // closes the connection.
-                    return success;
+                    // True only when a listener accepted the connection within the timeout; a refused
+                    // connection also finishes, unconnected. Disposing the client closes it.
+                    return success && client.Connected;
                 }
             }
             catch (System.Exception ex)

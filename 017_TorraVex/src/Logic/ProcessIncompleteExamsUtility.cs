@@ -314,7 +314,18 @@ namespace TorraVex.Logic
             ProcessStartInfo startInfo = new ProcessStartInfo(pathToDriver, fullPath);
             Process driverProcess = new Process { StartInfo = startInfo, EnableRaisingEvents = true };
             driverProcess.Exited += new EventHandler(DriverOnClose);
-            driverProcess.Start();
+            try
+            {
+                driverProcess.Start();
+            }
+            catch (Exception e)
+            {
+                // A driver that never starts never exits either: the file counts as done so the
+                // wait in CleanIncompleteExams ends.
+                Log.Error("Error starting the driver at " + pathToDriver, e);
+                ProcessCount++;
+                return;
+            }
 
             driverProcess.WaitForExit();
         }

@@ -7,7 +7,7 @@ namespace TorraVex.Logic
     /// <summary>
     /// Holds process-wide statics; constructing it sets the shared logger.
     /// </summary>
-    public class StaticsContainer
+    public partial class StaticsContainer
     {
         /// <summary>
         /// Stays null until an instance is constructed, and PortUtilities logs through it.

@@ -5,9 +5,8 @@ using Newtonsoft.Json;
 
 namespace TorraVex.Logic
 {
-    public static class StaticsContainer
+    public partial class StaticsContainer
     {
-        public static HostDriver DriverModule { get; set; }
         public static DriverFunction CurrentDriverFunction { get; set; }
     }
 }
