@@ -110,7 +110,8 @@ namespace Obvorix.Driver.BusinessLogic
                     case DriverFunction.GetResults:         request = GetResults(driverData);        break;
                     case DriverFunction.CleanupExam:        request = CleanupExam(driverData);       break;
                     case DriverFunction.CleanupLog:         request = CleanupLog(driverData);        break;
-                    case DriverFunction.GetResultsBinFile:  request = GetResultsBinFile(driverData); break; 
+                    case DriverFunction.GetResultBinFile:   request = GetResultsBinFile(driverData); break; 
+                    case DriverFunction.Continue:           request = Continue();                    break;
                     case DriverFunction.Close:
                         try
                         {
@@ -197,6 +198,16 @@ namespace Obvorix.Driver.BusinessLogic
             }
 
             SetPostData(request, consoleRequest);
+            return request;
+        }
+
+        /// <summary>
+        /// Asks the console for its next command, with no result to report.
+        /// </summary>
+        private WebRequest Continue()
+        {
+            WebRequest request = CreateRequest("");
+            SetPostData(request, new DriverRequest { CompletedSuccessfully = true });
             return request;
         }
 

@@ -214,7 +214,7 @@ namespace Obvorix.Driver.BusinessLogic
 				TimeInvolved = Exam.Duration - Exam.TimeRemaining,
 				ExamFormName = Exam.FormName,
 				IsADA = ExamProcessor.StartExamData.IsADAExam,
-				TutorialTime = ( ( Exam.TutorialEndTime ?? DateTime.Now ) - Exam.TutorialStartTime ).Seconds,
+				TutorialTime = (int)( ( Exam.TutorialEndTime ?? DateTime.Now ) - Exam.TutorialStartTime ).TotalSeconds,
 				NumTestStarts = ExamProcessor.StartExamData.TimesStarted,
 				ExamDateTime = Exam.StartTime,
 				AnswerFile = "",

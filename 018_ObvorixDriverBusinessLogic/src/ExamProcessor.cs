@@ -24,8 +24,8 @@ namespace Obvorix.Driver.BusinessLogic
         public static ExamManager ExamManager { get; set; }
         public static ExamStartData StartExamData { get; set; }
         /// <summary>
-        /// This event is created unsignalled once per process and never reset here, so after one
-        /// exam StartExam returns straight away.
+        /// This event is created unsignalled once per process and reset at each StartExam, so
+        /// every exam waits for its own browser.
         /// </summary>
         public static ManualResetEvent ChromeFinishedEvent = new ManualResetEvent(false);
 
@@ -142,6 +142,7 @@ namespace Obvorix.Driver.BusinessLogic
 
         public void StartExam()
         {
+            ChromeFinishedEvent.Reset();
             try
             {
                 Log.Debug($"\r\nStartExamData:\r\n{JsonConvert.SerializeObject(StartExamData, Formatting.Indented, new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore })}\r\n");

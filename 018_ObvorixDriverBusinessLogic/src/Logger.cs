@@ -12,6 +12,7 @@ namespace Obvorix.Driver.BusinessLogic
         private static readonly object FileLock = new object();
 
         private static string _logFileName;
+        private static Level _logLevel;
 
 
         /// <summary>
@@ -28,6 +29,7 @@ namespace Obvorix.Driver.BusinessLogic
         {
             // Only ids of 0 or more move logging to a per-exam file, and negative ids reset the
             // logger with an empty name.
+            _logLevel = logLevel;
             if (candidateExamID > -1)
             {
                 // Appenders are shut down first so the default log file is released before it is
@@ -101,7 +103,7 @@ namespace Obvorix.Driver.BusinessLogic
             try
             {
                 // Logging is shut down so the file can be read without an appender holding it
-                // open, and later log calls write nothing.
+                // open, and set up again afterwards.
                 LogManager.Shutdown();
 
                 // The argument is either an existing path or a numeric exam id, and a non-numeric
@@ -120,6 +122,11 @@ namespace Obvorix.Driver.BusinessLogic
             {
                 Log.Error(ex);
             }
+            finally
+            {
+                // Logging goes on in the current file once the read is done.
+                Utilities.ConfigureLogger(_logFileName, _logLevel);
+            }
             // This fallback reads the current exam log and throws if no exam id has been set yet.
             return System.IO.File.ReadAllText(_logFileName);
         }
@@ -134,6 +141,9 @@ namespace Obvorix.Driver.BusinessLogic
                     System.IO.File.Delete(_logFileName);
                 }
             }
+            // Later lines go to the default log, so the deleted exam log is not written again.
+            _logFileName = null;
+            Utilities.ConfigureLogger(_logFileName, _logLevel);
         }
     
 

@@ -10,6 +10,12 @@ namespace Obvorix.Driver.Data.Api
         Paused = 2,
         Completed = 3,
         Errored = 4,
-        Uploaded = 5
+        Uploaded = 5,
+        /// <summary>
+        /// Log states the driver reports at init: a log left in App_Data, and one in an exam's
+        /// own folder.
+        /// </summary>
+        Saved = 6,
+        CurrentFolder = 7
     }
 }
