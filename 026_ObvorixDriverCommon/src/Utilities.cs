@@ -2,11 +2,49 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Common;
+using log4net;
+using log4net.Appender;
+using log4net.Core;
+using log4net.Layout;
+using log4net.Repository.Hierarchy;
 
 namespace Obvorix.Driver.Common
 {
     public static class Utilities
     {
+        private static GUIConsoleWriter _console;
+
+        /// <summary>
+        /// Created on first use, since it attaches to the parent process's console.
+        /// </summary>
+        public static GUIConsoleWriter Console => _console ?? (_console = new GUIConsoleWriter());
+
+        /// <summary>
+        /// Logs to the given file, or to DefaultLogFileName when none is given, at the given level
+        /// (Info when null), in place of any appenders set before. The file is opened for each
+        /// line, so the log can be read, moved or uploaded while the driver runs.
+        /// </summary>
+        public static void ConfigureLogger(string logFileName, Level logLevel = null)
+        {
+            var hierarchy = (Hierarchy)LogManager.GetRepository();
+            hierarchy.Root.RemoveAllAppenders();
+            var layout = new PatternLayout("%date [%thread] %-5level %logger - %message%newline");
+            layout.ActivateOptions();
+            var appender = new RollingFileAppender
+            {
+                File = string.IsNullOrEmpty(logFileName) ? DefaultLogFileName : logFileName,
+                AppendToFile = true,
+                Layout = layout,
+                LockingModel = new FileAppender.MinimalLock(),
+                MaximumFileSize = "10MB"
+            };
+            appender.ActivateOptions();
+            hierarchy.Root.AddAppender(appender);
+            hierarchy.Root.Level = logLevel ?? Level.Info;
+            hierarchy.Configured = true;
+        }
+
         /// <summary>
         /// The driver's folder: this assembly ships beside Obvorix.Driver.BusinessLogic.exe.
         /// </summary>

@@ -1,0 +1,14 @@
+#!/usr/bin/env bash
+# Lays the built driver out as the console installs it, in the folder given:
+#   Drivers/Obvorix/Obvorix.Driver.BusinessLogic.exe   the driver (018) and its files
+#   SecureBrowser25/SecureBrowser.dll                  the secure browser (025), ..\..\SecureBrowser25 from the driver
+#   ExamContent/                                       the sample exam, ..\..\ExamContent from the driver
+set -e
+root=$1
+here=$(cd "$(dirname "$0")" && pwd)
+mkdir -p "$root/Drivers/Obvorix" "$root/SecureBrowser25" "$root/ExamContent"
+cp -r "$here/bin/Debug/." "$root/Drivers/Obvorix/"
+if [ -d "$here/../025_ObvorixSecureBrowser/bin/Debug" ]; then
+  cp -r "$here/../025_ObvorixSecureBrowser/bin/Debug/." "$root/SecureBrowser25/"
+fi
+cp -r "$here/../tests/Obvorix.Tests/Data/Driver/ExamContent/." "$root/ExamContent/"
