@@ -18,6 +18,8 @@ namespace Obvorix.Tests.Driver
             return Path.Combine(root, "Drivers", "Obvorix");
         }
 
+        private static void Remove(string driverDir) => Directory.Delete(Path.Combine(driverDir, "..", ".."), true);
+
         private static int RunDriver(string driverDir, string arguments) =>
             FakeConsole.Run("mono", $"\"{Path.Combine(driverDir, "Obvorix.Driver.BusinessLogic.exe")}\" {arguments}");
 
@@ -45,6 +47,7 @@ namespace Obvorix.Tests.Driver
                 // Continue asks the console for its next command, which is Close.
                 Assert.True(console.Posts.ContainsKey(""));
             }
+            Remove(driverDir);
         }
 
         [Fact]
@@ -57,6 +60,7 @@ namespace Obvorix.Tests.Driver
             var log = File.ReadAllText(Path.Combine(driverDir, "App_Data", "Driver.log"));
             Assert.Contains("Console server running", log);
             Assert.DoesNotContain("DnR version", log);
+            Remove(driverDir);
         }
     }
 }
