@@ -10,5 +10,9 @@ mkdir -p "$root/Drivers/Obvorix" "$root/SecureBrowser25" "$root/ExamContent"
 cp -r "$here/bin/Debug/." "$root/Drivers/Obvorix/"
 if [ -d "$here/../025_ObvorixSecureBrowser/bin/Debug" ]; then
   cp -r "$here/../025_ObvorixSecureBrowser/bin/Debug/." "$root/SecureBrowser25/"
+  # Mono does not probe the folder of an assembly loaded from a backslashed path, so the browser's
+  # libraries (001, 002, the CefSharp stand-in) go beside the driver as well.
+  cp -n "$here/../025_ObvorixSecureBrowser/bin/Debug/"*.dll "$root/Drivers/Obvorix/"
+  rm "$root/Drivers/Obvorix/SecureBrowser.dll"
 fi
 cp -r "$here/../tests/Obvorix.Tests/Data/Driver/ExamContent/." "$root/ExamContent/"
