@@ -46,9 +46,10 @@ namespace Obvorix.Driver.Common
         }
 
         /// <summary>
-        /// The driver's folder: this assembly ships beside Obvorix.Driver.BusinessLogic.exe.
+        /// The driver's folder: this assembly ships beside Obvorix.Driver.BusinessLogic.exe. Taken
+        /// from CodeBase, the place it was loaded from, which stays so under shadow copying.
         /// </summary>
-        public static string RootDir => Path.GetDirectoryName(typeof(Utilities).Assembly.Location);
+        public static string RootDir => Path.GetDirectoryName(new Uri(typeof(Utilities).Assembly.CodeBase).LocalPath);
 
         public static string AppDataDir => Path.Combine(RootDir, "App_Data");
 
