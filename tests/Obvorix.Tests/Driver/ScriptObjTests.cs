@@ -1,0 +1,24 @@
+using Obvorix.SecureBrowser;
+using Xunit;
+
+namespace Obvorix.Tests.Driver
+{
+    /// <summary>
+    /// The page's "external" object. Its handlers are bound by LockdownBrowserFormCef's constructor,
+    /// which Mono stops at SetWindowsHookEx (see the README), so only its answers without a form run here.
+    /// </summary>
+    public class ScriptObjTests
+    {
+        [Fact]
+        public void WithoutItsFormThePageIsToldNothingIsLockedOrNavigated()
+        {
+            var script = new ScriptObj();
+
+            Assert.False(script.IsLockDownAvailable());
+            Assert.False(script.exeLockDown());
+            Assert.False(script.IsLockedDown());
+            Assert.False(script.exeReleaseLockDown());
+            Assert.False(script.exeNavigate("https://localhost:44301/StartExam/"));
+        }
+    }
+}
