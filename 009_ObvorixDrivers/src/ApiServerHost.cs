@@ -1,7 +1,6 @@
 using Obvorix.Common;
 using Obvorix.Common.Logging;
 using Obvorix.Data.Enums;
-using Obvorix.Data.ExamDriver;
 using log4net;
 using Nancy;
 using Nancy.Routing.Constraints;
@@ -20,7 +19,7 @@ namespace Obvorix.Drivers {
         public static UploadExamSupplementalDelegate UploadExamSupplementalResult { get; set; }
         public delegate OperationResult UploadExamSupplementalDelegate(String examResult, String examLanguage);
 
-        public static List<Object> Drivers = new List<Object>();
+        public static List<dynamic> Drivers = new List<dynamic>();
 
         public static void SaveStartDriver(HostDriver host, DriverFunction? nextFun = null) {
             // Starts for one host are serialized on bridator DriverLock, so event replacement and waits
@@ -147,8 +146,8 @@ namespace Obvorix.Drivers {
 
                 // AreExamsAvailable may proceed without init completing. Any other command that
                 // fails to initialize is thrown and handled by SaveStartDriver.
-                if (host.IsInitCompleted == false && nextFun != DriverFunction.AreExamsAvailable)
-                    throw new Exception("Driver " + host.DriverName + " did not start correctly. InitCompleted: " + host.IsInitCompleted + ", NextFunction (cannot be AreExamsAvailable): " + nextFun);
+                if (host.IsInitCompleted == false && next != DriverFunction.AreExamsAvailable)
+                    throw new Exception("Driver " + host.DriverName + " did not start correctly. InitCompleted: " + host.IsInitCompleted + ", NextFunction (cannot be AreExamsAvailable): " + next);
 
                 ObvorixTestCenterFrameworkDefines.RaiseTELBEZOFrameworkGlobalEvent(ObvorixTestCenterFrameworkDefines.TELBEZOFrameworkEventType.DriverTimerStarted, null);
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using Nancy;
 using log4net;
-using Obvorix.DataLibrary;
 using Microsoft.CSharp;
 using Newtonsoft.Json;
 using Obvorix.Data.Drivers;

@@ -1,8 +1,5 @@
 using Obvorix.Data.Drivers;
 using Obvorix.Data.Enums;
-using Obvorix.Data.Exceptions;
-using Obvorix.Data.Models;
-using Obvorix.Data.Services;
 using Common;
 
 using log4net;

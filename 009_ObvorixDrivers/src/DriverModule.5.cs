@@ -31,7 +31,7 @@ namespace Obvorix.Drivers
             {
                 Driver.CurrentUploadingLog.UploadSuccessful = true;
             }
-            return CreateResponse(DriverFunction.ReadyForUpload);
+            return CreateResponse(driverFunction);
         }
 
         private object CleanUp(dynamic parameters)

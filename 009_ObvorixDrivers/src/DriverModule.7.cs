@@ -4,6 +4,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using log4net;
 using System.Threading;
 using Obvorix.Data;
@@ -91,13 +92,14 @@ namespace Obvorix.Drivers
 						response = CreateResponse(null, DriverFunction.READY_FOR_TASLIST);
 						break;
 					case DriverFunction.SWITCH:
+					case DriverFunction.Paused:
 						response = CreateResponse(null, commandToProcess);
 						break;
 
 					case DriverFunction.GET_EXAMS:
 						if (Driver.ExamsAvailable != null && Driver.ExamsAvailable.Exams.Count > 0)
 						{
-							response = CreateResponse(new { examIDs = Driver.ExamsAvailable.Exams.Keys.ToList(), examID = "" }, commandToProcess);
+							response = CreateResponse(new { Exams = Driver.ExamsAvailable.Exams.Keys.ToList(), examID = "" }, commandToProcess);
 						}
 
 						break;
@@ -108,6 +110,10 @@ namespace Obvorix.Drivers
 					case DriverFunction.PAUSE_EXAM:
 					case DriverFunction.PAGE_FINISHED:
 					case DriverFunction.END_DATA:
+					case DriverFunction.GetDriverLog:
+					case DriverFunction.CleanupExam:
+					case DriverFunction.GetActivityLog:
+					case DriverFunction.GetResultBinFile:
 						if (Driver.StartExamData != null)
 						{
 							response = CreateResponse(Driver.StartExamData.CandidateExamID, commandToProcess);
@@ -175,7 +181,7 @@ namespace Obvorix.Drivers
 		{
 			var r = new JsonResponse(input, new DefaultJsonSerializer { RetainCasing = true });
 
-			r.Headers.Add("NextDriverFunction", nextCommand.ToString());
+			r.Headers.Add("NextDriverFunction", StepName(nextCommand));
 			// Only a change of command is logged, so repeated pings with the same command do not
 			// flood the log.
 			if (nextCommand != LastFunction) Log.Info("Creating response with NextDriverFunction: " + nextCommand.ToString());
@@ -184,6 +190,15 @@ namespace Obvorix.Drivers
 
 			return r;
 
+		}
+
+		/// <summary>
+		/// A step with several names (KILL and Close, Fulfillment and GetActivityLog, ...) is named
+		/// as declared first, the name the driver parses; ToString may give any of them.
+		/// </summary>
+		private static string StepName(DriverFunction step)
+		{
+			return typeof(DriverFunction).GetFields(BindingFlags.Public | BindingFlags.Static).First(field => step.Equals(field.GetValue(null))).Name;
 		}
 
 		private string GetText(string fileName)

@@ -1,11 +1,12 @@
 using Obvorix.Common;
 using Obvorix.Data;
-using JUDFileInformation.GestaltJUDDescription;
+using static Obvorix.Drivers.JUDFileInformation.GestaltJUDDescription;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using static Obvorix.Data.ExamResults;
+using Obvorix.Data.ExamResults;
+using ExamResults = Obvorix.Data.ExamResults;
 
 namespace Obvorix.Drivers
 {
@@ -209,7 +210,7 @@ namespace Obvorix.Drivers
 							ExamResultData.SupplementalData.Items.Add(
 								new SupplementalItem
 								{
-									ItemID = finalResult[0],
+									ItemID = itemID,
 									TimeInvolved = (int)new TimeSpan(0, 0, 0, 0, Int32.Parse(finalResult[2]) / interSplit.Length).TotalSeconds,
 									Comments = finalResult[12]
 								});
@@ -218,7 +219,7 @@ namespace Obvorix.Drivers
 							ExamResultData.EssentialData.Items.Add(
 								new EssentialScoringItem
 								{
-									ItemID = finalResult[0],
+									ItemID = itemID,
 									ScoringPoints = new List<EssentialScoringPoints> {
 										new EssentialScoringPoints()
 										{
@@ -270,7 +271,7 @@ namespace Obvorix.Drivers
 						new SupplementalItem
 						{
 							ItemID = finalResult[0],
-							TimeInvolved = (int)new TimeSpan(0, 0, 0, 0, Int32.Parse(finalResult[2]) / 1000).TotalSeconds,
+							TimeInvolved = (int)new TimeSpan(0, 0, 0, 0, Int32.Parse(finalResult[2])).TotalSeconds,
 							Comments = finalResult[12]
 						});
 					if (ExamResultData.EssentialData.Items == null)
@@ -518,6 +519,7 @@ namespace Obvorix.Drivers
 			SkillCheck_Method = 4,
 			SkillCheck_WOW = 5,
 			Summit = 6,
+			LMS = 7,
 			MeasureUp = 8,
 			Gestalt = 9
 		}

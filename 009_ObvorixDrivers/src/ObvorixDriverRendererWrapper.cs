@@ -142,7 +142,7 @@ namespace Obvorix.Drivers
 
                 #endregion
 
-                return OperationResult.CreateSuccessResult(typeof(OperationResult), examResults);
+                return OperationResult.CreateSuccessResult(examResults);
             }
             catch (Exception ex)
             {

@@ -8,6 +8,8 @@ namespace Obvorix.Data
         Information,
         NextQuestion,
         PreviousQuestion,
-        EnteredReview
+        EnteredReview,
+        ExamFinished = ExamResult,
+        FatalErrorOccurred = Error
     }
 }

@@ -14,6 +14,10 @@ namespace Obvorix.Data
         Practice = 4,
         Certify = 2,
         Config = 5,
-        ExamPreview = 6
+        ExamPreview = 6,
+        /// <summary>
+        /// Computer fluency: its XP results keep the rows that were not viewed.
+        /// </summary>
+        CF = 7
     }
 }

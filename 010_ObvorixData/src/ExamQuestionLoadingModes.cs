@@ -6,6 +6,7 @@ namespace Obvorix.Data
     {
         Random,
 
-        Sequential
+        Sequential,
+        Seqential = Sequential
     }
 }

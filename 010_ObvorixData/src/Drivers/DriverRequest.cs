@@ -5,8 +5,8 @@ namespace Obvorix.Data.Drivers
     /// </summary>
     public class DriverRequest
     {
-        public  object ResultObj  { get; set; }
-        public object ErrorObj { get; set; }
+        public  dynamic ResultObj  { get; set; }
+        public dynamic ErrorObj { get; set; }
         public bool CompletedSuccessfully { get; set; }
     }
 }

@@ -12,5 +12,8 @@ namespace Obvorix.Data.Drivers
         /// removed.
         /// </summary>
         Uploaded, //Ends an exam session - OK to cleanup
+        NONE = UnStarted,
+        ExamInProcess = Started,
+        ExamPaused = Paused,
     }
 }

@@ -5,6 +5,8 @@ namespace Obvorix.Data.Enums
         Result,
         Artifact,
         Zip,
-        Log
+        Log,
+        ExamResult = Result,
+        ExamArtifact = Artifact
     }
 }
