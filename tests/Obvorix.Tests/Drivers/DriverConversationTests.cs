@@ -17,17 +17,11 @@ using static Obvorix.Common.ObvorixTestCenterFrameworkDefines;
 
 namespace Obvorix.Tests.Drivers
 {
-    [CollectionDefinition("Drivers", DisableParallelization = true)]
-    public class DriversCollection
-    {
-    }
-
     /// <summary>
-    /// The console side of the driver protocol: ApiServerHost starts a driver program (a script
-    /// that only waits) with the console's URI, and the test posts to DriverModule as the driver
-    /// does, over 006's ServerHost on the Nancy stand-in.
+    /// The console side of the driver protocol over 006's ServerHost on the Nancy stand-in:
+    /// ApiServerHost starts a driver program with the console's URI, either a script that only
+    /// waits while the test posts to DriverModule as the driver does, or the driver itself (018).
     /// </summary>
-    [Collection("Drivers")]
     public class DriverConversationTests : IDisposable
     {
         private readonly string _root = Path.Combine(Path.GetTempPath(), "obvorix-drivers-" + Guid.NewGuid().ToString("N"));
@@ -58,6 +52,7 @@ namespace Obvorix.Tests.Drivers
             {
                 _host.DriverProcess.Kill();
             }
+            Directory.Delete(_root, true);
         }
 
         /// <summary>The driver program: waits, and never calls the console itself.</summary>
@@ -160,26 +155,6 @@ namespace Obvorix.Tests.Drivers
         }
 
         [Fact]
-        public void AvailabilityIsAskedOnceTheDriverCallsAndTheDriverIsThenClosed()
-        {
-            WriteDriver("exec sleep 60");
-            _host.ExamsAvailable.Exams["exam1.xml"] = false;
-            _host.NextCommand = DriverFunction.AreExamsAvailable;
-            var run = Start(null);
-
-            var init = Post("Init");
-            Assert.Equal("AreExamsAvailable", init.Next);
-            Assert.Equal(new[] { "exam1.xml" }, init.Body["Exams"].ToObject<string[]>());
-            Assert.Equal("Close", Post("ExamsAvailable", new Dictionary<string, bool> { ["exam1.xml"] = true }).Next);
-            Assert.True(_host.ExamsAvailable.Exams["exam1.xml"]);
-            Assert.Equal("Close", Post("HealthCheck", new { IsRunnable = true }).Next);
-            Assert.True(_host.IsHealthCheckCompleted && _host.IsRunnable);
-
-            _host.DriverProcess.Kill();
-            Assert.True(run.Wait(10000));
-        }
-
-        [Fact]
         public void OnlyAnAvailabilityRunGoesOnWhenTheDriverEndsWithoutInit()
         {
             var started = new List<DriverFunction>();
@@ -203,7 +178,24 @@ namespace Obvorix.Tests.Drivers
         }
 
         [Fact]
-        public void PingCarriesPauseAndResumeFromTheConsoleAndAcknowledgesTheDriversOwn()
+        public void TheDriverProgramReportsWhichExamsItCanRunAndClosesWhenTold()
+        {
+            var root = Path.Combine(_root, "Console");
+            var layout = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "018_ObvorixDriverBusinessLogic", "layout.sh");
+            Process.Start("bash", $"\"{Path.GetFullPath(layout)}\" \"{root}\"").WaitForExit();
+            _host.DriverPath = Path.Combine(root, "Drivers", "Obvorix");
+            _host.DriverName = "Obvorix.Driver.BusinessLogic.exe";
+            _host.ExamsAvailable.Exams["SAMPLE"] = false;
+            _host.ExamsAvailable.Exams["NOPE"] = true;
+
+            Assert.True(Start(DriverFunction.AreExamsAvailable).Wait(60000));
+            Assert.True(_host.DriverProcess.HasExited);
+            Assert.True(_host.ExamsAvailable.Exams["SAMPLE"]);
+            Assert.False(_host.ExamsAvailable.Exams["NOPE"]);
+        }
+
+        [Fact]
+        public void PingCarriesPauseAndResumeFromTheConsoleAndTheDriversOwnReportsAreAcknowledged()
         {
             _host.NextCommand = DriverFunction.READY_FOR_TASLIST;
             Assert.Equal("READY_FOR_TASLIST", Call("GET", "Ping").Next);
@@ -221,6 +213,8 @@ namespace Obvorix.Tests.Drivers
 
             Assert.Equal("Paused", Post("Pause").Next);
             Assert.Equal("READY_FOR_TASLIST", Post("Resume").Next);
+            Assert.Equal("Close", Post("HealthCheck", new { IsRunnable = true }).Next);
+            Assert.True(_host.IsHealthCheckCompleted && _host.IsRunnable);
         }
     }
 }
