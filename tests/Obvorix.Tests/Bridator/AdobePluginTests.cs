@@ -114,7 +114,8 @@ namespace Obvorix.Tests.Bridator
             File.WriteAllText(Path.Combine(work, "same.psd"), "pristine");
             Environment.SetEnvironmentVariable("public", _adobe.PublicFolder);
             string backups = Path.Combine(_adobe.PublicFolder, "BRIDATOR", ".backup");
-            Func<string, string> zip = result => Directory.Exists(Path.Combine(backups, result)) ? Directory.GetFiles(Path.Combine(backups, result), "*.zip").FirstOrDefault() : null;
+            // A backup is complete once its manifest (written after the file's zip) is there.
+            Func<string, string> zip = result => File.Exists(Path.Combine(backups, result, ".bak-info.itsdata")) ? Directory.GetFiles(Path.Combine(backups, result), "*.zip").FirstOrDefault() : null;
 
             // An unchanged file is not kept; a changed one is, in a password zip.
             _adobe.Send("SHABAK::R1::" + pristine + "::" + work + "/same.psd::" + work + "/");
