@@ -222,7 +222,7 @@ namespace Obvorix.Driver.BusinessLogic
             try
             {
                 var healthCheckResponse = _driver.HealthCheck();
-                consoleRequest.ResultObj = new { status = healthCheckResponse ? "Ok" : "Failed Health Check", healthy = healthCheckResponse};
+                consoleRequest.ResultObj = new { status = healthCheckResponse ? "Ok" : "Failed Health Check", IsRunnable = healthCheckResponse};
                 consoleRequest.CompletedSuccessfully = true;
             }
             catch (Exception e)
