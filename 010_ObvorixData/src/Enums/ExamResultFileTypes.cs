@@ -6,6 +6,8 @@ namespace Obvorix.Data.Enums
         Artifact,
         Zip,
         Log,
-        ExamLog
+        ExamLog,
+        ExamResult = Result,
+        ExamArtifact = Artifact
     }
 }
