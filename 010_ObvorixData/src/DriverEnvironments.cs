@@ -4,6 +4,7 @@ namespace Obvorix.Data
     {
         TestCenterDesktop,
         WebServer,
-        TerminalServices
+        TerminalServices,
+        Production = TestCenterDesktop
     }
 }

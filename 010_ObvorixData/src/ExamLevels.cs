@@ -14,6 +14,8 @@ namespace Obvorix.Data
         Practice = 4,
         Certify = 2,
         Config = 5,
-        ExamPreview = 6
+        ExamPreview = 6,
+        StudentLevel = Certify,
+        ConfigurationTest = Config
     }
 }

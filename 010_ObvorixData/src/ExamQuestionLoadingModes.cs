@@ -6,6 +6,9 @@ namespace Obvorix.Data
     {
         Random,
 
-        Sequential
+        Sequential,
+
+        RandomQuestionLoading = Random,
+        SequentialQuestionLoading = Sequential
     }
 }

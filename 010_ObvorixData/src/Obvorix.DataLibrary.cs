@@ -27,7 +27,7 @@ namespace Obvorix.Data
     {
         public new ResultSource Source { get; set; }
         public new StatusInfo StatusInfo { get; set; }
-        public new object Data { get; set; }
+        public new dynamic Data { get; set; }
     }
 
     /// <summary>

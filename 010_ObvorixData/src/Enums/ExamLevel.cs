@@ -7,6 +7,7 @@ namespace Obvorix.Data.Enums
         /// to each other by number.
         /// </summary>
         PracticeAssessment = 1,
-        Certify = 2
+        Certify = 2,
+        Testing = Certify
     }
 }

@@ -4,6 +4,7 @@ namespace Obvorix.Data.Enums
     {
         StandAlone,
         Host,
-        Client
+        Client,
+        Master = Host
     }
 }

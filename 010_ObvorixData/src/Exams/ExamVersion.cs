@@ -85,6 +85,10 @@ namespace Obvorix.Data.Exams
         [Description("ExamEngineFileName")]
         public string ExamEngineFileName { get; set; }
 
+        /// <summary>The engine file that runs this version's exam.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string TestEngineDLL => ExamEngineFileName;
+
         [Description("ExamEngineFilePath")]
         public string ExamEngineFilePath { get; set; }
 

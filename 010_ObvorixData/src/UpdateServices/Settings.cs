@@ -8,6 +8,7 @@ namespace Obvorix.Data.UpdateServices
         public LANConfig LanConfig { get; set; }
         public Scheduling SchedulingConfig { get; set; }
         public bool IsFirstTimeSync { get; set; }
+        public Offline OfflineCfg { get; set; }
         public bool QAUpdate { get; set; } = true;
 
         /// <summary>
