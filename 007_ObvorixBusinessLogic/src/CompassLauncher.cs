@@ -79,7 +79,7 @@ namespace Obvorix.BusinessLogic
             var lang = ((Data.Enums.Languages)TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.GetLanguage()).ToString();
             // The language comes from this machine's configuration, so the exam list, and the Word
             // 2016 entry picked from it, depends on the workstation's language setting.
-            APIResult result = ConsoleAPI.GetExamsForTestCenter(testcenterID: "90012606", language: lang, examLevel: 7);
+            APIResult result = ConsoleAPI.GetExamsForTestCenter("90012606", lang, 7);
             var examList = (List<ExamVersion>)JsonConvert.DeserializeObject<List<ExamVersion>>(result.Data.ExamVersions.ToString());
             if (examList == null) throw new Exception("Unable to retrieve ExamVersion information from Obvorix Portal at this time.");
             // Picks the first version whose description contains both "Word" and "2016" and whose

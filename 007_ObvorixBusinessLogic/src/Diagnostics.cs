@@ -7,7 +7,6 @@ namespace Obvorix.BusinessLogic
     using Data;
     using Newtonsoft.Json;
     using Data.Exams;
-    using ExamDelivery;
     using Version = System.Version;
 
     /// <summary>

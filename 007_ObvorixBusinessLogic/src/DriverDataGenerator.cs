@@ -7,6 +7,7 @@ namespace Obvorix.BusinessLogic
     using Obvorix.Common;
     using Obvorix.Data;
     using Obvorix.Data.CandidateExam;
+    using Obvorix.Data.Enums;
     using Obvorix.Data.Exams;
     using Obvorix.Drivers;
     using log4net;
@@ -64,7 +65,7 @@ namespace Obvorix.BusinessLogic
             // SetQaSettings reads ExamID and ExternalProgramID, which SetWtdSettings may change.
             SetSurvey(startData, examRegistration.ExamVersion[0]);
 
-            if (examRegistration.ExamVersion[0].ExamEngineID == Engine.WTD)
+            if (examRegistration.ExamVersion[0].ExamEngineID == ExamEngineType.WTD)
             {
                 SetWtdSettings(startData, examForm, examRegistration.ExamVersion[0], examRegistration.CandidateExam[0].ITDProgramID.GetValueOrDefault());
             }
@@ -237,8 +238,8 @@ namespace Obvorix.BusinessLogic
         private bool IsQaEnabled()
         {
             // QA is allowed on non-Pathways servers for everyone; on Pathways, only for a user who
-            // has both the Pathways presidents administrator permission and the proctor role.
-            return TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.SystemConfiguration.ObvorixServerType != ObvorixServerTypes.Pathways || (!(_user is null) && _user.IsInRole(PermissionFlags.Pathways_Presidents_Administrator) && _user.IsInRole(RoleType.Proctor));
+            // has both the QA role and the proctor role.
+            return TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.SystemConfiguration.ObvorixServerType != (int)ObvorixTestCenterFrameworkDefines.ObvorixServerTypes.Pathways || (!(_user is null) && _user.IsInRole((int)ObvorixRoles.QA) && _user.IsInRole((int)ObvorixRoles.Proctor));
         }
 
         private void SetQaSettings(DriverExamData driverData, ExamVersion examVersion)

@@ -245,7 +245,7 @@ namespace Obvorix.BusinessLogic
                     {
                         // The command must be set before SaveStartDriver so that the started
                         // driver's first command is GetExamsAvailable.
-                        m.NextCommand = DriverFunction.GetExamsAvailable;  //The next command is GetExams
+                        m.NextCommand = DriverFunction.AreExamsAvailable;  //The next command is GetExams
 
                         ApiServerHost.SaveStartDriver(m);
                     }
@@ -286,8 +286,8 @@ namespace Obvorix.BusinessLogic
                     //Find the host driver for this exam engine and bridator file path.
                     var hostDriver = GetHostDriver(t.ExamEngineID, t.ExamEngineFilePath);
 
-                    //If the driver was found and has no exams yet, add this exam to bridator list.
-                    if (hostDriver != null && hostDriver.ExamsAvailable.Exams?.Count == 0)
+                    //If the driver was found, add this exam to bridator list.
+                    if (hostDriver != null)
                     {
                         AddToDriverExamsAvailableList(hostDriver, t.ExamFileRunFrom);
                     }

@@ -1,7 +1,6 @@
 using Obvorix.Common;
 using Obvorix.Data.Enums;
 using Obvorix.Drivers;
-using Obvorix.ExamDelivery;
 using log4net;
 
 namespace Obvorix.BusinessLogic
@@ -63,7 +62,7 @@ namespace Obvorix.BusinessLogic
         public static void StartExam(HostDriver host)
         {
             // No RunProcess or exam check here: the start is queued for any host given.
-            host.NextCommand = DriverFunction.StartAnExam;
+            host.NextCommand = DriverFunction.StartExam;
             ApiServerHost.SaveStartDriver(host, host.NextCommand);
         }
     }

@@ -1,4 +1,3 @@
-using Obvorix.BusinessLogic.Core.Utility;
 using Obvorix.Data;
 using Newtonsoft.Json;
 
@@ -18,6 +17,11 @@ namespace Obvorix.BusinessLogic
         /// Filled from the launch exam response and read by the Test Center on the client machine.
         /// </summary>
         public string ResultUrl { get; set; }
+
+        /// <summary>
+        /// The page to show once the exam has ended.
+        /// </summary>
+        public string LaunchUrl { get; set; }
 
         public string UseExamHubInd { get; set; }
 

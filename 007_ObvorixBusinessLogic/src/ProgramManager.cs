@@ -5,6 +5,7 @@ namespace Obvorix.BusinessLogic
     using System.Collections.Generic;
     using System.Linq;
     using Obvorix.Common;
+    using Obvorix.Common.Web.Services;
     using Obvorix.Data;
     using Obvorix.Data.Enums;
     using Obvorix.Data.Exams;
@@ -639,6 +640,20 @@ namespace Obvorix.BusinessLogic
                     default:
                         break;
                 }
+            }
+        }
+
+        /// <summary>
+        /// Brings the packages of the centre's exam versions up to date through the update service;
+        /// once that is under way the migration counts as complete.
+        /// </summary>
+        public void UpdateConsole()
+        {
+            var packages = ExamVersions.Select(examVersion => examVersion.PackageID).Where(id => !string.IsNullOrEmpty(id)).Distinct().ToList();
+            Log.Info($"Updating the {packages.Count} exam packages of this center");
+            if (UpdateServicesAPI.GetSpecificUpdates(packages) != null)
+            {
+                TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.MigrateComplete = true;
             }
         }
 

@@ -36,12 +36,14 @@ namespace Obvorix.BusinessLogic
         Paused                      = 105,
 
         Complete                    = 106,
+        AllClientUploadsComplete    = Complete,
         UploadError                 = 107,
 
         Result_Received             = 108,
         Awaiting_Platform           = 109,
 
         FatalError                  = 400,
+        FatalErrorNotified          = FatalError,
 
         UnknownError                = 500,
     }
@@ -94,7 +96,7 @@ namespace Obvorix.BusinessLogic
         }
         private object DisconnectSignalR(dynamic parameters)
         {
-            hub.Stop();
+            TELBEZOApplicationSettings.Instance.SignalRClient.hub.Stop();
             return ("Disconnected");
         }
 
@@ -682,11 +684,11 @@ namespace Obvorix.BusinessLogic
         private void SendDriverCommand(string command, int time = 0)
         {
             RestClient client = new RestClient(TELBEZOApplicationSettings.Instance.SignalRClient.JanusBaseURL);
-            var request = new RestRequest(TELBEZOApplicationSettings.Instance.SignalRClient.DriverURL + "/" + command + "Exam", Method.POST);
+            var request = new RestRequest(TELBEZOApplicationSettings.Instance.SignalRClient.DriverURL + command + "Exam", Method.POST);
             request.RequestFormat = DataFormat.Json;
             if (command.ToUpper().Equals("RESUME"))
             {
-                request.AddBody(new { Seconds = time });
+                request.AddBody(new { ResultObj = new { TimeinSeconds = time } });
             }
             else
             {

@@ -12,8 +12,8 @@ using Obvorix.Common.Web.Services;
 using Common.Web.Services;
 using System.Diagnostics;
 using Microsoft.AspNet.SignalR.Client;
-using DriverDiagnostics;
 using RestSharp;
+using Newtonsoft.Json;
 
 namespace Obvorix.BusinessLogic
 {
@@ -212,6 +212,26 @@ namespace Obvorix.BusinessLogic
 
         public Obvorix.Data.ShowDialog ShowErrorDialog { get; set; }
 
+        /// <summary>
+        /// The user signed in to the console; null when nobody is.
+        /// </summary>
+        public User AuthenticatedUser
+        {
+            get => _AuthenticatedUser;
+            set => _AuthenticatedUser = value;
+        }
+
+        /// <summary>
+        /// The candidate exam being set up or delivered.
+        /// </summary>
+        public Obvorix.Data.CandidateExam.CandidateExam CandidateExamData
+        {
+            get => _CandidateExamData;
+            set => _CandidateExamData = value;
+        }
+
+        public WindowConfigurationSettings CurrentWindowConfigurationSettings { get; set; } = new WindowConfigurationSettings();
+
         public string GeneratePortalErrorUrl(string url)
         {
             string path;
@@ -300,7 +320,7 @@ namespace Obvorix.BusinessLogic
                         // The optional update file sits in the data directory named by the loaded
                         // configuration; if it is missing or unreadable, the catch below handles
                         // it.
-                        using (MemoryStream ms = IonicZipUtilities.ReadFileFromZip(InputOutputOperations.CombinePaths(_ConfigurationManager.SystemConfiguration.TELBEZODataDirectory, "TELBEZOConfigUpdate.enc"), (string)null, _TELBEZOConfigurationKey.ConvertToUnsecureString()))
+                        using (MemoryStream ms = IonicZipUtilities.ReadFileFromZip(InputOutputOperations.CombinePaths(configuration.SystemConfiguration.TELBEZODataDirectory, "TELBEZOConfigUpdate.enc"), (string)null, _TELBEZOConfigurationKey.ConvertToUnsecureString()))
                         {
                             var configurationUpdate = _ConfigurationManager.Deserialize(ms);
                             // Upgrade only when the current version is empty or lower than the
@@ -423,6 +443,48 @@ namespace Obvorix.BusinessLogic
         }
 
         public bool IsCompassCloudExamLaunch { get; set; }
+
+        /// <summary>
+        /// Offline mode: results wait in the upload folder until the local update service sends them,
+        /// so the folder must exist before anything is written or counted there.
+        /// </summary>
+        public static void InitOffline()
+        {
+            Log.Info("Initializing offline mode");
+            Directory.CreateDirectory(Instance.TELBEZOExamResultUploadDirectory);
+        }
+
+        /// <summary>
+        /// Takes the offline settings from the given file (if any) to the update service, then waits
+        /// up to ten minutes until the service no longer reports its first sync, and records that.
+        /// </summary>
+        public static void WaitForFirstTimeSync(bool apiConfigured, string offlineConfigFileName)
+        {
+            var config = Instance.TELBEZOConfigurationManager;
+            if (!string.IsNullOrEmpty(offlineConfigFileName))
+            {
+                config.OfflineConfiguration = JsonConvert.DeserializeObject<Offline>(File.ReadAllText(offlineConfigFileName));
+                config.OfflineEnabled = true;
+                SettingsLogic.SendSettingsToUpdateService();
+            }
+            if (!apiConfigured || config.OfflineConfiguration.IsFirstTimeSyncCompleted)
+            {
+                return;
+            }
+            Log.Info("Waiting for the first offline sync");
+            for (var waited = 0; waited < 600; waited++)
+            {
+                var json = UpdateServicesAPI.GetIt("Settings");
+                if (json != null && !JsonConvert.DeserializeObject<Obvorix.Data.UpdateServices.Settings>(json).IsFirstTimeSync)
+                {
+                    config.OfflineConfiguration.IsFirstTimeSyncCompleted = true;
+                    Instance.SaveConfigurationSettings();
+                    return;
+                }
+                System.Threading.Thread.Sleep(1000);
+            }
+            Log.Warn("The first offline sync did not finish in time");
+        }
 
         #endregion
 
