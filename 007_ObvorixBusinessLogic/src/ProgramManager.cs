@@ -31,8 +31,8 @@ namespace Obvorix.BusinessLogic
         /// <summary>
         /// The data and cached data singleton for this class.
         /// </summary>
-        public static ProgramManager Instance { get; private set; } = new ProgramManager();
         private static readonly ILog Log = LogManager.GetLogger(typeof(ProgramManager));
+        public static ProgramManager Instance { get; private set; } = new ProgramManager();
         /// <summary>
         /// Constructor.
         /// Each method must be called in the order they appear. Failure to do so will result in possible null reference exceptions.

@@ -14,6 +14,7 @@ namespace Obvorix.Tests.Common
     /// Runs the portal gateway against a listener on the loopback address that records one request
     /// and answers with an APIResult.
     /// </summary>
+    [Collection("ConsoleAPI")]
     public class GatewayTests
     {
         private class Recorded
