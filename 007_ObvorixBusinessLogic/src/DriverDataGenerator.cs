@@ -65,7 +65,7 @@ namespace Obvorix.BusinessLogic
             // SetQaSettings reads ExamID and ExternalProgramID, which SetWtdSettings may change.
             SetSurvey(startData, examRegistration.ExamVersion[0]);
 
-            if (examRegistration.ExamVersion[0].ExamEngineID == ExamEngineType.WTD)
+            if (examRegistration.ExamVersion[0].ExamEngineID == Obvorix.Data.Enums.ExamEngineType.WTD)
             {
                 SetWtdSettings(startData, examForm, examRegistration.ExamVersion[0], examRegistration.CandidateExam[0].ITDProgramID.GetValueOrDefault());
             }
