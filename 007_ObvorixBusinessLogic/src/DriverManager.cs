@@ -245,7 +245,7 @@ namespace Obvorix.BusinessLogic
                     {
                         // The command must be set before SaveStartDriver so that the started
                         // driver's first command is GetExamsAvailable.
-                        m.NextCommand = DriverFunction.AreExamsAvailable;  //The next command is GetExams
+                        m.NextCommand = DriverFunction.GetExamsAvailable;  //The next command is GetExams
 
                         ApiServerHost.SaveStartDriver(m);
                     }

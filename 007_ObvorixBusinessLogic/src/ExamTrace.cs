@@ -62,7 +62,7 @@ namespace Obvorix.BusinessLogic
         public static void StartExam(HostDriver host)
         {
             // No RunProcess or exam check here: the start is queued for any host given.
-            host.NextCommand = DriverFunction.StartExam;
+            host.NextCommand = DriverFunction.StartAnExam;
             ApiServerHost.SaveStartDriver(host, host.NextCommand);
         }
     }

@@ -16,6 +16,10 @@ namespace Obvorix.Data
         Config = 5,
         ExamPreview = 6,
         StudentLevel = Certify,
-        ConfigurationTest = Config
+        ConfigurationTest = Config,
+        /// <summary>
+        /// Computer fluency: its XP results keep the rows that were not viewed.
+        /// </summary>
+        CF = 7
     }
 }

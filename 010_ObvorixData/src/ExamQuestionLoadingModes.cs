@@ -9,6 +9,7 @@ namespace Obvorix.Data
         Sequential,
 
         RandomQuestionLoading = Random,
-        SequentialQuestionLoading = Sequential
+        SequentialQuestionLoading = Sequential,
+        Seqential = Sequential
     }
 }
