@@ -231,5 +231,66 @@ namespace Obvorix.Tests.BusinessLogic
                 DriverManager.Instance.Drivers.Remove(host);
             }
         }
+    
+        [Fact]
+        public void ExamManagerRunsTheExamInItsDriverAndUploadsTheResult()
+        {
+            var console = NewTempDir();
+            var driverFile = Path.Combine(console, "Drivers", "Quiz", "quiz-driver");
+            Directory.CreateDirectory(Path.GetDirectoryName(driverFile));
+            File.WriteAllText(driverFile, "#!/bin/sh\nexec sleep 60\n");
+            System.Diagnostics.Process.Start("chmod", $"+x \"{driverFile}\"").WaitForExit();
+            var registration = new Obvorix.Data.CandidateExam.CompassRegistration
+            {
+                CandidateExam = new List<Obvorix.Data.CandidateExam.CompassCandidateExam> { new Obvorix.Data.CandidateExam.CompassCandidateExam { CandidateExamID = 7001, CandidateID = 2001, TestingCenterID = 90012606, ExamFormID = 51 } },
+                ExamVersion = new List<Obvorix.Data.Exams.ExamVersion> { new Obvorix.Data.Exams.ExamVersion { ExamVersionID = 5001, ProgramID = 1, ExamEngineID = 7, ExamForms = new List<ExamForm> { new ExamForm { ExamFormID = 51, ExamFormFileName = "word.json" } } } }
+            };
+            using (new ConsoleAt(console))
+            using (var portal = new Portal("{\"StatusInfo\":{\"ErrorCode\":0},\"Data\":{\"ExamResponse\":{\"EncResultID\":\"R7001\",\"PassFail\":\"PASS\"}}}"))
+            {
+                TELBEZOApplicationSettings.Instance.InitializeTELBEZOApplicationSettings(console);
+                TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.CurrentTestCenter = new TELBEZORole { CustomerID = "90012606", CustomerName = "Loopback" };
+                ConsoleAPI.Server = portal.Server;
+                ConsoleAPI.Authorization = new ServiceAuthorization { UserName = "console", Password = "pw" };
+                var host = DriverManager.Instance.AddDriver(7, "Drivers\\Quiz", "quiz-driver", "Exams\\Quiz");
+                ServerHost.Instance.Start();
+                try
+                {
+                    var launch = Task.Run(() => TELBEZOExamManager.Instance.LaunchExam(registration, host, true, null));
+                    Func<string, object, (string Next, string Body)> post = (route, result) =>
+                    {
+                        using (var web = new WebClient())
+                        {
+                            var body = web.UploadString(new Uri(ServerHost.ConsoleUri, "v1/Driver/quiz-driver/" + route), JsonConvert.SerializeObject(new { ResultObj = result, CompletedSuccessfully = true }));
+                            return (web.ResponseHeaders["NextDriverFunction"], body);
+                        }
+                    };
+                    while (host.DriverProcess == null && !launch.IsCompleted)
+                    {
+                        System.Threading.Thread.Sleep(50);
+                    }
+
+                    var init = post("Init", null);
+                    Assert.Equal("StartExam", init.Next);
+                    Assert.Contains("\"CandidateExamID\":7001", init.Body);
+                    post("CurrentExam/Results", new { TimeInvolved = 1200, NumTestStarts = 1 });
+                    post("CurrentExam/ActivityLog", "activity");
+                    host.DriverProcess.Kill();
+
+                    var response = launch.Result;
+                    Assert.Equal(portal.Server + "/Candidate/ScoreReport.aspx?ResultID=R7001", response.ResultUrl);
+                    var upload = portal.Requests.Single(r => r.StartsWith("/services/console/UploadExam "));
+                    Assert.Contains("\\\"CandidateExamID\\\":7001", upload);
+                    Assert.Contains("\\\"TimeInvolved\\\":1200", upload);
+                    Assert.Contains("\\\"EnrollInCompetition\\\":true", upload);
+                    Assert.Contains(portal.Requests, r => r.StartsWith("/services/console/UploadFile ") && r.Contains("7001ActivityLog.log"));
+                }
+                finally
+                {
+                    ServerHost.Instance.Dispose();
+                    DriverManager.Instance.Drivers.Remove(host);
+                }
+            }
+        }
     }
 }
