@@ -15,6 +15,8 @@ namespace Obvorix.Data
         Certify = 2,
         Config = 5,
         ExamPreview = 6,
+        StudentLevel = Certify,
+        ConfigurationTest = Config,
         /// <summary>
         /// Computer fluency: its XP results keep the rows that were not viewed.
         /// </summary>

@@ -7,6 +7,9 @@ namespace Obvorix.Data
         Random,
 
         Sequential,
+
+        RandomQuestionLoading = Random,
+        SequentialQuestionLoading = Sequential,
         Seqential = Sequential
     }
 }
