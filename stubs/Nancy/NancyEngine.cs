@@ -161,7 +161,10 @@ namespace Nancy
             var bestScore = -1;
             foreach (var entry in _routes.Where(r => r.Route.Method == context.Request.Method))
             {
-                var score = entry.Route.Segments.Sum(Weight);
+                // An optional segment that the path leaves out counts nothing (a pattern longer than
+                // the path matches only by leaving optional ones out; {*} takes at least one), so a
+                // program's own "v1/x" route ties with a library's "{ver?}/v1/x" and then answers.
+                var score = entry.Route.Segments.Sum(Weight) - Math.Max(0, entry.Route.Segments.Length - segments.Length);
                 var match = score > bestScore ? Match(entry.Route.Segments, 0, segments, 0) : null;
                 if (match != null)
                 {
