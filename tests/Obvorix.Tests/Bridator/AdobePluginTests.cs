@@ -36,6 +36,13 @@ namespace Obvorix.Tests.Bridator
             {
                 Browser = new BrowserHelper("http://127.0.0.1:1/GetConfiguration.aspx") { PristineFilePath = PristineFolder, ProgramID = 7, LanguageCode = "en" };
                 Plugins = Browser.GetPlugins();
+                // The plug-in's Init fails while port 8433 is still held by a beldezo.exe an earlier
+                // test started; it is left out of the list then, so ask again until the port is free.
+                for (int i = 0; i < 40 && Plugins.Count == 0; i++)
+                {
+                    System.Threading.Thread.Sleep(500);
+                    Plugins = Browser.GetPlugins();
+                }
             }
             finally
             {
