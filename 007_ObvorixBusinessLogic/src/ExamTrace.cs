@@ -1,7 +1,6 @@
 using Obvorix.Common;
 using Obvorix.Data.Enums;
 using Obvorix.Drivers;
-using Obvorix.ExamDelivery;
 using log4net;
 
 namespace Obvorix.BusinessLogic

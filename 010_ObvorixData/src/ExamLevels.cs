@@ -14,6 +14,12 @@ namespace Obvorix.Data
         Practice = 4,
         Certify = 2,
         Config = 5,
-        ExamPreview = 6
+        ExamPreview = 6,
+        StudentLevel = Certify,
+        ConfigurationTest = Config,
+        /// <summary>
+        /// Computer fluency: its XP results keep the rows that were not viewed.
+        /// </summary>
+        CF = 7
     }
 }

@@ -6,6 +6,10 @@ namespace Obvorix.Data
     {
         Random,
 
-        Sequential
+        Sequential,
+
+        RandomQuestionLoading = Random,
+        SequentialQuestionLoading = Sequential,
+        Seqential = Sequential
     }
 }

@@ -110,7 +110,8 @@ namespace Obvorix.Driver.BusinessLogic
                     case DriverFunction.GetResults:         request = GetResults(driverData);        break;
                     case DriverFunction.CleanupExam:        request = CleanupExam(driverData);       break;
                     case DriverFunction.CleanupLog:         request = CleanupLog(driverData);        break;
-                    case DriverFunction.GetResultsBinFile:  request = GetResultsBinFile(driverData); break; 
+                    case DriverFunction.GetResultBinFile:   request = GetResultsBinFile(driverData); break; 
+                    case DriverFunction.Continue:           request = Continue();                    break;
                     case DriverFunction.Close:
                         try
                         {
@@ -201,6 +202,16 @@ namespace Obvorix.Driver.BusinessLogic
         }
 
         /// <summary>
+        /// Asks the console for its next command, with no result to report.
+        /// </summary>
+        private WebRequest Continue()
+        {
+            WebRequest request = CreateRequest("");
+            SetPostData(request, new DriverRequest { CompletedSuccessfully = true });
+            return request;
+        }
+
+        /// <summary>
         /// Health check for driver/binary.
         /// </summary>
         private WebRequest HealthCheck()
@@ -211,7 +222,7 @@ namespace Obvorix.Driver.BusinessLogic
             try
             {
                 var healthCheckResponse = _driver.HealthCheck();
-                consoleRequest.ResultObj = new { status = healthCheckResponse ? "Ok" : "Failed Health Check", healthy = healthCheckResponse};
+                consoleRequest.ResultObj = new { status = healthCheckResponse ? "Ok" : "Failed Health Check", IsRunnable = healthCheckResponse};
                 consoleRequest.CompletedSuccessfully = true;
             }
             catch (Exception e)

@@ -5,6 +5,9 @@ namespace Obvorix.Data.Enums
         Result,
         Artifact,
         Zip,
-        Log
+        Log,
+        ExamLog,
+        ExamResult = Result,
+        ExamArtifact = Artifact
     }
 }

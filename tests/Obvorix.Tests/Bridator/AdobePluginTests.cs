@@ -36,6 +36,13 @@ namespace Obvorix.Tests.Bridator
             {
                 Browser = new BrowserHelper("http://127.0.0.1:1/GetConfiguration.aspx") { PristineFilePath = PristineFolder, ProgramID = 7, LanguageCode = "en" };
                 Plugins = Browser.GetPlugins();
+                // The plug-in's Init fails while port 8433 is still held by a beldezo.exe an earlier
+                // test started; it is left out of the list then, so ask again until the port is free.
+                for (int i = 0; i < 40 && Plugins.Count == 0; i++)
+                {
+                    System.Threading.Thread.Sleep(500);
+                    Plugins = Browser.GetPlugins();
+                }
             }
             finally
             {
@@ -114,7 +121,8 @@ namespace Obvorix.Tests.Bridator
             File.WriteAllText(Path.Combine(work, "same.psd"), "pristine");
             Environment.SetEnvironmentVariable("public", _adobe.PublicFolder);
             string backups = Path.Combine(_adobe.PublicFolder, "BRIDATOR", ".backup");
-            Func<string, string> zip = result => Directory.Exists(Path.Combine(backups, result)) ? Directory.GetFiles(Path.Combine(backups, result), "*.zip").FirstOrDefault() : null;
+            // A backup is complete once its manifest (written after the file's zip) is there.
+            Func<string, string> zip = result => File.Exists(Path.Combine(backups, result, ".bak-info.itsdata")) ? Directory.GetFiles(Path.Combine(backups, result), "*.zip").FirstOrDefault() : null;
 
             // An unchanged file is not kept; a changed one is, in a password zip.
             _adobe.Send("SHABAK::R1::" + pristine + "::" + work + "/same.psd::" + work + "/");
