@@ -176,6 +176,7 @@ namespace Stubs.Servers
                 ["ClassroomID"] = c.Int("ClassroomID") > 0 ? (JToken)c.Int("ClassroomID") : null, ["Station"] = c.Arg("Station"),
                 ["ProctorID"] = (long)proctor["User"]["UserInfo"][0]["CandidateID"], ["DeliveryMethodID"] = c.Int("DeliveryMethod"),
                 ["LaunchModeID"] = c.Int("LaunchMode"), ["LanguageCode"] = c.Arg("LanguageCode"),
+                ["ExamFormID"] = Exam(examVersionId)["ExamFormID"], ["ExamFormDesc"] = Exam(examVersionId)["ExamFormDesc"],
                 ["DateStarted"] = now, ["DateLastStarted"] = now, ["TimesStarted"] = 1, ["DateCompleted"] = null
             };
             Program.Add("candidateExams", exam);

@@ -5,6 +5,9 @@ namespace Obvorix.Data.Enums
         StandAlone,
         Host,
         Client,
-        Master = Host
+        Master = Host,
+        SERVER = Host,
+        CLIENT = Client,
+        None = StandAlone
     }
 }

@@ -97,7 +97,7 @@ namespace Obvorix.Tests.BusinessLogic
         /// <summary>
         /// Points the console's install location (HKLM) at the folder until disposed.
         /// </summary>
-        private sealed class ConsoleAt : IDisposable
+        internal sealed class ConsoleAt : IDisposable
         {
             private readonly RegistryKey _key = Registry.LocalMachine.CreateSubKey(RegistryUtilities.ConsoleUninstallKey);
             private readonly object _old;

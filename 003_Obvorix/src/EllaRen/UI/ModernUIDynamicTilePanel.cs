@@ -8,9 +8,11 @@ namespace EllaRen.UI
 {
     /// <summary>
     /// Lays ModernUITiles out in MainPanel, NumberColumns to a row (with DetermineBestSize, no more
-    /// columns than tiles), PaddingSize around each. Only tiles whose TileVisible is set are shown; the
-    /// layout is made again on load, after the owner has set its tiles up. With HandleClickEvents a
-    /// tile's click is raised as ModernUIDynamicTilePanelEvent with the tile.
+    /// columns than tiles), PaddingSize around each. A tile joins the layout when it is added (so the
+    /// owner's localization reaches it); owners set TileVisible after adding, so the layout is made
+    /// again from the message loop, once the panel has a window, with only the tiles whose
+    /// TileVisible is set. With HandleClickEvents a tile's click is raised as
+    /// ModernUIDynamicTilePanelEvent with the tile.
     /// </summary>
     public class ModernUIDynamicTilePanel : UserControl
     {
@@ -35,6 +37,7 @@ namespace EllaRen.UI
         public event ModernUIDynamicTilePanelDelegate ModernUIDynamicTilePanelEvent;
 
         private readonly List<ModernUITile> _tiles = new List<ModernUITile>();
+        private bool _layoutPending;
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public TableLayoutPanel MainPanel { get; } = new TableLayoutPanel();
@@ -60,7 +63,8 @@ namespace EllaRen.UI
                 tile.ModernUITileEvent += (type, obj) => ModernUIDynamicTilePanelEvent?.Invoke(ModernUIDynamicTilePanelEventType.TileClicked, tile);
             }
             _tiles.Add(tile);
-            LayoutTiles();
+            LayoutTiles(_tiles);
+            RequestLayout();
         }
 
         /// <summary>
@@ -78,12 +82,24 @@ namespace EllaRen.UI
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            LayoutTiles();
+            RequestLayout();
         }
 
-        private void LayoutTiles()
+        private void RequestLayout()
         {
-            List<ModernUITile> shown = _tiles.Where(tile => tile.TileVisible).ToList();
+            if (IsHandleCreated && !_layoutPending)
+            {
+                _layoutPending = true;
+                BeginInvoke((Action)(() =>
+                {
+                    _layoutPending = false;
+                    LayoutTiles(_tiles.Where(tile => tile.TileVisible).ToList());
+                }));
+            }
+        }
+
+        private void LayoutTiles(List<ModernUITile> shown)
+        {
             int columns = Math.Max(1, DetermineBestSize ? Math.Min(NumberColumns, shown.Count) : NumberColumns);
 
             MainPanel.SuspendLayout();

@@ -575,6 +575,8 @@ namespace EllaRen.UI
 				//Horizontal Layout:
 				if (c_TilePic.Image == null)
 				{
+					// Hidden, the picture still holds its cell in Mono's table layout, which is the label's.
+					c_MainLayoutPnl.Controls.Remove(c_TilePic);
 					c_MainLayoutPnl.ColumnCount = 1;
 					c_MainLayoutPnl.ColumnStyles.Add(
 						new ColumnStyle(SizeType.Absolute, TileSize.Width));

@@ -480,6 +480,8 @@ namespace EllaRen.UI
             if (ContentPanel != null)
             {
                 c_UsageLbl.Visible = false;
+                // Hidden, it still holds row 3 in Mono's table layout, which would push the content panel out.
+                this.c_MainPnl.Controls.Remove(c_UsageLbl);
 
                 // Adding the panel here moves it out of bridator old parent. Row 3 is the 647-pixel
                 // content row: 5 + 67 + 1 + 647 + 48 = 768, the main panel's fixed height.

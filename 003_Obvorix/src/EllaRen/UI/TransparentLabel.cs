@@ -6,7 +6,8 @@ namespace EllaRen.UI
 {
     /// <summary>
     /// A read-only, borderless RichTextBox used as a label. A RichTextBox can't be transparent, so
-    /// SetColors gives it the background of the first ancestor that has one and keeps its text colour.
+    /// unless it is given a background of its own it takes the background of the first ancestor that
+    /// has one (again on SetColors, which also keeps its text colour).
     /// With AutoSize it takes the size of its text (wrapped at MaximumSize.Width). As a link it shows
     /// the hand cursor, and with ShowMouseFocus it is underlined while the mouse is over it.
     /// </summary>
@@ -15,6 +16,12 @@ namespace EllaRen.UI
         public bool IsLink { get; set; }
 
         public bool ShowMouseFocus { get; set; }
+
+        /// <summary>
+        /// The background last taken from an ancestor; any other colour but the system's defaults is
+        /// the label's own.
+        /// </summary>
+        private Color _takenBackColor = Color.Empty;
 
         /// <summary>
         /// The text colour SetColors kept.
@@ -31,15 +38,36 @@ namespace EllaRen.UI
 
         public virtual void SetColors()
         {
+            TakeParentBackColor();
+            KeptForeColor = ForeColor;
+        }
+
+        protected override void OnParentBackColorChanged(EventArgs e)
+        {
+            base.OnParentBackColorChanged(e);
+            TakeParentBackColor();
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            TakeParentBackColor();
+        }
+
+        private void TakeParentBackColor()
+        {
+            if (BackColor != _takenBackColor && BackColor != SystemColors.Control && BackColor != SystemColors.Window)
+            {
+                return;
+            }
             for (Control parent = Parent; parent != null; parent = parent.Parent)
             {
                 if (parent.BackColor != Color.Transparent)
                 {
-                    BackColor = parent.BackColor;
+                    BackColor = _takenBackColor = parent.BackColor;
                     break;
                 }
             }
-            KeptForeColor = ForeColor;
         }
 
         public override Size GetPreferredSize(Size proposedSize)

@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using EllaRen.UI;
+using Newtonsoft.Json.Linq;
+using Obvorix.BusinessLogic;
+using Obvorix.Common;
+using Obvorix.Data.Enums;
+using Obvorix.Data.ExamResults;
+using Obvorix.UI.Controls.PathwayControls;
+using Xunit;
+using static Obvorix.Tests.UI.UiTest;
+
+namespace Obvorix.Tests.UI
+{
+    /// <summary>
+    /// The pathway wizard for a candidate at the loopback test centre, against the portal stand-in,
+    /// with the test playing the exam driver.
+    /// </summary>
+    public class PathwayTests
+    {
+        private static void ClickTile(Control page, string tag) =>
+            Click(page.Controls.Find("c_MainPnl", true).SelectMany(panel => panel.Controls.OfType<ModernUITile>()).Single(tile => Equals(tile.Tag, tag)));
+
+        [Fact]
+        public void WizardWalksFromActivityToResultAndConfirmValidatesThroughThePortal()
+        {
+            using (var console = new ConsoleLayout())
+            using (var driver = new DriverPlayer())
+            using (var servers = new ServersProcess(data => data["vouchers"] = JArray.Parse("[{\"VoucherID\":11,\"VoucherString\":\"ABCD-1234-EFGH-5678\",\"ExamVersionID\":5001}]")))
+            using (var answerer = new MessageBoxAnswerer())
+            {
+                var settings = Settings(servers);
+                settings.AuthenticatedUser = SignIn("candidate", "Candidate#1");
+                ProgramManager.Instance.UpdateProgramFromManifest(true);
+                driver.Results = new { TimeInvolved = 1200, Items = new[] { new { ItemID = "1", ScoringPoints = new[] { new { SkillGroupNum = 1, RawScore = 1.0, Weight = 1 } } } } };
+
+                var wizard = new PathwayWizardFrm();
+                Control Page() => Field<Control>(wizard, "c_TilePnl").Controls[0];
+                // Under Mono the shell's Load handler throws at the update-service icon
+                // (ServiceController); the console reports it through its ThreadException handler.
+                // The wizard goes on in OnLoad after the Load event, so the throw is kept to the handler.
+                var shellLoad = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), wizard,
+                    typeof(ModernUiFrm).GetMethod("TELBEZOFrameworkModernUIFrm_Load", BindingFlags.Instance | BindingFlags.NonPublic));
+                wizard.Load -= shellLoad;
+                wizard.Load += (sender, e) =>
+                {
+                    try
+                    {
+                        shellLoad(sender, e);
+                    }
+                    catch (NotImplementedException)
+                    {
+                    }
+                };
+                var pages = new List<string>();
+                Task<bool> launch = null;
+
+                // The dialogs that Confirm opens, answered as the proctor does.
+                var dialogs = new Timer { Interval = 100 };
+                dialogs.Tick += (sender, e) =>
+                {
+                    foreach (var payment in Application.OpenForms.OfType<ConfirmPathwayPaymentControl>().Where(form => form.Visible && form.Tag == null).ToList())
+                    {
+                        payment.Tag = "answered";
+                        Field<ComboBox>(payment, "c_PaymentMethodList").SelectedValue = 1;
+                        Field<TextBox>(payment, "c_VoucherNumber").Text = "abcd1234efgh5678";
+                        Click(Field<Control>(payment, "c_OKBtn"));
+                    }
+                    foreach (var group in Application.OpenForms.OfType<ConfirmPathwayExamGroupControl>().Where(form => form.Visible && !"answered".Equals(form.Tag)).ToList())
+                    {
+                        group.Tag = "answered";
+                        Click(Field<Control>(group, "c_OKBtn"));
+                    }
+                };
+                dialogs.Start();
+
+                var steps = new Queue<Func<bool>>(new Func<bool>[]
+                {
+                    () => { ClickTile(Page(), "General_Pathway_Certify"); return true; },
+                    () => { ClickTile(Page(), "1"); return true; },
+                    () => { ClickTile(Page(), "Office 2016"); return true; },
+                    () => { ClickTile(Page(), "5001"); return true; },
+                    () =>
+                    {
+                        var confirm = Page();
+                        if (Field<ProgressBar>(confirm, "progress").Visible)
+                        {
+                            return false;
+                        }
+                        Click(Field<Control>(confirm, "c_EditVerifyAddressPic"));
+                        Click(Field<Control>(confirm, "c_EditPaymentPic"));
+                        Click(Field<Control>(confirm, "c_EditExamGroupPic"));
+                        Field<CheckBox>(confirm, "c_ProctorVerifiedChk").Checked = true;
+                        Field<TextBox>(confirm, "c_ProctorUsername").Text = "proctor";
+                        Field<TextBox>(confirm, "c_ProctorPassword").Text = "Proctor#1";
+                        Click(Field<Control>(wizard, "c_NextImg"));
+                        return true;
+                    },
+                    () =>
+                    {
+                        // What the wizard's Next runs on its worker thread for the Launch step.
+                        var page = (LaunchPathwayControl)Page();
+                        Assert.True(page.ShouldMoveNext());
+                        launch = Task.Run(() => page.LaunchExam());
+                        return true;
+                    },
+                    () =>
+                    {
+                        if (!launch.IsCompleted)
+                        {
+                            return false;
+                        }
+                        Assert.True(launch.Result);
+                        // The portal's score for the upload, then the Result step as the wizard shows it after the exam.
+                        var launched = settings.CandidateExamData;
+                        launched.ResultID = 9001;
+                        launched.CandidateExamResult.ExamUploadResult.Data.ExamResponse = new ExamResponse
+                        {
+                            ResultID = 9001, ExamScore = 850, PassFail = "PASS",
+                            SkillGroupScores = { new SkillGroupResult { SkillGroupName = "Formatting", Percentage = "90" }, new SkillGroupResult { SkillGroupName = "Tables", Percentage = "75" } }
+                        };
+                        wizard.SetCurrentPage(PathwayWizardFrm.PathwayPages.Results);
+                        return true;
+                    }
+                });
+                var script = new Timer { Interval = 600 };
+                script.Tick += (sender, e) =>
+                {
+                    var page = Page().GetType().Name;
+                    if (pages.LastOrDefault() != page)
+                    {
+                        pages.Add(page);
+                    }
+                    if (steps.Count == 0)
+                    {
+                        script.Stop();
+                        wizard.Close();
+                    }
+                    else if (steps.Peek()())
+                    {
+                        steps.Dequeue();
+                    }
+                };
+                wizard.Shown += (sender, e) => script.Start();
+                wizard.ShowDialog();
+                dialogs.Dispose();
+
+                Assert.Equal(new[]
+                {
+                    "ActivityPathwayControl", "ProgramPathwayControl", "SuitePathwayControl", "ProductPathwayControl",
+                    "ConfirmPathwayControl", "LaunchPathwayControl", "ResultPathwayControl"
+                }, pages);
+                Assert.Empty(answerer.Messages);
+                Assert.Equal(new[] { DriverFunction.AreExamsAvailable, DriverFunction.StartExam }, driver.Runs.Distinct().ToArray());
+
+                // Confirm's choices went to the portal with the launch, and the result was uploaded.
+                var exam = settings.CandidateExamData;
+                Assert.Equal("ABCD-1234-EFGH-5678", exam.VoucherOrLicenseNumber);
+                Assert.Equal(301, exam.ExamGroup.ClassroomID);
+                Assert.Equal("proctor", exam.Proctor.UserCredentials.Username);
+                Assert.Equal("2016", exam.AppVersionSelected);
+                Assert.Equal(ResultProgress.Uploaded, exam.CandidateExamResult.ExamResultProgressType);
+                var uploaded = JObject.Parse((string)JArray.Parse(new System.Net.WebClient().DownloadString(servers.Url("portal") + "/_stub/uploads")).Last["Result"]);
+                Assert.Equal(long.Parse(exam.CandidateExamID), (long)uploaded["EssentialData"]["CandidateExamID"]);
+                Assert.Equal(1200, (int)uploaded["EssentialData"]["TimeInvolved"]);
+
+                var result = Page();
+                Assert.Equal("850", Field<Control>(result, "c_ScoreLbl").Text);
+                Assert.Equal(LocalizationManager.localStrings.General_Passed, Field<Control>(result, "c_PassLbl").Text);
+                Assert.Equal("Formatting: 90%\r\n\r\nTables: 75%\r\n\r\n", Field<TextBox>(result, "c_ScoreSummaryTxt").Text);
+                Assert.Equal(LocalizationManager.localStrings.Information_Exam_ResultsUploaded, Field<Control>(result, "c_UploadStatusLbl").Text);
+            }
+        }
+    }
+}
