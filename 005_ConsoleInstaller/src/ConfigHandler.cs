@@ -69,7 +69,7 @@ namespace ConsoleInstaller
                     else
                     {
                         configFileHandler = tempConfig;
-                        configFileHandler.SaveConfigurationSettings(targetDirectory, configFileHandler);
+                        configFileHandler.SaveConfigurationSettings(Path.Combine(targetDirectory, "Data"), configFileHandler);
                     }
                 }
                 TELBEZOApplicationSettings.Instance.InitializeTELBEZOApplicationSettings(targetDirectory, true);

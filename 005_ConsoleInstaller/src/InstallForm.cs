@@ -8,7 +8,6 @@ using Obvorix.BusinessLogic;
 using Obvorix.Common;
 using Obvorix.Data;
 using Obvorix.Data.Enums;
-using Obvorix.Data.PDS;
 using Obvorix.InstallerFramework.Common;
 using EllaRen.UI.Installer;
 
@@ -287,11 +286,11 @@ namespace ConsoleInstaller
             Languages languageCode = LocalizationManager.GetCurrentCultureLanguageCode();
             String currentLanguage = LocalizationManager.GetLanguageTextFromLanguageCode(languageCode);
 
-            // Falls back to enUSA when the current culture's language is not in the list.
+            // Falls back to ENU when the current culture's language is not in the list.
             if (!languageList.ContainsKey(currentLanguage))
             {
-                this.c_WelcomeCntrl.SelectedLanguage = Languages.enUSA.ToString();
-                SetLanguage(Languages.enUSA.ToString());
+                this.c_WelcomeCntrl.SelectedLanguage = Languages.ENU.ToString();
+                SetLanguage(Languages.ENU.ToString());
             }
             else
             {

@@ -4,6 +4,7 @@ namespace Obvorix.InstallerFramework.Common
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.IO;
+    using System.Linq;
     using Obvorix.Common;
     using Obvorix.Data;
     using log4net;
@@ -49,6 +50,25 @@ namespace Obvorix.InstallerFramework.Common
         }
 
         /// <summary>
+        /// Initializes a new instance that lists the installed files under fileListName in the
+        /// target directory, where the uninstall reads them back.
+        /// </summary>
+        public InstallHelper(string tempDirectory, string targetDirectory, string fileListName) : this(tempDirectory, targetDirectory)
+        {
+            FileListName = fileListName;
+        }
+
+        /// <summary>
+        /// The name of the file in the target directory that lists the installed files.
+        /// </summary>
+        public string FileListName { get; private set; }
+
+        /// <summary>
+        /// The full paths of the files this install placed in the target directory.
+        /// </summary>
+        public List<string> FileList { get; } = new List<string>();
+
+        /// <summary>
         /// Occurs when percent updated.
         /// </summary>
         public event EventHandler OnPercentUpdated;
@@ -73,7 +93,8 @@ namespace Obvorix.InstallerFramework.Common
         /// Performs the install with the given installer name and executes all steps.
         /// </summary>
         /// <param name="InstallerName">Name of the installer.</param>
-        public void PerformInstall(string InstallerName)
+        /// <returns>The result of the first step that failed, else of the last one.</returns>
+        public OperationResult PerformInstall(string InstallerName)
         {
             // Check whether these utilities can actually be installed. 
             OperationResult result = CheckInstallationAllowed();
@@ -91,6 +112,11 @@ namespace Obvorix.InstallerFramework.Common
                 // install without an error.
                 if (!OperationResult.IsResultNullOrFailed(result))
                 {
+                    result = WriteFileList();
+                }
+
+                if (!OperationResult.IsResultNullOrFailed(result))
+                {
                     Log.Info("Installation of files successful, beginning registry process");
 
                     result = CreateRegistryEntries();
@@ -102,7 +128,7 @@ namespace Obvorix.InstallerFramework.Common
                         // Now create shortcuts (which is an adventure onto itself).
                         try
                         {
-                            List<ShortcutHelper.ShortcutData> shortCutData = this.GetShortcutData();
+                            List<ShortcutHelper.ShortcutData> shortCutData = this.GetShortcutData()?.ResultValue as List<ShortcutHelper.ShortcutData>;
 
                             if (shortCutData != null)
                             {
@@ -127,6 +153,8 @@ namespace Obvorix.InstallerFramework.Common
                     Log.Info("Unable to install files");
                 }
             }
+
+            return result;
         }
 
         /// <summary>
@@ -143,8 +171,6 @@ namespace Obvorix.InstallerFramework.Common
             Log.Info("Uninstalling files");
             result = this.PerformUninstallFiles();
 
-            // The base PerformUninstallFiles returns null, so a subclass must override it or this
-            // line throws.
             if (result.Succeeded)
             {
                 // The files step is expected to return the removed install path as bridator value; it
@@ -161,7 +187,7 @@ namespace Obvorix.InstallerFramework.Common
                 }
 
                 // Must remove shortcuts
-                List<ShortcutHelper.ShortcutData> shortCutData = this.GetShortcutData();
+                List<ShortcutHelper.ShortcutData> shortCutData = this.GetShortcutData()?.ResultValue as List<ShortcutHelper.ShortcutData>;
                 if (shortCutData != null)
                 {
                     Log.Info("Removing shortcuts");
@@ -261,10 +287,18 @@ namespace Obvorix.InstallerFramework.Common
         /// <summary>
         /// Gets the shortcut data.
         /// </summary>
-        /// <returns></returns>
-        protected virtual List<ShortcutHelper.ShortcutData> GetShortcutData()
+        /// <returns>A result whose value is the list of shortcuts, or null for none.</returns>
+        protected virtual OperationResult GetShortcutData()
         {
             return null;
+        }
+
+        /// <summary>
+        /// Records the installed files (FileList) once they are copied.
+        /// </summary>
+        protected virtual OperationResult WriteFileList()
+        {
+            return OperationResult.CreateSuccessResult(true);
         }
 
         /// <summary>
@@ -346,6 +380,10 @@ namespace Obvorix.InstallerFramework.Common
                     try
                     {
                         CopyRecursive(TempDirectory, TargetDirectory, OmitFileName);
+                        if (!FileListName.IsNullOrEmptyTrim())
+                        {
+                            File.WriteAllLines(Path.Combine(TargetDirectory, FileListName), FileList);
+                        }
                         result.SetSucceeded();
                     }
                     catch (Exception ex)
@@ -386,12 +424,35 @@ namespace Obvorix.InstallerFramework.Common
         }
 
         /// <summary>
-        /// Performs the uninstall files.
+        /// Deletes the files the file list names, the list, and the folders left empty.
         /// </summary>
-        /// <returns></returns>
+        /// <returns>The target directory as the result value.</returns>
         protected virtual OperationResult PerformUninstallFiles()
         {
-            return null;
+            OperationResult result = new OperationResult();
+            try
+            {
+                string fileList = Path.Combine(TargetDirectory, FileListName);
+                foreach (string file in File.ReadAllLines(fileList).Append(fileList))
+                {
+                    File.Delete(file);
+                }
+                foreach (string directory in Directory.GetDirectories(TargetDirectory, "*", SearchOption.AllDirectories).OrderByDescending(d => d.Length).Append(TargetDirectory))
+                {
+                    if (!Directory.EnumerateFileSystemEntries(directory).Any())
+                    {
+                        Directory.Delete(directory);
+                    }
+                }
+                result.SetSucceeded(TargetDirectory);
+            }
+            catch (Exception ex)
+            {
+                Log.Error("Installed files could not be removed", ex);
+                result.SetFailed(ex);
+            }
+
+            return result;
         }
 
         /// <summary>
@@ -442,9 +503,7 @@ namespace Obvorix.InstallerFramework.Common
             foreach (string s in Directory.GetDirectories(sourceDirectory))
             {
                 string targetSubDirectory;
-                // Takes the text after the last backslash as the folder name, so paths with
-                // forward slashes keep their full text here.
-                string subDirectory = s.Substring(s.LastIndexOf('\\') + 1);
+                string subDirectory = Path.GetFileName(s);
                 targetSubDirectory = Path.Combine(targetDirectory, subDirectory);
                 CopyRecursive(s, targetSubDirectory, OmitFileName);
             }
@@ -462,6 +521,11 @@ namespace Obvorix.InstallerFramework.Common
                 string fileName = Path.GetFileName(s);
                 string newDestinationFile = Path.Combine(targetDirectory, fileName);
 
+                // OmitFileName is matched as a substring of the file name, so one value can
+                // skip several files; an empty or null value skips nothing. An omitted file
+                // already in the target stays as it is.
+                if (!string.IsNullOrEmpty(OmitFileName) && fileName.Contains(OmitFileName)) continue;
+
                 if (File.Exists(newDestinationFile))
                 {
                     // A matching existing file is skipped before deletion, so the installed copy
@@ -478,11 +542,6 @@ namespace Obvorix.InstallerFramework.Common
                     // Copy again seemingly after deleting. It seemed to not occur immediately.
                     try
                     {
-                        // The omit check runs only after the existing target file has been
-                        // deleted, so an omitted file that was already installed ends up removed,
-                        // not kept.
-                        if (!string.IsNullOrEmpty(OmitFileName) && fileName.Contains(OmitFileName)) continue;
-
                         File.Copy(s, newDestinationFile);
                     }
                     catch
@@ -491,14 +550,11 @@ namespace Obvorix.InstallerFramework.Common
                 }
                 else
                 {
-                    // OmitFileName is matched as a substring of the file name, so one value can
-                    // skip several files; an empty or null value skips nothing.
-                    if (!string.IsNullOrEmpty(OmitFileName) && fileName.Contains(OmitFileName)) continue;
-
                     File.Copy(s, newDestinationFile);
                 }
 
                 Log.Info("Successfully copied file " + newDestinationFile);
+                FileList.Add(newDestinationFile);
                 // Bytes are added even when the copy inside the try below failed silently, since
                 // the file found at the target is measured.
                 BytesCopied += new FileInfo(Path.Combine(targetDirectory, fileName)).Length;
@@ -668,8 +724,10 @@ namespace Obvorix.InstallerFramework.Common
             {
                 foreach (ShortcutHelper.ShortcutData data in shortCutData)
                 {
-                    // Must make sure that directory exists first
-                    if (!Directory.Exists(Path.GetDirectoryName(data.ShortcutPath)))
+                    // Must make sure that directory exists first. A path without one (where the
+                    // system names no such folder) is relative to the working directory.
+                    string directory = Path.GetDirectoryName(data.ShortcutPath);
+                    if (directory != string.Empty && !Directory.Exists(directory))
                     {
                         Directory.CreateDirectory(Path.GetDirectoryName(data.ShortcutPath));
                         // The braces are logged literally; no directory name is filled in.

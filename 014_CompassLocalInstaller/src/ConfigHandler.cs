@@ -111,10 +111,10 @@ namespace CompassLocal.Installer
                 string consoleUninstallLocation = RegistryUtilities.ConsoleUninstallLocation;
                 if (!String.IsNullOrEmpty(consoleUninstallLocation) && Directory.Exists(consoleUninstallLocation))
                 {
-                    string consoleConfigFile = Path.Combine(consoleUninstallLocation, "Data", "TelbezoConfig.enc");
+                    string consoleConfigFile = Path.Combine(consoleUninstallLocation, "Data", "TELBEZOConfig.enc");
                     if (File.Exists(consoleConfigFile))
                     {
-                        string compassConfigFile = Path.Combine(compassDir, "Data", "TelbezoConfig.enc");
+                        string compassConfigFile = Path.Combine(compassDir, "Data", "TELBEZOConfig.enc");
                         InputOutputOperations.PerformFileCopy(consoleConfigFile, compassConfigFile, true, true, false);
                         return true;
                     }

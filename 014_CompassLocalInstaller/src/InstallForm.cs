@@ -53,7 +53,7 @@ namespace CompassLocal.Installer
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            SplashHandler.CloseSplash();
+            Splash.Splash.CloseSplashScreen();
             Icon = Properties.Resources.Icon;
         }
 
@@ -226,8 +226,11 @@ namespace CompassLocal.Installer
         {
             var helper = new CompassInstallHelper(c_FileSelectCntrl.PathValue);
             helper.OnPercentUpdated += helper_OnPercentUpdated;
-            // Runs synchronously on the install task, so percentage events arrive on that thread.
-            helper.PerformInstall("CompassLocal.Installer");
+            // Runs synchronously on the install task, so percentage events arrive on that thread. A
+            // failed step ends on the error page through the task's catch.
+            var result = helper.PerformInstall("CompassLocal.Installer");
+            if (result.Failed)
+                throw new Exception(result.ResultValue as string ?? string.Empty);
         }
 
         /// <summary>
