@@ -9,11 +9,6 @@ using Xunit;
 
 namespace Obvorix.Tests.Installers
 {
-    [CollectionDefinition(nameof(InstallerTests), DisableParallelization = true)]
-    public class InstallerCollection
-    {
-    }
-
     /// <summary>
     /// The installers copy the folder of the running code (here where the test run loads
     /// Obvorix.Common from) into the target; each test stages a folder and a file there. Under
@@ -21,7 +16,6 @@ namespace Obvorix.Tests.Installers
     /// working directory; Program Files comes from ProgramW6432 and ProgramFiles(x86). Both are
     /// set to a scratch folder, and the registry keys the tests touch are put back afterwards.
     /// </summary>
-    [Collection(nameof(InstallerTests))]
     public class InstallerTests : IDisposable
     {
         private const string Blocked = RegistryUtilities.UninstallKey + @"\iQsystem scratch";
