@@ -5,6 +5,7 @@ namespace Obvorix.BusinessLogic
     using System.Collections.Generic;
     using System.Linq;
     using Obvorix.Common;
+    using Obvorix.Common.Web.Services;
     using Obvorix.Data;
     using Obvorix.Data.Enums;
     using Obvorix.Data.Exams;
@@ -30,8 +31,8 @@ namespace Obvorix.BusinessLogic
         /// <summary>
         /// The data and cached data singleton for this class.
         /// </summary>
-        public static ProgramManager Instance { get; private set; } = new ProgramManager();
         private static readonly ILog Log = LogManager.GetLogger(typeof(ProgramManager));
+        public static ProgramManager Instance { get; private set; } = new ProgramManager();
         /// <summary>
         /// Constructor.
         /// Each method must be called in the order they appear. Failure to do so will result in possible null reference exceptions.
@@ -639,6 +640,20 @@ namespace Obvorix.BusinessLogic
                     default:
                         break;
                 }
+            }
+        }
+
+        /// <summary>
+        /// Brings the packages of the centre's exam versions up to date through the update service;
+        /// once that is under way the migration counts as complete.
+        /// </summary>
+        public void UpdateConsole()
+        {
+            var packages = ExamVersions.Select(examVersion => examVersion.PackageID).Where(id => !string.IsNullOrEmpty(id)).Distinct().ToList();
+            Log.Info($"Updating the {packages.Count} exam packages of this center");
+            if (UpdateServicesAPI.GetSpecificUpdates(packages) != null)
+            {
+                TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.MigrateComplete = true;
             }
         }
 

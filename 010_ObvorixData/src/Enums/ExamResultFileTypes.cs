@@ -6,6 +6,7 @@ namespace Obvorix.Data.Enums
         Artifact,
         Zip,
         Log,
+        ExamLog,
         ExamResult = Result,
         ExamArtifact = Artifact
     }
