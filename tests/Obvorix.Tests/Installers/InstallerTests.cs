@@ -5,6 +5,7 @@ using System.Linq;
 using ConsoleInstaller;
 using Microsoft.Win32;
 using Obvorix.Common;
+using Obvorix.Data;
 using Xunit;
 
 namespace Obvorix.Tests.Installers
@@ -52,6 +53,7 @@ namespace Obvorix.Tests.Installers
             Environment.CurrentDirectory = workingDirectory;
             Directory.Delete(Path.Combine(source, staged), true);
             File.Delete(Path.Combine(source, "ConsoleInstaller." + staged));
+            File.Delete(Path.Combine(source, "Data", "TELBEZOConfigUpdate.enc"));
             foreach (var name in Keys)
             {
                 Registry.LocalMachine.DeleteSubKeyTree(name, false);
@@ -69,14 +71,28 @@ namespace Obvorix.Tests.Installers
 
         private string Shortcut(string path) => File.ReadAllText(Path.Combine(Environment.CurrentDirectory, path));
 
+        private static void WriteConfig(string file, string language, string version)
+        {
+            var config = new ConfigManager();
+            config.SystemConfiguration.TELBEZOLanguageCode = language;
+            config.SystemConfiguration.TELBEZOConfigVersion = version;
+            IonicZipUtilities.WriteDataToZip(file, null, ConfigManager._TELBEZOConfigurationKey.ConvertToUnsecureString(), config.Serialize(), true);
+        }
+
+        private static ConfigManager.SystemConfigurationSettings ReadConfig(string baseDirectory) =>
+            ConfigManager.LoadConfigurationSettings(baseDirectory, Path.Combine(baseDirectory, "Data")).SystemConfiguration;
+
         [Fact]
-        public void ConsoleInstallPlacesFilesListShortcutsAndRegistryKeys()
+        public void ConsoleInstallPlacesFilesListShortcutsRegistryKeysAndMergesTheConfiguration()
         {
             var target = Path.Combine(root, "Console");
             var omitted = Path.Combine(target, "ConsoleInstaller." + staged);
-            Directory.CreateDirectory(target);
+            Directory.CreateDirectory(Path.Combine(target, "Data"));
             File.WriteAllText(omitted, "kept");
+            WriteConfig(Path.Combine(target, "Data", "TELBEZOConfig.enc"), "FRA", "1.0");
+            WriteConfig(Path.Combine(Directory.CreateDirectory(Path.Combine(source, "Data")).FullName, "TELBEZOConfigUpdate.enc"), "ENU", "2.0");
 
+            ConfigHandler.MergeConfigFiles(target);
             var result = new ConsoleInstallHelper(target).PerformInstall("ConsoleInstaller");
 
             Assert.True(result.Succeeded, result.ResultValue as string);
@@ -91,6 +107,29 @@ namespace Obvorix.Tests.Installers
             Assert.Contains("IconLocation=" + Path.Combine(target, "EllaRen.exe"), Shortcut(@"Obvorix/Console 8.lnk"));
             Assert.Equal(target, RegistryUtilities.ConsoleUninstallLocation);
             Assert.True(File.Exists(Path.Combine(source, staged, "Payload.txt")));
+            var merged = ReadConfig(target);
+            Assert.Equal(("FRA", "2.0", true), (merged.TELBEZOLanguageCode, merged.TELBEZOConfigVersion, merged.UpdatedFromOldConfig));
+            Assert.False(File.Exists(Path.Combine(target, "TELBEZOConfig.enc")));
+        }
+
+        [Fact]
+        public void CompassInstallTakesTheConsoleConfigurationAndRegistersItsFolder()
+        {
+            var console = Path.Combine(root, "Console");
+            Directory.CreateDirectory(Path.Combine(console, "Data"));
+            WriteConfig(Path.Combine(console, "Data", "TELBEZOConfig.enc"), "DEU", "1.5");
+            using (var key = Registry.LocalMachine.CreateSubKey(RegistryUtilities.ConsoleUninstallKey))
+                key.SetValue(RegistryUtilities.InstallLocationValue, console);
+            var target = Path.Combine(root, "Compass");
+
+            CompassLocal.Installer.ConfigHandler.MergeConfigFiles(target);
+            Assert.True(new CompassLocal.Installer.CompassInstallHelper(target).PerformInstall("CompassLocal.Installer").Succeeded);
+
+            Assert.Equal(new[] { "TELBEZOConfig.enc" }, Directory.GetFiles(Path.Combine(target, "Data")).Select(Path.GetFileName));
+            Assert.Equal("DEU", ReadConfig(target).TELBEZOLanguageCode);
+            Assert.Equal(target, RegistryUtilities.CompassUninstallLocation);
+            Assert.Contains("TargetPath=" + Path.Combine(target, "CompassPreLoader.exe"), Shortcut("Compass Local.lnk"));
+            Assert.Contains("IconLocation=" + Path.Combine(target, "Compass.exe"), Shortcut(Path.Combine("Programs", "Obvorix", "Compass Local.lnk")));
         }
 
         [Fact]
@@ -99,8 +138,7 @@ namespace Obvorix.Tests.Installers
             var target = Path.Combine(root, "Compass");
             var helper = new CompassLocal.Installer.CompassInstallHelper(target);
             Assert.True(helper.PerformInstall("CompassLocal.Installer").Succeeded);
-            Assert.Equal(target, RegistryUtilities.CompassUninstallLocation);
-            Assert.Contains("TargetPath=" + Path.Combine(target, "CompassPreLoader.exe"), Shortcut("Compass Local.lnk"));
+            Assert.True(File.Exists("Compass Local.lnk"));
 
             var result = helper.PerformUninstall();
 
