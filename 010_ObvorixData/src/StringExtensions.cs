@@ -52,6 +52,8 @@ namespace Obvorix.Data
 
         public static string UnSecure(this SecureString value) => value.ConvertToUnsecureString();
 
+        public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
+
         public static bool IsNullOrEmptyTrim(this string value) => value == null || value.Trim().Length == 0;
 
         public static bool EqualsIgnoreCase(this string value, string other) =>

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Obvorix.Common;
 using Obvorix.Common.Web.Services;
 using Obvorix.Data;
-using Obvorix.ExamDelivery.BusinessServices.Core.Windows;
 using QuavoRix;
 using log4net;
 using Newtonsoft.Json;

@@ -73,6 +73,8 @@ namespace QuavoRix
                     UseShellExecute = false,
                     CreateNoWindow = false
                 });
+                this.Close();
+                return;
             }
 
             if (IsAdmin())
