@@ -89,6 +89,20 @@ namespace Obvorix.Tests.PreLoader
             Assert.True(done(), "waited for " + what);
         }
 
+        /// <summary>
+        /// Writes the file the pre-loader watches until beldezo starts: a write made before the
+        /// new watcher is in place goes unseen.
+        /// </summary>
+        private void Trigger(string file, string content)
+        {
+            for (int i = 0; i < 30 && Started(_beldezo).Length == 0; i++)
+            {
+                File.WriteAllText(file, content);
+                for (int j = 0; j < 20 && Started(_beldezo).Length == 0; j++) Thread.Sleep(100);
+            }
+            Assert.True(Started(_beldezo).Length > 0, "waited for beldezo.exe");
+        }
+
         private static string[] Started(string standIn) => File.Exists(standIn + ".log") ? File.ReadAllLines(standIn + ".log") : new string[0];
 
         private Process Start(string file, string args = "")
@@ -115,8 +129,7 @@ namespace Obvorix.Tests.PreLoader
             Wait(() => Started(_compass).Length == 1, "Compass.exe");
 
             new BeldezoLoader();
-            File.WriteAllText(InputOutputOperations.CompassSsoFile, "{}");
-            Wait(() => Started(_beldezo).Length > 0, "beldezo.exe");
+            Trigger(InputOutputOperations.CompassSsoFile, "{}");
             Assert.Equal("", Started(_beldezo)[0]);
             Thread.Sleep(1000);
             Assert.Single(Started(_compass));
@@ -127,8 +140,7 @@ namespace Obvorix.Tests.PreLoader
         {
             Process compass = Start(_compass);
             new BeldezoLoader();
-            File.WriteAllText(InputOutputOperations.CompassExamLaunchFile, "{\"launchUrl\": \"http://127.0.0.1:8000/exam?id=7&name=\\\"A B\\\"\"}");
-            Wait(() => Started(_beldezo).Length > 0, "beldezo.exe");
+            Trigger(InputOutputOperations.CompassExamLaunchFile, "{\"launchUrl\": \"http://127.0.0.1:8000/exam?id=7&name=\\\"A B\\\"\"}");
             // beldezo.exe reads this as /url followed by the URL (021 Program).
             Assert.Equal("/urlhttp://127.0.0.1:8000/exam?id=7&name=\"A B\"", Started(_beldezo)[0]);
             Assert.True(compass.WaitForExit(60000));
