@@ -232,6 +232,7 @@ namespace Obvorix.Tests.UI
 
         public void Dispose()
         {
+            ApiServerHost.Drivers.RemoveAll(driver => driver is HostDriver host && host.DriverPath.StartsWith(Root));
             Environment.CurrentDirectory = _workingFolder;
             Registry.LocalMachine.DeleteSubKeyTree(OfficeKey, false);
             _console.Dispose();

@@ -4,14 +4,13 @@ using System.Windows.Forms;
 namespace EllaRen.UI
 {
     /// <summary>
-    /// A Panel painted through a back buffer, so panels whose contents are rebuilt don't flicker.
+    /// A panel that paints through a back buffer, so pages swapped in it do not flicker.
     /// </summary>
     public class DoubleBufferedPanel : Panel
     {
         public DoubleBufferedPanel()
         {
             DoubleBuffered = true;
-            ResizeRedraw = true;
         }
 
         public DoubleBufferedPanel(IContainer container) : this()
