@@ -1,4 +1,5 @@
 using Obvorix.Common.Metrics;
+using Common.Metrics;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;

@@ -35,7 +35,7 @@ namespace Obvorix.Compass
         // The exception message becomes the response body through Nancy's implicit
         // string-to-Response conversion, so the error text reaches the caller.
         var response = (Response)a.Message;
-        response.StatusCode = HttpStatusCode.InternalServerError;
+        response.StatusCode = Nancy.HttpStatusCode.InternalServerError;
         return response;
       };
       // Runs after every request, including error responses, so each reply carries the same

@@ -2,8 +2,6 @@ using System;
 using Polly;
 using RestSharp;
 using log4net;
-using Obvorix.Compass.Models;
-using Obvorix.Compass.Models.Response;
 
 namespace Obvorix.Compass
 {

@@ -6,14 +6,12 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Obvorix.BusinessLogic;
 using Obvorix.Common;
-using Obvorix.Common.App;
 using Obvorix.Compass.Forms;
 using Obvorix.Data;
 using Obvorix.Data.Enums;
 using ClientMetrics;
 using CefSharp;
 using System.Configuration;
-using Obvorix.Common.Monitoring;
 using log4net;
 using Obvorix.Common.Web.Services;
 using static Obvorix.Common.Web.Services.UpdateServicesAPI;
@@ -39,7 +37,7 @@ namespace Obvorix.Compass
             // The update thread starts only when a LAN configuration exists, the port is positive
             // and the client is set to wait for updates. Otherwise Program.lanUpdatesComplete
             // keeps whatever value it already had.
-            if (lanConfiguration != null && lanConfiguration.LANServerPort > 0 && lanConfiguration.LANType == LanType.ClientWaitsForUpdates)
+            if (lanConfiguration != null && lanConfiguration.LANServerPort > 0 && lanConfiguration.LANType == LanType.Client)
             {
                 isStartingToUpdate = true;
                 startLanThread = new Thread(new ThreadStart(() =>
@@ -68,7 +66,7 @@ namespace Obvorix.Compass
             {
                 bool hasLoadedMessage = false;
 
-                SplashHandler.ShowSplashScreen("Checking with Server for latest updates.", true);
+                Splash.Splash.CurrentMessage = "Checking with Server for latest updates."; Splash.Splash.ShowSplashScreen();
                 UpdateServicesAPI.WaitForLanUpdates((int downloaded, int toDownload) =>
                 {
                     if (toDownload < 1)
@@ -142,7 +140,7 @@ namespace Obvorix.Compass
         {
             WebFrm cf = new WebFrm(false);
             cf.WindowState =  FormWindowState.Normal;
-            cf.Size = cf.MaximumSize;
+            cf.Size = Screen.PrimaryScreen.WorkingArea.Size;
             cf.IsAutomationRunning = IsAutomationRunning;
             string hubKey = "ConsoleAPIUrl";
 

@@ -107,7 +107,7 @@ namespace Obvorix.Compass
                             Log.Info("Grabbing exam updates");
                             UpdateServicesAPI.GetAllUpdates();
 
-                            var downloadStatus = UpdateServicesAPI.GetDownloadStatus();
+                            dynamic downloadStatus = UpdateServicesAPI.GetDownloadStatus();
                             if (downloadStatus != null)
                             {
                                 bool isDownloading = (bool)downloadStatus.IsDownloading;

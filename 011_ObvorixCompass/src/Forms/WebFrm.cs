@@ -247,7 +247,7 @@ namespace Obvorix.Compass.Forms
             bool isSplashClosed = true;
             if (TELBEZOApplicationSettings.Instance.SignalRClient == null)
             {
-                SplashHandler.ShowSplashScreen(LocalizationManager.localStrings.General_PleaseWait_Loading, false);
+                Splash.Splash.CurrentMessage = LocalizationManager.localStrings.General_PleaseWait_Loading; Splash.Splash.ShowSplashScreen();
                 isSplashClosed = false;
             }
 
@@ -279,7 +279,7 @@ namespace Obvorix.Compass.Forms
 
                         if (!isSplashClosed)
                         {
-                            SplashHandler.CloseSplash();
+                            Splash.Splash.CloseSplashScreen();
                             isSplashClosed = true;
                         }
 
@@ -416,7 +416,7 @@ namespace Obvorix.Compass.Forms
             }
 
             // The splash is closed on every address change, whatever happened above.
-            SplashHandler.CloseSplash();
+            Splash.Splash.CloseSplashScreen();
         }
 
         /// <summary>
@@ -509,7 +509,7 @@ namespace Obvorix.Compass.Forms
             }
             else
             {
-                SplashHandler.CloseSplash();
+                Splash.Splash.CloseSplashScreen();
             }
 
             return null;
@@ -583,14 +583,14 @@ namespace Obvorix.Compass.Forms
                 // launch posts to the cloud API; other installs send nothing.
                 if(IsEfhAndExamCompleted())
                 {
-                    SplashHandler.ShowSplashScreen(LocalizationManager.localStrings.General_PleaseWait_Loading, true);
+                    Splash.Splash.CurrentMessage = LocalizationManager.localStrings.General_PleaseWait_Loading; Splash.Splash.ShowSplashScreen();
                     NotifyExamCompletion();
-                    SplashHandler.CloseSplash();
+                    Splash.Splash.CloseSplashScreen();
                 }
                 else if(TELBEZOApplicationSettings.Instance.IsCompassCloudExamLaunch)
                 {
                     AzureAPI.PostCompassCloudExamComplete(System.Environment.MachineName, Link, UseExamHubInd);
-                    SplashHandler.CloseSplash();
+                    Splash.Splash.CloseSplashScreen();
                 }
 
                 CloseWindow();

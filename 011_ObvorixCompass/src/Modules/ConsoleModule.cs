@@ -10,7 +10,6 @@ using Obvorix.BusinessLogic;
 using Obvorix.Data;
 using Obvorix.Data.CandidateExam;
 using Obvorix.Data.ExamResults;
-using Obvorix.Data.CustomerConfiguration;
 using Obvorix.Drivers;
 using Obvorix.Common;
 using Obvorix.Common.Windows;
@@ -21,14 +20,9 @@ using Nancy.Responses.Negotiation;
 using Newtonsoft.Json;
 using System.Net;
 using Common;
-using Obvorix.Common.Collections;
-using Obvorix.Common.Licensing;
-using Obvorix.Common.Runtime;
 using Obvorix.Common.Metrics;
 using static Obvorix.Common.ObvorixTestCenterFrameworkDefines;
 using Common.Web.Services;
-using Obvorix.Common.CLRCOMIntegration;
-using Obvorix.Common.Authorization;
 using Nancy.Extensions;
 
 namespace Obvorix.Compass.Modules

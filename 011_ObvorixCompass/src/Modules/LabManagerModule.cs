@@ -46,7 +46,7 @@ namespace Obvorix.Compass.Modules
 
                 // A non-OK status only logs a warning; the caller still gets an empty string
                 // either way.
-                if (response.StatusCode != HttpStatusCode.OK)
+                if (response.StatusCode != System.Net.HttpStatusCode.OK)
                     Log.Warn("Failed to notify exam complete to LabManager");
 
                 Log.Info("ExamComplete Console API completed");

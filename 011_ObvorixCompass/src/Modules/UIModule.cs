@@ -30,7 +30,7 @@ namespace Obvorix.Compass.Modules
     {
         #region Private Variables       
 
-        internal static bool IsEntryFromPreloader { get; set; } = true;
+        internal static bool IsEntryFromPreloader { get; set; } = IsPreloaderRunning();
 
         internal static bool PreLoaderOverride = false;
 
@@ -96,8 +96,6 @@ namespace Obvorix.Compass.Modules
                 Log.Info("Error in Exit:" + e.Message);
             }
 
-            Dispatcher.CurrentDispatcher.Thread.Abort();
-
             Environment.Exit(0);
             return true; // dummy, not called due to Environment.Exit
         }
@@ -135,7 +133,7 @@ namespace Obvorix.Compass.Modules
                 LogicalThreadContext.Properties.Remove("SAK");
             }
 
-            SplashHandler.CloseSplash();
+            Splash.Splash.CloseSplashScreen();
             WriteBELDEZO(parameters);
             
             Thread.Sleep(10000);
@@ -180,7 +178,7 @@ namespace Obvorix.Compass.Modules
 
             // Open BELDEZO sso page
             var path2Beldezo = RegistryUtilities.ConsoleUninstallLocation;
-            path2Beldezo = Path.Combine(path2Beldezo, TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.SystemConfiguration.ObvorixServerType == EnumData.CloudServerType.Production ? "beldezo" : "beldezo_uat", "beldezo.exe");
+            path2Beldezo = Path.Combine(path2Beldezo, TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.SystemConfiguration.ObvorixServerType == (int)ObvorixTestCenterFrameworkDefines.ObvorixServerTypes.Production ? "beldezo" : "beldezo_uat", "beldezo.exe");
 
             var beldezoLaunch = Process.Start(new ProcessStartInfo(path2Beldezo)
             {
@@ -212,7 +210,7 @@ namespace Obvorix.Compass.Modules
         {
             // Open BELDEZO sso page
             var path2Beldezo = RegistryUtilities.ConsoleUninstallLocation;
-            path2Beldezo = Path.Combine(path2Beldezo, TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.SystemConfiguration.ObvorixServerType == EnumData.CloudServerType.Production ? "beldezo" : "beldezo_uat", "beldezo.exe");
+            path2Beldezo = Path.Combine(path2Beldezo, TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.SystemConfiguration.ObvorixServerType == (int)ObvorixTestCenterFrameworkDefines.ObvorixServerTypes.Production ? "beldezo" : "beldezo_uat", "beldezo.exe");
 
             var args = url == null ? string.Empty : "/url\"" + url.Replace("\"", string.Empty) + "\"";
             Log.Info("BELDEZO args: " + args);
@@ -286,7 +284,7 @@ namespace Obvorix.Compass.Modules
                 #region setup
 
                 string GENERAL_MSG = Obvorix.Common.LocalizationManager.localStrings.General_PleaseWait_Loading;
-                SplashHandler.ShowSplashScreen(GENERAL_MSG, false);
+                Splash.Splash.CurrentMessage = GENERAL_MSG; Splash.Splash.ShowSplashScreen();
                             
                 LocalLaunchRequest request;
                 using (RequestStream body = RequestStream.FromStream(Request.Body))
@@ -368,7 +366,7 @@ namespace Obvorix.Compass.Modules
                 if (compassRegistration.ExamVersion[0].ExamLevelID == 5)
                 {
                     WebFrm.Instance.ShowWindow(null);
-                    SplashHandler.CloseSplash();
+                    Splash.Splash.CloseSplashScreen();
 
                     return "true";
                 }
@@ -443,7 +441,7 @@ namespace Obvorix.Compass.Modules
                 ExamApplicationInstalled = BusinessLogic.ExamMapper.IsExamApplicationInstalled(examVersion, examAppData),
                 ExamForms = examVersion.ExamForms.ToList(),
                 ExamAppData = examAppData,
-                ExamFileRunFrom = examVersion.ExamEngineID == (int)CommonEnumData.ExamEngineType.Ccna7 ? examVersion.ExamFileName : (RegistryUtilities.ConsoleUninstallLocation + examVersion.ExamFilePath + examVersion.ExamForms[0].ExamFormFileName),
+                ExamFileRunFrom = examVersion.ExamEngineID == ExamEngineType.Ccna7 ? examVersion.ExamFileName : (RegistryUtilities.ConsoleUninstallLocation + examVersion.ExamFilePath + examVersion.ExamForms[0].ExamFormFileName),
                 MaxAllowedInvolvedTime = examVersion.ExamForms[0].MaxAllowedInvolvedTime,
             };
 

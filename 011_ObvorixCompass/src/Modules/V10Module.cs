@@ -39,11 +39,11 @@ namespace Obvorix.Compass.Modules
 
             Post["SaveMassDeployScript"] = SaveMassDeployScript;
 
-            Post["SaveOfficeMetricLogs"] = SaveOfficeMetricLogs;
+            Post["SaveOfficeMetricLogs"] = param => SaveOfficeMetricLogs(param).Result;
 
-            Get["RetrieveOfficeMetricLogs"] = RetrieveOfficeMetricLogs;
+            Get["RetrieveOfficeMetricLogs"] = param => RetrieveOfficeMetricLogs(param).Result;
 
-            Get["GetSupplementalData"] = GetSupplementalData;
+            Get["GetSupplementalData"] = param => GetSupplementalData(param).Result;
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ namespace Obvorix.Compass.Modules
         private ManageExamsList GetAvailableExamList(dynamic param)
         {
             JsonSettings.MaxJsonLength = int.MaxValue;
-            return TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.LANConfiguration.LANType == LanType.Server
+            return TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.LANConfiguration.LANType == LanType.Host
                 ? new ManageExamsList(ProgramManager.Instance.ExamMapper.Programs, 0, 0)
                 : CreateInstalledApplicationPrograms(true);
         }
@@ -210,14 +210,14 @@ namespace Obvorix.Compass.Modules
         private ManageExamsList GetAllAvailableExamList(dynamic param)
         {
             JsonSettings.MaxJsonLength = int.MaxValue;
-            return TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.LANConfiguration.LANType == LanType.Server
+            return TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.LANConfiguration.LANType == LanType.Host
                 ? new ManageExamsList(ProgramManager.Instance.ExamMapper.Programs, 0, 0)
                 : CreateInstalledApplicationPrograms();
         }
 
         private ManageExamsList CreateInstalledApplicationPrograms(bool license = false)
         {
-            List<Program> programs = new List<Program>();
+            List<Obvorix.Data.Exams.Program> programs = new List<Obvorix.Data.Exams.Program>();
             programs = ProgramManager.Instance.ExamMapper.Programs;
 
             if(!license)
@@ -278,7 +278,7 @@ namespace Obvorix.Compass.Modules
 
             string languageCode = TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.SystemConfiguration?.TELBEZOLanguageCode ?? "ENU";
 
-            List<Program> programs = new ExamMapper(testCenterID, languageCode, ProgramManager.GetDeliveryMethod()).Programs;
+            List<Obvorix.Data.Exams.Program> programs = new ExamMapper(testCenterID, languageCode, ProgramManager.GetDeliveryMethod()).Programs;
 
             var mosProgram = programs.Where(x => x.ID == 5 && x.Suites.Any(y => y.Description.Equals("2016"))).FirstOrDefault();
 
@@ -298,14 +298,14 @@ namespace Obvorix.Compass.Modules
 
         private class ManageExamsList
         {
-            public ManageExamsList(List<Program> Programs, int HiddenACUExams, int HiddenMOSExams)
+            public ManageExamsList(List<Obvorix.Data.Exams.Program> Programs, int HiddenACUExams, int HiddenMOSExams)
             {
                 this.Programs = Programs;
                 this.HiddenACUExams = HiddenACUExams;
                 this.HiddenMOSExams = HiddenMOSExams;
             }
 
-            public List<Program> Programs { get; set; }
+            public List<Obvorix.Data.Exams.Program> Programs { get; set; }
             public int HiddenACUExams { get; set; }
             public int HiddenMOSExams { get; set; }
         }
