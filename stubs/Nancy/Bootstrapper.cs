@@ -13,8 +13,8 @@ using Nancy.TinyIoc;
 namespace Nancy
 {
     /// <summary>
-    /// A host started without a bootstrapper uses the program's own subclass of this one when it
-    /// has one (found as modules are, see AssemblyScanner), else this one.
+    /// A host started without a bootstrapper uses the entry assembly's subclass of this one when it
+    /// has one, else this one.
     /// </summary>
     public class DefaultNancyBootstrapper
     {
@@ -28,7 +28,7 @@ namespace Nancy
         }
 
         /// <summary>The program's own IRootPathProvider when it has one; else the application's directory.</summary>
-        protected internal virtual IRootPathProvider RootPathProvider => AssemblyScanner.Create<IRootPathProvider>(null);
+        protected internal virtual IRootPathProvider RootPathProvider => AssemblyScanner.Create<IRootPathProvider>(GetType().Assembly);
 
         /// <summary>The diagnostics dashboard is not rebuilt; the setting is only carried.</summary>
         protected internal virtual DiagnosticsConfiguration DiagnosticsConfiguration => new DiagnosticsConfiguration();

@@ -54,8 +54,7 @@ namespace Nancy
         /// Which of several candidates is the program's own, highest first: the entry assembly;
         /// then the favoured one (the assembly of the host's bootstrapper); then the assembly that
         /// references more of the loaded ones. An assembly always references more than those it
-        /// builds on, so in a test process, whose entry assembly is the test host, Compass's
-        /// modules still win over those of Obvorix.BusinessLogic, which Compass references.
+        /// builds on, so a part's modules win over those of the libraries it references.
         /// </summary>
         internal static int Rank(Assembly assembly, Assembly favoured)
         {
@@ -83,10 +82,22 @@ namespace Nancy
             return seen.Count;
         }
 
+        /// <summary>
+        /// An assembly that holds its own bootstrapper is a program (Compass.exe, the exam driver): its
+        /// modules answer only in a host that is its own (entry assembly or host's bootstrapper), so a
+        /// process that has loaded it, such as the test host, keeps its routes out of other hosts.
+        /// </summary>
+        internal static bool IsOtherProgram(Assembly assembly, Assembly own, List<Type> types)
+        {
+            return assembly != Assembly.GetEntryAssembly() && assembly != own &&
+                   types.Any(t => t.Assembly == assembly && typeof(DefaultNancyBootstrapper).IsAssignableFrom(t));
+        }
+
         /// <summary>An instance of the program's own T, or null when it has none.</summary>
         internal static T Create<T>(Assembly favoured) where T : class
         {
-            var type = Types().Where(typeof(T).IsAssignableFrom).OrderByDescending(t => Rank(t.Assembly, favoured)).FirstOrDefault();
+            var types = Types();
+            var type = types.Where(t => typeof(T).IsAssignableFrom(t) && !IsOtherProgram(t.Assembly, favoured, types)).OrderByDescending(t => Rank(t.Assembly, favoured)).FirstOrDefault();
             return type == null ? null : (T)Activator.CreateInstance(type);
         }
     }
@@ -106,11 +117,14 @@ namespace Nancy
         /// </summary>
         internal NancyEngine(DefaultNancyBootstrapper bootstrapper)
         {
-            _bootstrapper = bootstrapper ?? AssemblyScanner.Create<DefaultNancyBootstrapper>(null) ?? new DefaultNancyBootstrapper();
+            var types = AssemblyScanner.Types();
+            // Without one given, the entry assembly's bootstrapper, else the plain one.
+            _bootstrapper = bootstrapper ?? types.Where(t => t.Assembly == Assembly.GetEntryAssembly() && typeof(DefaultNancyBootstrapper).IsAssignableFrom(t))
+                .Select(t => (DefaultNancyBootstrapper)Activator.CreateInstance(t)).FirstOrDefault() ?? new DefaultNancyBootstrapper();
             _bootstrapper.ConfigureConventions(_conventions);
             _rootPath = _bootstrapper.RootPathProvider?.GetRootPath() ?? AppDomain.CurrentDomain.BaseDirectory;
             var favoured = _bootstrapper.GetType().Assembly;
-            foreach (var type in AssemblyScanner.Types().Where(typeof(NancyModule).IsAssignableFrom).OrderByDescending(t => AssemblyScanner.Rank(t.Assembly, favoured)))
+            foreach (var type in types.Where(t => typeof(NancyModule).IsAssignableFrom(t) && !AssemblyScanner.IsOtherProgram(t.Assembly, favoured, types)).OrderByDescending(t => AssemblyScanner.Rank(t.Assembly, favoured)))
             {
                 var routes = ((NancyModule)Activator.CreateInstance(type)).Routes;
                 for (var i = 0; i < routes.Count; i++)
