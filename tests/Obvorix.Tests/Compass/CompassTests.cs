@@ -339,5 +339,82 @@ namespace Obvorix.Tests.Compass
                 }
             }
         }
+
+        [Fact]
+        public void XtremeRunStopsAtTheMachineIdAndItsStatusStepsReachTheHub()
+        {
+            using (var servers = new ServersProcess())
+            {
+                var console = NewConsole();
+                SettingsIn(console, servers);
+
+                // SignalRClient.Connect asks WMI for the machine's UUID first, which Mono does not have.
+                var error = RunCompass(console, servers, $"HubUrl={servers.Url("hub")}/ HubName=ExamHub");
+                Assert.True(error.Contains("System.NotImplementedException") && error.Contains("SignalRClient.Connect"), error);
+                Assert.Empty(JArray.Parse(new WebClient().DownloadString(servers.Url("hub") + "/_stub/hub/calls")));
+
+                // Past that step, on a connection made as Connect makes it, the run's status steps reach the hub.
+                var client = TELBEZOApplicationSettings.Instance.SignalRClient = new SignalRClient();
+                var hub = new Microsoft.AspNet.SignalR.Client.HubConnection(servers.Url("hub") + "/");
+                typeof(SignalRClient).GetField("hub", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(client, hub);
+                typeof(SignalRClient).GetField("connection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(client, hub.CreateHubProxy("ExamHub"));
+                typeof(SignalRClient).GetMethod("SetEndpoints", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(client, null);
+                hub.Start().Wait();
+                try
+                {
+                    client.Initializing();
+                    client.AwaitRegID();
+                    new WebClient().UploadString(servers.Url("hub") + "/_stub/send/RegistrationID", "[\"880001\"]");
+                    for (var watch = Stopwatch.StartNew(); client.RegistrationID == null && watch.ElapsedMilliseconds < 10000;)
+                    {
+                        Thread.Sleep(50);
+                    }
+                    Assert.Equal("880001", client.RegistrationID);
+                    client.Register();
+                    client.AllUploadsDone();
+
+                    var statuses = JArray.Parse(new WebClient().DownloadString(servers.Url("hub") + "/_stub/hub/calls"))
+                        .Where(call => (string)call["Method"] == "Status").Select(call => (int)call["Args"][0]).ToArray();
+                    Assert.Equal(new[] { 100, 101, 102, 106 }, statuses);
+                    Assert.Equal(SignalRClientStatusCodes.AllClientUploadsComplete, client.LastStatusServerReceived);
+                }
+                finally
+                {
+                    hub.Stop();
+                    TELBEZOApplicationSettings.Instance.SignalRClient = null;
+                }
+            }
+        }
+
+        [Fact]
+        public void MetricsStopAtTheRemoteRegistryUnderMonoAndOfficeVersionsComeFromTheRegistry()
+        {
+            var dir = UiTest.NewTempDir() + "/";
+            Assert.Throws<NotImplementedException>(() => new ClientMetrics.ClientMetrics().GatherMetrics("90012606", dir));
+            Assert.Empty(Directory.GetFiles(dir));
+
+            // The next step, the Office versions: Word 2016 is installed, Outlook's key gives the bitness.
+            const string office = @"SOFTWARE\Microsoft\Office\16.0";
+            Assert.Null(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(office));
+            try
+            {
+                using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(office + @"\Word\InstallRoot"))
+                {
+                    key.SetValue("Path", dir);
+                }
+                using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(office + @"\Outlook"))
+                {
+                    key.SetValue("Bitness", "x64");
+                }
+                var mos = Activator.CreateInstance(typeof(ClientMetrics.ClientMetrics).Assembly.GetType("ClientMetrics.MosMetrics"));
+                var versions = (List<Obvorix.Common.Metrics.ClientMetricsOffice>)mos.GetType().GetMethod("GetOfficeVersion").Invoke(mos, null);
+                var word = Assert.Single(versions);
+                Assert.Equal(("Word", "16.0", "Office 2016", 64), (word.Product, word.Version, word.Name, word.Bitness));
+            }
+            finally
+            {
+                Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(office, false);
+            }
+        }
     }
 }
