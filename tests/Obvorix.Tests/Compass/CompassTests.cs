@@ -26,9 +26,18 @@ namespace Obvorix.Tests.Compass
     /// stop under Mono (user32 ShowWindow in the window's Shown handler), its window and its routes
     /// through its own classes in this process.
     /// </summary>
-    public class CompassTests
+    public class CompassTests : IDisposable
     {
         private static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+        private readonly List<string> _dirs = new List<string>();
+
+        private string NewDir()
+        {
+            _dirs.Add(UiTest.NewTempDir());
+            return _dirs.Last();
+        }
+
+        public void Dispose() => _dirs.ForEach(dir => Directory.Delete(dir, true));
 
         /// <summary>Settings saved in the console folder as the README's layout writes them.</summary>
         private static TELBEZOApplicationSettings SettingsIn(string console, ServersProcess servers)
@@ -86,9 +95,9 @@ namespace Obvorix.Tests.Compass
             }
         }
 
-        private static string NewConsole()
+        private string NewConsole()
         {
-            var console = Path.Combine(UiTest.NewTempDir(), "console");
+            var console = Path.Combine(NewDir(), "console");
             Directory.CreateDirectory(console);
             return console;
         }
@@ -243,7 +252,7 @@ namespace Obvorix.Tests.Compass
                     Assert.Equal(LocalizationManager.localStrings.General_Login, (string)JObject.Parse(Call(baseUri, "Console/UI/Localizations").Body)["general_Login"]);
                     Assert.Contains("<title>@ViewBag.Title</title>", Call(baseUri, "Console/UI/Index").Body);
 
-                    var results = UiTest.NewTempDir();
+                    var results = NewDir();
                     var written = Call(baseUri, "console/WriteJson", "{\"ExamResults\":{\"ExamResultData\":{\"EssentialData\":{\"CandidateExamID\":7001}},\"ExamResultFiles\":[]},\"ResultsDirectory\":\"" + results + "\"}");
                     Assert.Equal(7001, (int)JObject.Parse(written.Body)["ExamResultData"]["EssentialData"]["CandidateExamID"]);
                     Assert.True(File.Exists(Path.Combine(results, "7001.cuf")));
@@ -389,7 +398,7 @@ namespace Obvorix.Tests.Compass
         [Fact]
         public void MetricsStopAtTheRemoteRegistryUnderMonoAndOfficeVersionsComeFromTheRegistry()
         {
-            var dir = UiTest.NewTempDir() + "/";
+            var dir = NewDir() + "/";
             Assert.Throws<NotImplementedException>(() => new ClientMetrics.ClientMetrics().GatherMetrics("90012606", dir));
             Assert.Empty(Directory.GetFiles(dir));
 
