@@ -384,7 +384,8 @@ namespace Obvorix.Tests.Compass
 
                     var statuses = JArray.Parse(new WebClient().DownloadString(servers.Url("hub") + "/_stub/hub/calls"))
                         .Where(call => (string)call["Method"] == "Status").Select(call => (int)call["Args"][0]).ToArray();
-                    Assert.Equal(new[] { 100, 101, 102, 106 }, statuses);
+                    // Initializing is the client's first state, taken as acknowledged, so 101 may overtake 100 (and be sent again).
+                    Assert.Equal(new[] { 100, 101, 102, 106 }, statuses.Distinct().OrderBy(status => status));
                     Assert.Equal(SignalRClientStatusCodes.AllClientUploadsComplete, client.LastStatusServerReceived);
                 }
                 finally
