@@ -600,17 +600,17 @@ namespace EllaRen
         {
             try
             {
-                c_AdminUpdatesTile.SetNotification(ModernUITile.NotificationOptions.Hide, ModernUITile.NotificationTypes.Count, "", "");
+                c_AdminUpdatesTile.SetNotification(ModernUITile.NotificationOptions.Off, ModernUITile.NotificationTypes.Info, "", "");
                 Updates = JsonConvert.DeserializeObject(Obvorix.Common.Web.Services.UpdateServicesAPI.GetUpdatesCount());
 
                 if (Updates.packagecount != 0)
                 {
-                    c_AdminUpdatesTile.SetNotification(ModernUITile.NotificationOptions.Show, ModernUITile.NotificationTypes.Count, Updates.packagecount.ToString(), Updates.packagecount.ToString());
+                    c_AdminUpdatesTile.SetNotification(ModernUITile.NotificationOptions.On, ModernUITile.NotificationTypes.Info, Updates.packagecount.ToString(), Updates.packagecount.ToString());
                 }
             }
             catch (Exception )
             {
-                c_AdminUpdatesTile.SetNotification(ModernUITile.NotificationOptions.Show, ModernUITile.NotificationTypes.Error, "Service not available", "");
+                c_AdminUpdatesTile.SetNotification(ModernUITile.NotificationOptions.On, ModernUITile.NotificationTypes.Critical, "Service not available", "");
             }
         }
 
@@ -645,7 +645,7 @@ namespace EllaRen
                     // when the count drops to zero.
                     if (Updates?.packagecount != null && Updates?.packagecount > 0)
                     {
-                        c_AdminUpdatesTile.SetNotification(ModernUITile.NotificationOptions.Show, ModernUITile.NotificationTypes.Count, Updates.packagecount.ToString(), Updates.packagecount.ToString());
+                        c_AdminUpdatesTile.SetNotification(ModernUITile.NotificationOptions.On, ModernUITile.NotificationTypes.Info, Updates.packagecount.ToString(), Updates.packagecount.ToString());
                     }
                 }
                 // The manifest is reloaded after the portal closes, so the diagnostics tile
@@ -686,7 +686,7 @@ namespace EllaRen
 
                 if (Updates?.packagecount != null && Updates?.packagecount > 0)
                 {
-                    c_AdminUpdatesTile.SetNotification(ModernUITile.NotificationOptions.Show, ModernUITile.NotificationTypes.Count, Updates.packagecount.ToString(), Updates.packagecount.ToString());
+                    c_AdminUpdatesTile.SetNotification(ModernUITile.NotificationOptions.On, ModernUITile.NotificationTypes.Info, Updates.packagecount.ToString(), Updates.packagecount.ToString());
                 }
             }
             ProgramManager.Instance.UpdateProgramFromManifest(false);

@@ -166,7 +166,7 @@ namespace EllaRen
                     //Setup what to do when there is an error to show to the user
                     TELBEZOApplicationSettings.Instance.ShowErrorDialog = (string message) =>
                     {
-                        UI.MessageBox errMessageBox = new UI.MessageBox(message, "", UI.MessageBox.MessageTypes.Critical, UI.MessageBox.MessageButtonOptions.OK);
+                        UI.MessageBox errMessageBox = new UI.MessageBox(message, "", UI.MessageBox.MessageTypes.ERROR, UI.MessageBox.MessageButtonOptions.OK);
                         errMessageBox.TopMost = true;
                         errMessageBox.BringToFront();
                         errMessageBox.ShowDialog();

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Obvorix.Common;
-using Obvorix.UI.Controls.TableElements;
 using EllaRen.UI;
 using EllaRen.Common;
 
@@ -142,7 +141,7 @@ namespace EllaRen.Controls
             {
                 if (PromptForSave)
                 {
-                    var Result = TELBEZOCommonUIBusinessFunctionality.ShowMessageBox(Obvorix.Common.LocalizationManager.localStrings.General_Save_PromptSaveChanges, "", Console.UI.MessageBox.MessageTypes.YesNo, Console.UI.MessageBox.MessageButtonOptions.YesNo, this);
+                    var Result = TELBEZOCommonUIBusinessFunctionality.ShowMessageBox(Obvorix.Common.LocalizationManager.localStrings.General_Save_PromptSaveChanges, "", EllaRen.UI.MessageBox.MessageTypes.INFORMATION, EllaRen.UI.MessageBox.MessageButtonOptions.YES_NO, this);
                     if (Result != System.Windows.Forms.DialogResult.Yes)
                     {
                         return Obvorix.Common.OperationResult.CreateFailedResult(false);

@@ -8,6 +8,8 @@ namespace Obvorix.Data.Enums
         Master = Host,
         SERVER = Host,
         CLIENT = Client,
+        Server = Host,
+        Node = Client,
         None = StandAlone
     }
 }

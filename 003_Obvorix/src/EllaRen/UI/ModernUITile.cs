@@ -992,7 +992,11 @@ namespace EllaRen.UI
 			/// Label will fill the tile area.  If a Picture is present it 
 			/// will be shown on top (directly above) the label.
 			/// </summary>
-			Vertical
+			Vertical,
+
+			// The console's designer names the two layouts by where the picture stands.
+			ImageOverTitle = Vertical,
+			ImageBesideTitle = Horizontal
 		}
 
 		/// <summary>
