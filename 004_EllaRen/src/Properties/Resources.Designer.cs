@@ -5,7 +5,7 @@ using System.Resources;
 namespace EllaRen.Properties
 {
     /// <summary>
-    /// The console's tile images and font (Resources.resx; blank placeholders and 003's font file).
+    /// The console's tile images (blank placeholders) and font (Resources.resx).
     /// </summary>
     internal static class Resources
     {

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EllaRen;
+using EllaRen.Controls;
+using EllaRen.UI;
+using Microsoft.Win32;
+using Newtonsoft.Json.Linq;
+using Obvorix.BusinessLogic;
+using Obvorix.Common;
+using Obvorix.Data;
+using Obvorix.Data.Enums;
+using Obvorix.Tests.UI;
+using Obvorix.UI.Controls.Forms;
+using Obvorix.UI.Controls.PathwayControls;
+using Xunit;
+using static Obvorix.Common.ObvorixTestCenterFrameworkDefines;
+using static Obvorix.Tests.UI.UiTest;
+using Timer = System.Windows.Forms.Timer;
+
+namespace Obvorix.Tests.Console
+{
+    /// <summary>
+    /// The console program (004, EllaRen.exe). Under Mono, Program.Main stops at its log line
+    /// (WindowsIdentity.ImpersonationLevel); the steps after it are Program's own methods, called as
+    /// Main calls them, in the console's folder (that of Obvorix.Common.dll, here the tests' folder)
+    /// against the server stand-ins, with Program's handler on the framework events as Main sets it.
+    /// </summary>
+    public sealed class ConsoleTests : IDisposable
+    {
+        private static readonly Type Program = typeof(ConsoleDesktopFrm).Assembly.GetType("EllaRen.Program");
+        private static readonly string Folder = ReflectionUtilities.GetCurrentExecutingDirectory();
+        private readonly string _config = Path.Combine(Folder, "Data", TELBEZOFramework_ConfigFile);
+        private readonly string _diagnostics = Path.Combine(Folder, "Diagnostics");
+        private readonly object _updateUrl = Registry.LocalMachine.OpenSubKey(RegistryUtilities.UpdateServiceKey)?.GetValue("Url");
+        private readonly TELBEZOFrameworkEventDelegate _handler = (TELBEZOFrameworkEventDelegate)Delegate.CreateDelegate(typeof(TELBEZOFrameworkEventDelegate),
+            Program.GetMethod("Program_TELBEZOFrameworkGlobalEvent", BindingFlags.Static | BindingFlags.NonPublic));
+        private readonly List<Timer> _timers = new List<Timer>();
+        private readonly List<string> _messages = new List<string>();
+        private ServersProcess _servers;
+
+        /// <summary>
+        /// The console's configuration points at the stand-ins and the loopback test centre, the
+        /// update service's URL is in the registry; then Main's steps: initialization (settings, font,
+        /// impersonation, start-up diagnostics), the browser, the handler, the console API, the host.
+        /// </summary>
+        private TELBEZOApplicationSettings Start(Action<JObject> change = null)
+        {
+            _servers = new ServersProcess(change);
+            var settings = TELBEZOApplicationSettings.Instance;
+            settings.InitializeTELBEZOApplicationSettings(Folder);
+            var configuration = settings.TELBEZOConfigurationManager;
+            configuration.SystemConfiguration.ObvorixServerType = (int)ObvorixServerTypes.Production;
+            configuration.ServerUrls["Production"] = new Dictionary<string, string> { ["ConsoleAPIUrl"] = _servers.Url("portal") };
+            configuration.UpdateCurrentTestCenter(new TELBEZORole("Loopback Test Center", "90012606", "LTC01") { RoleID = 23 });
+            settings.SaveConfigurationSettings();
+            settings.AuthenticatedUser = null;
+            ProgramManager.Reset();
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + RegistryUtilities.UpdateServiceKey, "Url", _servers.Url("update") + "/");
+
+            Call("InitializeConsole");
+            Assert.True(Get<bool>("InitializationSucceeded"));
+            Call("InitializeBrowser");
+            Assert.True(CefSharp.Cef.IsInitialized);
+            TELBEZOFrameworkGlobalEvent += _handler;
+            TELBEZOApplicationSettings.ConfigureConsoleAPI();
+            ServerHost.Instance.Start();
+            // Framework message boxes are answered OK and their texts kept.
+            OnForm<EllaRen.UI.MessageBox>(box =>
+            {
+                _messages.Add(box.MessageText);
+                box.DialogResult = DialogResult.OK;
+            });
+            return settings;
+        }
+
+        public void Dispose()
+        {
+            _timers.ForEach(timer => timer.Dispose());
+            TELBEZOFrameworkGlobalEvent -= _handler;
+            ServerHost.Instance.Dispose();
+            _servers?.Dispose();
+            TELBEZOApplicationSettings.Instance.AuthenticatedUser = null;
+            Set("MainFrm", null);
+            Set("PathwayLogout", false);
+            File.Delete(_config);
+            Registry.LocalMachine.CreateSubKey(RegistryUtilities.UpdateServiceKey).SetValue("Url", _updateUrl ?? "");
+            if (_updateUrl == null)
+            {
+                Registry.LocalMachine.OpenSubKey(RegistryUtilities.UpdateServiceKey, true).DeleteValue("Url");
+            }
+            if (Directory.Exists(_diagnostics))
+            {
+                Call("KillDriverDiagnosticsInstances");
+                Directory.Delete(_diagnostics, true);
+            }
+        }
+
+        private static object Call(string method) => Program.GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+
+        private static T Get<T>(string property) => (T)Program.GetProperty(property, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+
+        private static void Set(string property, object value) => Program.GetProperty(property, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+
+        /// <summary>
+        /// Acts once on each form of the type that shows, from the message loop the test waits in (a
+        /// timer of its own: Mono does not tick a timer again inside its own handler).
+        /// </summary>
+        private void OnForm<T>(Action<T> act) where T : Form
+        {
+            var seen = new HashSet<Form>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (var form in Application.OpenForms.OfType<T>().Where(form => form.Visible && seen.Add(form)).ToList())
+                {
+                    act(form);
+                }
+            };
+            timer.Start();
+            _timers.Add(timer);
+        }
+
+        /// <summary>
+        /// The desktop as Main opens it for a centre administrator; act runs once it is shown.
+        /// </summary>
+        private DialogResult Desktop(Action<ConsoleDesktopFrm> act)
+        {
+            var desktop = new ConsoleDesktopFrm();
+            Set("MainFrm", desktop);
+            TELBEZOApplicationSettings.Instance.ApplicationMainForm = desktop;
+            OnForm(act);
+            return desktop.ShowDialog();
+        }
+
+        [Fact]
+        public void StartHostsTheRoutesAndTheLoginFormSignsInAListedUserToTheDesktop()
+        {
+            var settings = Start();
+            using (var web = new WebClient())
+            {
+                Assert.Equal("90012606", (string)JObject.Parse(web.DownloadString(new Uri(ServerHost.ConsoleUri, "Console/UI/ConsoleStatus")))["currentTc"]["customerID"]);
+                Assert.Equal("0", web.DownloadString(new Uri(ServerHost.ConsoleUri, "console/OfflineResultCount")));
+                Assert.Equal("null", web.DownloadString(new Uri(ServerHost.ConsoleUri, "v1/Driver/Obvorix.Driver.BusinessLogic.exe/")));
+            }
+
+            OnForm<LoginFrm>(login =>
+            {
+                var arrow = Field<Control>(login, "c_LoginImg");
+                Click(arrow);
+                Field<TextBox>(login, "c_UsernameTxt").Text = "proctor";
+                Field<TextBox>(login, "c_PasswordTxt").Text = "wrong";
+                Click(arrow);
+                Field<TextBox>(login, "c_PasswordTxt").Text = "Proctor#1";
+                Click(arrow);
+            });
+            Assert.Equal(LoginResponseCodes.LoginSucceeded, (LoginResponseCodes)Call("PerformUserLogin"));
+            var strings = LocalizationManager.localStrings;
+            Assert.Equal(new[] { strings.Error_RequiredFieldUsername, strings.Error_AuthenticationFailed }, _messages);
+            Assert.Equal("proctor", settings.AuthenticatedUser.UserCredentials.Username);
+
+            var adminTiles = false;
+            Assert.Equal(DialogResult.Cancel, Desktop(desktop =>
+            {
+                adminTiles = Field<Control>(desktop, "c_AdminTilesPnl").Visible;
+                desktop.Close();
+            }));
+            Assert.True(adminTiles);
+        }
+    }
+}
