@@ -128,7 +128,7 @@ namespace Obvorix.Tests.Console
         }
 
         /// <summary>
-        /// The desktop as Main opens it for a centre administrator; act runs once it is shown.
+        /// The desktop as Main runs it for a centre administrator; act runs once it is shown.
         /// </summary>
         private DialogResult Desktop(Action<ConsoleDesktopFrm> act)
         {
@@ -136,7 +136,8 @@ namespace Obvorix.Tests.Console
             Set("MainFrm", desktop);
             TELBEZOApplicationSettings.Instance.ApplicationMainForm = desktop;
             OnForm(act);
-            return desktop.ShowDialog();
+            Application.Run(desktop);
+            return desktop.DialogResult;
         }
 
         [Fact]
@@ -166,12 +167,60 @@ namespace Obvorix.Tests.Console
             Assert.Equal("proctor", settings.AuthenticatedUser.UserCredentials.Username);
 
             var adminTiles = false;
-            Assert.Equal(DialogResult.Cancel, Desktop(desktop =>
+            // Closed by the user: no result, which ends Main's loop.
+            Assert.Equal(DialogResult.None, Desktop(desktop =>
             {
                 adminTiles = Field<Control>(desktop, "c_AdminTilesPnl").Visible;
                 desktop.Close();
             }));
             Assert.True(adminTiles);
+        }
+        [Fact]
+        public void DesktopTilesOpenTheWizardTheWebWindowDiagnosticsAndSupport()
+        {
+            // The proctor is a test candidate too (role 1), so the home tiles (pathway) are on.
+            var settings = Start(data => ((JArray)data["users"][0]["User"]["RoleInfo"]).Add(new JObject { ["RoleID"] = 1, ["CustomerID"] = "90012606", ["CustomerName"] = "Loopback Test Center" }));
+            settings.AuthenticatedUser = SignIn("proctor", "Proctor#1");
+            ProgramManager.Instance.UpdateProgramFromManifest();
+            var diagnostics = Path.Combine(Directory.CreateDirectory(_diagnostics).FullName, "DriverDiagnostics.exe");
+            Process.Start(new ProcessStartInfo("cc", $"-o \"{diagnostics}\" \"{Path.Combine(TestPaths.DataDir, "PreLoader", "StandIn.c")}\"") { UseShellExecute = false }).WaitForExit();
+
+            var pages = new List<string>();
+            OnForm<WebFrm>(web =>
+            {
+                pages.Add(web.ChromeBrowser.Address);
+                web.Close();
+            });
+            var desktopShown = new List<bool>();
+            OnForm<PathwayWizardFrm>(wizard =>
+            {
+                desktopShown.Add(Get<ConsoleDesktopFrm>("MainFrm").Visible);
+                wizard.Close();
+            });
+            Control diagnosticsPage = null;
+            var result = Desktop(desktop =>
+            {
+                Click(Field<Control>(desktop, "c_AdminInventoryTile"));
+                // No configuration exam is installed, so the tile is off; its handler is what a
+                // click runs when one is.
+                Assert.False(Field<ModernUITile>(desktop, "c_AdminDiagnosticsTile").TileEnabled);
+                typeof(ConsoleDesktopFrm).GetMethod("c_AdminDiagnosticsTile_ModernUITileEvent", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(desktop, new object[] { ModernUITile.ModernUITileEventType.OnClicked, null });
+                diagnosticsPage = Field<Control>(desktop, "c_ContentPnl").Controls.OfType<TableLayoutPanel>().Last();
+                Assert.Single(diagnosticsPage.Controls.OfType<TELBEZODiagnosticsControl>());
+                Click(diagnosticsPage.Controls.OfType<TELBEZOPictureBoxLink>().Single());
+                Click(Field<Control>(desktop, "c_AdminSupportTile"));
+                Click(Field<Control>(desktop, "c_HomePathwayTile"));
+            });
+
+            var portal = _servers.Url("portal");
+            Assert.Equal(new[] { portal + "/OrgAdmin/Inventory.aspx", portal + "/Support/SupportCenter.aspx" }, pages);
+            Assert.False(diagnosticsPage.Visible);
+            // Started in Diagnostics with \Console; Mono's argument splitting drops the backslash.
+            Assert.Equal("Console\n", File.ReadAllText(diagnostics + ".log"));
+            // The desktop hides while the wizard is open and closes when it closes without a result.
+            Assert.Equal(new[] { false }, desktopShown);
+            Assert.Equal(DialogResult.Cancel, result);
         }
     }
 }
