@@ -44,15 +44,17 @@ namespace Obvorix.Tests.Console
         private readonly List<Timer> _timers = new List<Timer>();
         private readonly List<string> _messages = new List<string>();
         private ServersProcess _servers;
+        private BusinessLogic.BusinessLogicTests.ConsoleAt _console;
 
         /// <summary>
-        /// The console's configuration points at the stand-ins and the loopback test centre, the
-        /// update service's URL is in the registry; then Main's steps: initialization (settings, font,
+        /// The console's configuration points at the stand-ins and the loopback test centre, its
+        /// folder and the update service's URL are in the registry; then Main's steps: initialization (settings, font,
         /// impersonation, start-up diagnostics), the browser, the handler, the console API, the host.
         /// </summary>
         private TELBEZOApplicationSettings Start(Action<JObject> change = null)
         {
             _servers = new ServersProcess(change);
+            _console = new BusinessLogic.BusinessLogicTests.ConsoleAt(Folder);
             var settings = TELBEZOApplicationSettings.Instance;
             settings.InitializeTELBEZOApplicationSettings(Folder);
             var configuration = settings.TELBEZOConfigurationManager;
@@ -86,6 +88,7 @@ namespace Obvorix.Tests.Console
             TELBEZOFrameworkGlobalEvent -= _handler;
             ServerHost.Instance.Dispose();
             _servers?.Dispose();
+            _console?.Dispose();
             TELBEZOApplicationSettings.Instance.AuthenticatedUser = null;
             Set("MainFrm", null);
             Set("PathwayLogout", false);
@@ -221,6 +224,119 @@ namespace Obvorix.Tests.Console
             // The desktop hides while the wizard is open and closes when it closes without a result.
             Assert.Equal(new[] { false }, desktopShown);
             Assert.Equal(DialogResult.Cancel, result);
+        }
+
+        [Fact]
+        public void FrameworkEventsReachProgramForSettingsLanguageServiceStatusLogoutAndRelogin()
+        {
+            var settings = Start();
+            settings.AuthenticatedUser = SignIn("proctor", "Proctor#1");
+            var settingsPages = new List<Control>();
+            OnForm<Settings>(dialog =>
+            {
+                var page = dialog.Controls.OfType<ConsoleSettingsControl>().Single();
+                settingsPages.AddRange(Field<Control>(page, "c_ContentPnl").Controls.Cast<Control>());
+                Click(Field<Control>(page, "c_CancelBtn"));
+            });
+            double opacity = 0;
+            string label = null, badge = null;
+            var result = Desktop(desktop =>
+            {
+                RaiseTELBEZOFrameworkGlobalEvent(TELBEZOFrameworkEventType.SettingsVisible, desktop);
+                opacity = desktop.Opacity;
+
+                var diagnosticsTile = Field<ModernUITile>(desktop, "c_AdminDiagnosticsTile");
+                diagnosticsTile.LabelCtrl.Text = "";
+                RaiseTELBEZOFrameworkGlobalEvent(TELBEZOFrameworkEventType.LanguageLocalization, desktop);
+                label = diagnosticsTile.LabelCtrl.Text;
+
+                var updatesTile = Field<ModernUITile>(desktop, "c_AdminUpdatesTile");
+                updatesTile.SetNotification(ModernUITile.NotificationOptions.Off, ModernUITile.NotificationTypes.Info, "", "");
+                RaiseTELBEZOFrameworkGlobalEvent(TELBEZOFrameworkEventType.ShowServiceStatus);
+                badge = Field<Control>(updatesTile, "c_NotificationLbl").Text;
+
+                RaiseTELBEZOFrameworkGlobalEvent(TELBEZOFrameworkEventType.LogOutTheProctor);
+            });
+
+            Assert.IsType<ConsoleSettingsConnectionControl>(settingsPages.Single());
+            Assert.Equal(1, opacity);
+            Assert.Equal(LocalizationManager.localStrings.Tiles_Title_Diagnostics, label);
+            // Three of the update service's packages are behind their available version.
+            Assert.Equal("3", badge);
+            // Logged out: the desktop closed, the main loop goes back to the login.
+            Assert.Equal(DialogResult.None, result);
+            Assert.Null(settings.AuthenticatedUser);
+            Assert.Equal("Login", Get<object>("ApplicationState").ToString());
+            Assert.True(Get<bool>("ContinueMainLoop"));
+
+            RaiseTELBEZOFrameworkGlobalEvent(TELBEZOFrameworkEventType.LeaveObvorixPathway);
+            Assert.True(Get<bool>("PathwayLogout"));
+
+            // A centre change sends this machine's settings to the update service and starts over.
+            RaiseTELBEZOFrameworkGlobalEvent(TELBEZOFrameworkEventType.TestCenterChanged);
+            Assert.Equal("ReInit", Get<object>("ApplicationState").ToString());
+            using (var web = new WebClient())
+            {
+                Assert.NotNull(JObject.Parse(web.DownloadString(_servers.Url("update") + "/_stub/update/settings"))["LanConfig"]);
+            }
+        }
+
+        [Fact]
+        public void LoginOfAnAdministratorOfAnotherCentreOpensTheOrganisationChooserAndTakesTheCentreChosen()
+        {
+            var settings = Start();
+            settings.TELBEZOConfigurationManager.UpdateCurrentTestCenter(new TELBEZORole("Other Centre", "90099999", "OC99") { RoleID = 23 });
+            OnForm<LoginFrm>(login =>
+            {
+                Field<TextBox>(login, "c_UsernameTxt").Text = "proctor";
+                Field<TextBox>(login, "c_PasswordTxt").Text = "Proctor#1";
+                Click(Field<Control>(login, "c_LoginImg"));
+            });
+            var shown = new List<string>();
+            OnForm<ControlHostFrm>(host =>
+            {
+                var chooser = host.Controls.OfType<SelectCurrentTELBEZOOrg>().Single();
+                var centres = Field<ListBox>(chooser, "c_CentersLst");
+                shown.AddRange(centres.Items.Cast<TELBEZORole>().Select(centre => centre.CustomerID));
+                centres.SelectedIndex = 0;
+                Click(Field<Control>(chooser, "c_OkBtn"));
+            });
+
+            Assert.Equal(LoginResponseCodes.LoginSucceeded, (LoginResponseCodes)Call("PerformUserLogin"));
+            Assert.Equal(new[] { "90012606" }, shown);
+            Assert.Equal("proctor", settings.AuthenticatedUser.UserCredentials.Username);
+            settings.InitializeTELBEZOApplicationSettings(Folder);
+            Assert.Equal("90012606", settings.TELBEZOConfigurationManager.CurrentTestCenter.CustomerID);
+        }
+
+        [Fact]
+        public void ConnectionPageRefusesAProxyWithoutAddressAndSavesTheLanServer()
+        {
+            var settings = Start();
+            var stillOpen = new List<bool>();
+            OnForm<Settings>(dialog =>
+            {
+                var host = dialog.Controls.OfType<ConsoleSettingsControl>().Single();
+                var page = Field<Control>(host, "c_ContentPnl").Controls.OfType<ConsoleSettingsConnectionControl>().Single();
+                Field<CheckBox>(page, "c_UseProxyServerChk").Checked = true;
+                Click(Field<Control>(host, "c_OkBtn"));
+                stillOpen.Add(dialog.Visible);
+                Field<CheckBox>(page, "c_UseProxyServerChk").Checked = false;
+                Field<RadioButton>(page, "c_ConnectThroughLANRadio").Checked = true;
+                Field<TextBox>(page, "c_ConnectThroughLANAddressTxt").Text = "127.0.0.1";
+                Field<TextBox>(page, "c_ConnectThroughLANPortTxt").Text = "8782";
+                Click(Field<Control>(host, "c_OkBtn"));
+            });
+            var settingsDialog = new Settings();
+            settingsDialog.ShowDialog();
+
+            Assert.Equal(new[] { LocalizationManager.localStrings.Error_Admin_Settings_ProxyMissing }, _messages);
+            Assert.Equal(new[] { true }, stillOpen);
+            Assert.True(settingsDialog.LANSettingsChanged);
+            Assert.False(settingsDialog.UserSettingsChanged || settingsDialog.UpdateSettingsChanged || settingsDialog.LanguageChanged);
+            settings.InitializeTELBEZOApplicationSettings(Folder);
+            var lan = settings.TELBEZOConfigurationManager.LANConfiguration;
+            Assert.Equal((LanType.Client, "127.0.0.1", 8782), (lan.LANType.Value, lan.LANServerAddress, lan.LANServerPort));
         }
     }
 }
