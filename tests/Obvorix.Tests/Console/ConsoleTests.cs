@@ -338,5 +338,54 @@ namespace Obvorix.Tests.Console
             var lan = settings.TELBEZOConfigurationManager.LANConfiguration;
             Assert.Equal((LanType.Client, "127.0.0.1", 8782), (lan.LANType.Value, lan.LANServerAddress, lan.LANServerPort));
         }
+
+        /// <summary>
+        /// EllaRen.exe as the README starts it: laid out by its layout.sh (with a registry of its
+        /// own) and run under an Xvfb of its own; once its log names the start (or after 30 s) the
+        /// names of the open windows are taken and the program is ended. Returns the log and them.
+        /// </summary>
+        private static (string Log, string Windows) RunEllaRen(string arguments)
+        {
+            string root = NewTempDir(), folder = Path.Combine(root, "console"), log = Path.Combine(folder, "Logs", "Compass.log");
+            string layout = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "004_EllaRen", "layout.sh"));
+            string script = $"bash '{layout}' '{folder}' >/dev/null && cd '{folder}' && {{ mono EllaRen.exe {arguments} & }} && " +
+                $"for i in $(seq 60); do grep -qs Started '{log}' && break; sleep 0.5; done; sleep 3; xwininfo -root -tree; kill $!";
+            var run = new ProcessStartInfo("xvfb-run", $"-a -s \"-ac\" bash -c \"{script}\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            run.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(root, "registry");
+            try
+            {
+                using (var process = Process.Start(run))
+                {
+                    string windows = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                    return (File.ReadAllText(log), windows);
+                }
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void EllaRenShowsItsSplashAndLogsItsStartThenStopsAtTheImpersonationLevel()
+        {
+            var (log, windows) = RunEllaRen("");
+            Assert.Contains("EllaRen.Program.Main - Console v", log);
+            // Main's next log line reads WindowsIdentity.ImpersonationLevel, which Mono lacks; the
+            // exception goes to NotifyExceptionAndRestartApplication, which asks the user.
+            Assert.DoesNotContain("impersonation level", log);
+            Assert.Contains("\"Obvorix Console 8\"", windows);
+            Assert.Contains("\"EllaRen\"", windows);
+        }
+
+        [Fact]
+        public void ServiceInstallModeStartsWithoutTheSplash()
+        {
+            var (log, windows) = RunEllaRen("InstallMode=Service");
+            Assert.Contains("EllaRen.Program.Main - Console v", log);
+            Assert.DoesNotContain("\"Obvorix Console 8\"", windows);
+            Assert.Contains("\"EllaRen\"", windows);
+        }
     }
 }
