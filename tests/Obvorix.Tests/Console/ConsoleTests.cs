@@ -242,7 +242,8 @@ namespace Obvorix.Tests.Console
             string label = null, badge = null;
             var result = Desktop(desktop =>
             {
-                RaiseTELBEZOFrameworkGlobalEvent(TELBEZOFrameworkEventType.SettingsVisible, desktop);
+                // The shell's settings icon raises SettingsVisible with the desktop.
+                Click(Field<Control>(desktop, "c_SettingsBox"));
                 opacity = desktop.Opacity;
 
                 var diagnosticsTile = Field<ModernUITile>(desktop, "c_AdminDiagnosticsTile");
@@ -255,7 +256,7 @@ namespace Obvorix.Tests.Console
                 RaiseTELBEZOFrameworkGlobalEvent(TELBEZOFrameworkEventType.ShowServiceStatus);
                 badge = Field<Control>(updatesTile, "c_NotificationLbl").Text;
 
-                RaiseTELBEZOFrameworkGlobalEvent(TELBEZOFrameworkEventType.LogOutTheProctor);
+                MenuItem(Field<Control>(desktop, "c_UserDropdown"), "LOGOUT").PerformClick();
             });
 
             Assert.IsType<ConsoleSettingsConnectionControl>(settingsPages.Single());
@@ -263,8 +264,8 @@ namespace Obvorix.Tests.Console
             Assert.Equal(LocalizationManager.localStrings.Tiles_Title_Diagnostics, label);
             // Three of the update service's packages are behind their available version.
             Assert.Equal("3", badge);
-            // Logged out: the desktop closed, the main loop goes back to the login.
-            Assert.Equal(DialogResult.None, result);
+            // Logged out: the desktop closed with OK, the main loop goes back to the login.
+            Assert.Equal(DialogResult.OK, result);
             Assert.Null(settings.AuthenticatedUser);
             Assert.Equal("Login", Get<object>("ApplicationState").ToString());
             Assert.True(Get<bool>("ContinueMainLoop"));
