@@ -34,7 +34,7 @@ namespace EllaRen
             _updateSettings = UpdateSettings();
 
             Text = Obvorix.Common.LocalizationManager.localStrings.Label_Settings_Connection_Title;
-            ClientSize = new Size(800, 600);
+            ClientSize = new Size(800, 700);
             var content = new ConsoleSettingsControl { Dock = DockStyle.Fill };
             content.OnClose += page => Close();
             content.OnLocalizationNeeded += page => TELBEZOControlLocalizationManager.ControlLocalize((Control)page);
