@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using EllaRen;
 using EllaRen.Controls;
@@ -48,8 +47,9 @@ namespace Obvorix.Tests.Console
 
         /// <summary>
         /// The console's configuration points at the stand-ins and the loopback test centre, its
-        /// folder and the update service's URL are in the registry; then Main's steps: initialization (settings, font,
-        /// impersonation, start-up diagnostics), the browser, the handler, the console API, the host.
+        /// folder and the update service's URL are in the registry; then Main's steps: initialization
+        /// (settings, font, impersonation, start-up diagnostics), the browser, the handler, the
+        /// console API, the host.
         /// </summary>
         private TELBEZOApplicationSettings Start(Action<JObject> change = null)
         {
@@ -93,10 +93,10 @@ namespace Obvorix.Tests.Console
             Set("MainFrm", null);
             Set("PathwayLogout", false);
             File.Delete(_config);
-            Registry.LocalMachine.CreateSubKey(RegistryUtilities.UpdateServiceKey).SetValue("Url", _updateUrl ?? "");
-            if (_updateUrl == null)
+            using (var key = Registry.LocalMachine.CreateSubKey(RegistryUtilities.UpdateServiceKey))
             {
-                Registry.LocalMachine.OpenSubKey(RegistryUtilities.UpdateServiceKey, true).DeleteValue("Url");
+                if (_updateUrl == null) key.DeleteValue("Url", false);
+                else key.SetValue("Url", _updateUrl);
             }
             if (Directory.Exists(_diagnostics))
             {
