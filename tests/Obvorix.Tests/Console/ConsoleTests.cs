@@ -121,7 +121,7 @@ namespace Obvorix.Tests.Console
             var timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
-                foreach (var form in Application.OpenForms.OfType<T>().Where(form => form.Visible && seen.Add(form)).ToList())
+                foreach (var form in UiTest.OpenForms<T>().Where(form => form.Visible && seen.Add(form)).ToList())
                 {
                     act(form);
                 }

@@ -49,7 +49,7 @@ namespace Obvorix.Tests.UI
                     {
                         Assert.NotEqual(IntPtr.Zero, window.Handle);
                         var timer = new Timer { Interval = 200 };
-                        timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList().ForEach(form => form.DialogResult = DialogResult.Cancel);
+                        timer.Tick += (sender, e) => UiTest.OpenForms<Form>().Where(form => form.Modal).ToList().ForEach(form => form.DialogResult = DialogResult.Cancel);
                         timer.Start();
                         var export = Task.Run(() => Assert.Throws<WebException>(() => new WebClient().UploadString(new Uri(baseUri, "Console/Update/UI/ExportUpdates"), "")));
                         while (!export.IsCompleted)

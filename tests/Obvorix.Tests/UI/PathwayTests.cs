@@ -63,14 +63,14 @@ namespace Obvorix.Tests.UI
                 var dialogs = new Timer { Interval = 100 };
                 dialogs.Tick += (sender, e) =>
                 {
-                    foreach (var payment in Application.OpenForms.OfType<ConfirmPathwayPaymentControl>().Where(form => form.Visible && form.Tag == null).ToList())
+                    foreach (var payment in OpenForms<ConfirmPathwayPaymentControl>().Where(form => form.Visible && form.Tag == null).ToList())
                     {
                         payment.Tag = "answered";
                         Field<ComboBox>(payment, "c_PaymentMethodList").SelectedValue = 1;
                         Field<TextBox>(payment, "c_VoucherNumber").Text = "abcd1234efgh5678";
                         Click(Field<Control>(payment, "c_OKBtn"));
                     }
-                    foreach (var group in Application.OpenForms.OfType<ConfirmPathwayExamGroupControl>().Where(form => form.Visible && !"answered".Equals(form.Tag)).ToList())
+                    foreach (var group in OpenForms<ConfirmPathwayExamGroupControl>().Where(form => form.Visible && !"answered".Equals(form.Tag)).ToList())
                     {
                         group.Tag = "answered";
                         Click(Field<Control>(group, "c_OKBtn"));

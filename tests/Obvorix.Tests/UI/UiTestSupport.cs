@@ -112,7 +112,7 @@ namespace Obvorix.Tests.UI
         {
             _timer.Tick += (sender, e) =>
             {
-                foreach (var box in Application.OpenForms.OfType<EllaRen.UI.MessageBox>().Where(box => box.Visible && box.Modal).ToList())
+                foreach (var box in UiTest.OpenForms<EllaRen.UI.MessageBox>().Where(box => box.Visible && box.Modal).ToList())
                 {
                     Messages.Add(box.MessageText);
                     box.DialogResult = Answer;
@@ -132,6 +132,24 @@ namespace Obvorix.Tests.UI
         {
             // As the console's Program does: a failing event handler is reported, the form goes on.
             Application.ThreadException += (sender, e) => ThreadExceptions.Add(e.Exception);
+        }
+
+        /// <summary>
+        /// The open forms of type T. The splash screen's own thread may open or close a form while
+        /// the list is read: it is then read again.
+        /// </summary>
+        public static List<T> OpenForms<T>()
+        {
+            while (true)
+            {
+                try
+                {
+                    return Application.OpenForms.OfType<T>().ToList();
+                }
+                catch (InvalidOperationException)
+                {
+                }
+            }
         }
 
         public static string NewTempDir()
