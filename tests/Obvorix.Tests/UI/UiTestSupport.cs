@@ -135,20 +135,18 @@ namespace Obvorix.Tests.UI
         }
 
         /// <summary>
-        /// The open forms of type T. The splash screen's own thread may open or close a form while
-        /// the list is read: it is then read again.
+        /// The open forms of type T for a timer's tick. The splash screen's own thread may open or
+        /// close a form while the list is read: the tick then sees none and the next one reads again.
         /// </summary>
         public static List<T> OpenForms<T>()
         {
-            while (true)
+            try
             {
-                try
-                {
-                    return Application.OpenForms.OfType<T>().ToList();
-                }
-                catch (InvalidOperationException)
-                {
-                }
+                return Application.OpenForms.OfType<T>().ToList();
+            }
+            catch (InvalidOperationException)
+            {
+                return new List<T>();
             }
         }
 
