@@ -1,28 +1,17 @@
 #!/usr/bin/env bash
 # Lays out the console folder that Compass reads (HKLM ...\Uninstall\Console 8 InstallLocation) in the
-# folder given, and sets the registry values Compass reads (HKLM, the store MONO_REGISTRY_PATH names):
-#   Data/TELBEZOConfig.enc   settings: server type Production, ConsoleAPIUrl http://127.0.0.1:8780 (the portal
-#                            stand-in), APIUrl http://127.0.0.1:8784, test centre 90012606
+# folder given with the console's own layout (004_EllaRen/layout.sh: Data/TELBEZOConfig.enc on the server
+# stand-ins, Diagnostics/, the install location and update-service registry values, in the store
+# MONO_REGISTRY_PATH names), then adds what Compass needs:
 #   Views/                   Compass's views (Nancy's root is the console folder)
 #   beldezo/                 beldezo.exe (021), which Console/UI/LaunchBELDEZO starts
-#   Diagnostics/             DriverDiagnostics.exe (015), which console/RunDriverDiagnostics starts
+#   HKLM ...\Uninstall\CompassLocal InstallLocation = Compass's build folder
 set -e
-root=$(mkdir -p "$1" && cd "$1" && pwd)
 here=$(cd "$(dirname "$0")" && pwd)
+bash "$here/../004_EllaRen/layout.sh" "$1"
+root=$(cd "$1" && pwd)
 bin=$here/bin/Debug
-mkdir -p "$root/Data" "$root/beldezo" "$root/Diagnostics"
+mkdir -p "$root/beldezo"
 cp -r "$bin/Views" "$root/"
 cp -r "$here/../021_BELDEZO/bin/Debug/." "$root/beldezo/"
-cp -r "$here/../015_DriverDiagnostics/bin/Debug/." "$root/Diagnostics/"
-csharp -r:"$bin/Obvorix.BusinessLogic.dll" -r:"$bin/Obvorix.Common.dll" -r:"$bin/Obvorix.Data.dll" -e '
-var u = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\";
-Microsoft.Win32.Registry.SetValue(u + "Console 8", "InstallLocation", "'"$root"'");
-Microsoft.Win32.Registry.SetValue(u + "CompassLocal", "InstallLocation", "'"$bin"'");
-Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Obvorix\ObvorixNow", "Url", "http://127.0.0.1:8781/");
-var settings = Obvorix.BusinessLogic.TELBEZOApplicationSettings.Instance;
-settings.InitializeTELBEZOApplicationSettings("'"$root"'");
-var c = settings.TELBEZOConfigurationManager;
-c.SystemConfiguration.ObvorixServerType = 2;
-c.ServerUrls["Production"] = new System.Collections.Generic.Dictionary<string, string> { { "ConsoleAPIUrl", "http://127.0.0.1:8780" }, { "APIUrl", "http://127.0.0.1:8784" } };
-c.UpdateCurrentTestCenter(new Obvorix.Data.TELBEZORole("Loopback Test Center", "90012606", "LTC01") { RoleID = 23 });
-settings.SaveConfigurationSettings();'
+csharp -e 'Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\CompassLocal", "InstallLocation", "'"$bin"'");'
