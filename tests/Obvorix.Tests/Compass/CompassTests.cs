@@ -273,7 +273,8 @@ namespace Obvorix.Tests.Compass
             var console = NewConsole();
             var beldezo = Path.Combine(console, "beldezo", "beldezo.exe");
             Directory.CreateDirectory(Path.GetDirectoryName(beldezo));
-            File.WriteAllText(beldezo, "#!/bin/sh\necho \"$@\" > \"$0.ran\"\n");
+            // Runs a second, as a browser does: Compass subscribes to Exited only after EnableRaisingEvents.
+            File.WriteAllText(beldezo, "#!/bin/sh\necho \"$@\" > \"$0.ran\"\nsleep 1\n");
             Process.Start("chmod", $"+x \"{beldezo}\"").WaitForExit();
             using (new BusinessLogic.BusinessLogicTests.ConsoleAt(console))
             using (var servers = new ServersProcess())

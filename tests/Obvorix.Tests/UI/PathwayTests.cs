@@ -148,6 +148,7 @@ namespace Obvorix.Tests.UI
                 wizard.Shown += (sender, e) => script.Start();
                 wizard.ShowDialog();
                 dialogs.Dispose();
+                script.Dispose();
 
                 Assert.Equal(new[]
                 {
