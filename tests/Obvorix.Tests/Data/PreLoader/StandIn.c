@@ -1,6 +1,7 @@
 /* Test stand-in for Compass.exe and beldezo.exe: a native program, so that Mono names its process
    after the file as the pre-loader looks for it. It appends its arguments as one line to
-   <its own path>.log; as beldezo it then exits, as Compass it stays up to two minutes. */
+   <its own path>.log; as beldezo it then exits after a second (the pre-loader subscribes to Exited only
+   after EnableRaisingEvents, as a browser gives it time to), as Compass it stays up to two minutes. */
 #include <stdio.h>
 #include <string.h>
 #include <unistd.h>
@@ -15,6 +16,6 @@ int main(int argc, char **argv)
     for (int i = 1; i < argc; i++) fprintf(log, i > 1 ? " %s" : "%s", argv[i]);
     fputc('\n', log);
     fclose(log);
-    if (!strstr(path, "beldezo")) sleep(120);
+    sleep(strstr(path, "beldezo") ? 1 : 120);
     return 0;
 }
