@@ -342,15 +342,17 @@ namespace Obvorix.Tests.Console
 
         /// <summary>
         /// EllaRen.exe as the README starts it: laid out by its layout.sh (with a registry of its
-        /// own) and run under an Xvfb of its own; once its log names the start (or after 30 s) the
-        /// names of the open windows are taken and the program is ended. Returns the log and them.
+        /// own) and run under an Xvfb of its own; once its log names the start and its "EllaRen"
+        /// message box is up (or after 30 s each) the names of the open windows are taken and the
+        /// program is ended. Returns the log and them.
         /// </summary>
         private static (string Log, string Windows) RunEllaRen(string arguments)
         {
             string root = NewTempDir(), folder = Path.Combine(root, "console"), log = Path.Combine(folder, "Logs", "Compass.log");
             string layout = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "004_EllaRen", "layout.sh"));
             string script = $"bash '{layout}' '{folder}' >/dev/null && cd '{folder}' && {{ mono EllaRen.exe {arguments} & }} && " +
-                $"for i in $(seq 60); do grep -qs Started '{log}' && break; sleep 0.5; done; sleep 3; xwininfo -root -tree; kill $!";
+                $"for i in $(seq 60); do grep -qs Started '{log}' && break; sleep 0.5; done; " +
+                $"for i in $(seq 60); do xwininfo -root -tree | grep -q '.EllaRen.:' && break; sleep 0.5; done; sleep 1; xwininfo -root -tree; kill $!";
             var run = new ProcessStartInfo("xvfb-run", $"-a -s \"-ac\" bash -c \"{script}\"") { UseShellExecute = false, RedirectStandardOutput = true };
             run.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(root, "registry");
             try

@@ -58,7 +58,7 @@ namespace Obvorix.Tests.Driver
             var processor = new ExamProcessor(start);
             try
             {
-                processor.StartNancyServer(44301 + 100 * new Random().Next(10));
+                processor.StartNancyServer();
                 ExamProcessor.ExamManager = new ExamManager();
 
                 // The tutorial page, and the tutorial and item content through FileHandler, which
