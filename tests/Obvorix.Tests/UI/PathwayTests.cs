@@ -127,28 +127,41 @@ namespace Obvorix.Tests.UI
                         return true;
                     }
                 });
+                // A step that throws, or a walk that takes over two minutes, ends the dialog and the test.
                 var script = new Timer { Interval = 600 };
+                var walk = System.Diagnostics.Stopwatch.StartNew();
+                Exception failure = null;
                 script.Tick += (sender, e) =>
                 {
-                    var page = Page().GetType().Name;
-                    if (pages.LastOrDefault() != page)
+                    try
                     {
-                        pages.Add(page);
+                        var page = Page().GetType().Name;
+                        if (pages.LastOrDefault() != page)
+                        {
+                            pages.Add(page);
+                        }
+                        if (steps.Count == 0 || walk.Elapsed.TotalMinutes > 2)
+                        {
+                            script.Stop();
+                            wizard.Close();
+                        }
+                        else if (steps.Peek()())
+                        {
+                            steps.Dequeue();
+                        }
                     }
-                    if (steps.Count == 0)
+                    catch (Exception exception)
                     {
+                        failure = exception;
                         script.Stop();
                         wizard.Close();
-                    }
-                    else if (steps.Peek()())
-                    {
-                        steps.Dequeue();
                     }
                 };
                 wizard.Shown += (sender, e) => script.Start();
                 wizard.ShowDialog();
                 dialogs.Dispose();
                 script.Dispose();
+                Assert.Null(failure);
 
                 Assert.Equal(new[]
                 {
