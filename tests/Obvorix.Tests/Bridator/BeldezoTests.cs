@@ -51,8 +51,6 @@ namespace Obvorix.Tests.Bridator
             Assert.False(Press(browser, Keys.Control | Keys.Alt | Keys.F10));
             Assert.True(Press(browser, Keys.Control | Keys.Shift | Keys.Alt | Keys.F10));
             Assert.True((bool)Field(browser, "_closeBrowser"));
-            // CloseBrowser's Application.Exit leaves a quit message that would end the next test's dialog at once.
-            Application.DoEvents();
         }
 
         [Fact]

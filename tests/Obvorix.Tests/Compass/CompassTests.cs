@@ -60,8 +60,6 @@ namespace Obvorix.Tests.Compass
                 Assert.True(watch.ElapsedMilliseconds < 30000, "timed out at line " + line);
                 Application.DoEvents();
             }
-            // An Application.Exit in what ran leaves a quit message that would end a later test's dialog at once.
-            Application.DoEvents();
         }
 
         private static void SetRegistry(string registry, string key, string name, string value)

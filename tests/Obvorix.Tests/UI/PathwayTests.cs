@@ -140,22 +140,21 @@ namespace Obvorix.Tests.UI
                         {
                             pages.Add(page);
                         }
-                        if (steps.Count == 0 || walk.Elapsed.TotalMinutes > 2)
+                        if (steps.Count > 0 && walk.Elapsed.TotalMinutes <= 2)
                         {
-                            script.Stop();
-                            wizard.Close();
-                        }
-                        else if (steps.Peek()())
-                        {
-                            steps.Dequeue();
+                            if (steps.Peek()())
+                            {
+                                steps.Dequeue();
+                            }
+                            return;
                         }
                     }
                     catch (Exception exception)
                     {
                         failure = exception;
-                        script.Stop();
-                        wizard.Close();
                     }
+                    script.Stop();
+                    wizard.Close();
                 };
                 wizard.Shown += (sender, e) => script.Start();
                 wizard.ShowDialog();
