@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -7,6 +9,7 @@ using Xunit.Sdk;
 // the test classes run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 [assembly: Obvorix.Tests.PendingMessagesFirst]
+[assembly: Obvorix.Tests.NativeLibrariesBesideShadowCopies]
 
 namespace Obvorix.Tests
 {
@@ -19,5 +22,38 @@ namespace Obvorix.Tests
     internal sealed class PendingMessagesFirstAttribute : BeforeAfterTestAttribute
     {
         public override void Before(MethodInfo methodUnderTest) => Application.DoEvents();
+    }
+
+    /// <summary>
+    /// Mono looks for a DllImport's library beside the assembly as loaded, and the runner may
+    /// shadow-copy the assemblies: each of the build's assemblies gets the native stand-ins
+    /// (lib*.so from the build folder) beside its copy as it loads.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Assembly)]
+    internal sealed class NativeLibrariesBesideShadowCopiesAttribute : BeforeAfterTestAttribute
+    {
+        static NativeLibrariesBesideShadowCopiesAttribute()
+        {
+            AppDomain.CurrentDomain.AssemblyLoad += (sender, e) => CopyBeside(e.LoadedAssembly);
+            Array.ForEach(AppDomain.CurrentDomain.GetAssemblies(), CopyBeside);
+        }
+
+        private static void CopyBeside(Assembly assembly)
+        {
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            var location = assembly.IsDynamic ? "" : assembly.Location;
+            if (location == "" || !File.Exists(Path.Combine(bin, Path.GetFileName(location))) || Path.GetFullPath(Path.GetDirectoryName(location) + "/") == Path.GetFullPath(bin))
+            {
+                return;
+            }
+            foreach (var library in Directory.GetFiles(bin, "lib*.so"))
+            {
+                var copy = Path.Combine(Path.GetDirectoryName(location), Path.GetFileName(library));
+                if (!File.Exists(copy))
+                {
+                    File.Copy(library, copy);
+                }
+            }
+        }
     }
 }

@@ -22,9 +22,8 @@ using static Obvorix.Common.ObvorixTestCenterFrameworkDefines;
 namespace Obvorix.Tests.Compass
 {
     /// <summary>
-    /// Compass (011) against the server stand-ins: Compass.exe as the README starts it, then, past its
-    /// stop under Mono (user32 ShowWindow in the window's Shown handler), its window and its routes
-    /// through its own classes in this process.
+    /// Compass (011) against the server stand-ins: Compass.exe as the README starts it, then its window
+    /// and its routes through its own classes in this process.
     /// </summary>
     public class CompassTests : IDisposable
     {
@@ -69,8 +68,11 @@ namespace Obvorix.Tests.Compass
             File.WriteAllText(Path.Combine(dir, "values.xml"), $"<values><value name=\"{name}\" type=\"string\">{value}</value></values>");
         }
 
-        /// <summary>Compass.exe with a scratch registry and home, as the README's layout sets them up; gives its standard error.</summary>
-        private static string RunCompass(string console, ServersProcess servers, string arguments = "")
+        /// <summary>
+        /// Compass.exe with a scratch registry and home, as the README's layout sets them up; runs
+        /// <paramref name="running"/> while it runs, then ends it; gives its standard error.
+        /// </summary>
+        private static string RunCompass(string console, ServersProcess servers, string arguments = "", Action<Process> running = null)
         {
             var scratch = Path.GetDirectoryName(console);
             var registry = Path.Combine(scratch, "registry");
@@ -87,9 +89,16 @@ namespace Obvorix.Tests.Compass
             {
                 process.BeginOutputReadLine();
                 var error = process.StandardError.ReadToEndAsync();
-                if (!process.WaitForExit(60000))
+                try
                 {
-                    process.Kill();
+                    running?.Invoke(process);
+                }
+                finally
+                {
+                    if (!process.WaitForExit(running == null ? 60000 : 0))
+                    {
+                        process.Kill();
+                    }
                 }
                 return error.Result;
             }
@@ -103,24 +112,39 @@ namespace Obvorix.Tests.Compass
         }
 
         [Fact]
-        public void StartLoadsTheSettingsAndStartsTheHostThenStopsAtTheWindowsShowWindowCall()
+        public void StartLoadsTheSettingsOpensTheWindowAndAnswersItsRoutesWhileItRuns()
         {
             using (var servers = new ServersProcess())
             {
                 var console = NewConsole();
                 SettingsIn(console, servers);
+                // The running Compass names its address for the pre-loader (HKCU ConsoleUrl).
+                var user = Path.Combine(Path.GetDirectoryName(console), "home", ".mono", "registry", "CurrentUser", "software", "obvorix", "console", "values.xml");
+                var address = new Regex("http://localhost:\\d+/");
+                string version = null;
 
-                var error = RunCompass(console, servers);
+                var error = RunCompass(console, servers, running: compass =>
+                {
+                    bool WindowOpen()
+                    {
+                        using (var windows = Process.Start(new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true }))
+                        {
+                            return windows.StandardOutput.ReadToEnd().Contains("\"Compass\"");
+                        }
+                    }
+                    Pump(() => compass.HasExited || WindowOpen());
+                    Thread.Sleep(1000);
+                    Assert.False(compass.HasExited);
+                    version = Call(new Uri(address.Match(File.ReadAllText(user)).Value), "console/versioninfo").Body;
+                    Assert.False(compass.HasExited);
+                });
 
-                Assert.True(error.Contains("EntryPointNotFoundException: ShowWindow"), error);
-                Assert.Contains("Obvorix.Compass.Forms.WebFrm.WebFrm_Shown", error);
+                Assert.True(version != null, error);
+                Assert.Equal(ConfigManager.GetVersionInfo()["CommonVersion"], (string)JObject.Parse(version)["CommonVersion"]);
                 // log4net puts Logs\Compass.log beside the exe.
                 var log = File.ReadAllText(Path.Combine(Bin, "Logs", "Compass.log"));
                 Assert.Contains("Loading Application Settings from " + console, log);
                 Assert.Contains("Console Uri set to http://localhost:", log);
-                // The running Compass names its address for the pre-loader (HKCU ConsoleUrl).
-                var user = File.ReadAllText(Path.Combine(Path.GetDirectoryName(console), "home", ".mono", "registry", "CurrentUser", "software", "obvorix", "console", "values.xml"));
-                Assert.Matches(new Regex("http://localhost:\\d+/"), user);
             }
         }
 
@@ -135,41 +159,65 @@ namespace Obvorix.Tests.Compass
                 TELBEZOFrameworkGlobalEvent += record;
                 try
                 {
-                    // Past the stop (the Shown handler's ShowWindow) the window is open and its loop is ours.
-                    Assert.Throws<EntryPointNotFoundException>(() => Startup.StartBrowser());
-                    var window = WebFrm.Instance;
-                    var browser = window.ChromeBrowser;
-                    Assert.Equal(servers.Url("portal") + "/CPWeb", window.Link);
-                    Assert.Equal(Screen.PrimaryScreen.WorkingArea.Size, window.Size);
-                    // Each finished load gives the page its secure-browser marker.
-                    Pump(() => browser.Address == window.Link && browser.ExecutedScripts.Contains("window.external = { IsSecureBrowser: true };"));
+                    // Startup.StartBrowser as Main calls it, with the script run in the window's loop; the
+                    // window must then close within 30 seconds (a failing script closes it).
+                    var ran = false;
+                    Exception failure = null;
+                    var script = new System.Windows.Forms.Timer { Interval = 200 };
+                    script.Tick += (sender, e) =>
+                    {
+                        var window = WebFrm.Instance;
+                        var browser = window.ChromeBrowser;
+                        script.Stop();
+                        try
+                        {
+                            Assert.False(ran, "the window stayed open");
+                            ran = true;
+                            Assert.Equal(servers.Url("portal") + "/CPWeb", window.Link);
+                            Assert.Equal(Screen.PrimaryScreen.WorkingArea.Size, window.Size);
+                            // Each finished load gives the page its secure-browser marker.
+                            Pump(() => browser.Address == window.Link && browser.ExecutedScripts.Contains("window.external = { IsSecureBrowser: true };"));
 
-                    // The zoom steps from where the window set it (0, once per process).
-                    void Key(Keys key) => browser.KeyboardHandler.OnKeyEvent(browser, browser, KeyType.KeyUp, (int)key, 0, CefEventFlags.ControlDown, false);
-                    var zoom = ((KeyboardHandler)browser.KeyboardHandler)._zoomLevel;
-                    Key(Keys.Oemplus);
-                    Assert.Equal(zoom + 0.5, browser.GetZoomLevelAsync().Result);
-                    Key(Keys.Subtract);
-                    Key(Keys.OemMinus);
-                    Assert.Equal(zoom - 0.5, browser.GetZoomLevelAsync().Result);
-                    Assert.Contains($"displayZoom('{zoom - 0.5}')", browser.ExecutedScripts);
-                    Key(Keys.D0);
-                    Assert.Equal(0, browser.GetZoomLevelAsync().Result);
+                            // The zoom steps from where the window set it (0, once per process).
+                            void Key(Keys key) => browser.KeyboardHandler.OnKeyEvent(browser, browser, KeyType.KeyUp, (int)key, 0, CefEventFlags.ControlDown, false);
+                            var zoom = ((KeyboardHandler)browser.KeyboardHandler)._zoomLevel;
+                            Key(Keys.Oemplus);
+                            Assert.Equal(zoom + 0.5, browser.GetZoomLevelAsync().Result);
+                            Key(Keys.Subtract);
+                            Key(Keys.OemMinus);
+                            Assert.Equal(zoom - 0.5, browser.GetZoomLevelAsync().Result);
+                            Assert.Contains($"displayZoom('{zoom - 0.5}')", browser.ExecutedScripts);
+                            Key(Keys.D0);
+                            Assert.Equal(0, browser.GetZoomLevelAsync().Result);
 
-                    // Settings is only recorded as the current page; Help asks for the help content and closes.
-                    browser.Load(window.Link + "/Settings");
-                    Pump(() => TELBEZOApplicationSettings.Instance.CurrentBrowserUrl == window.Link + "/Settings");
-                    Application.DoEvents();
-                    Assert.False(window.IsDisposed);
-                    browser.Load(window.Link + "/Help");
-                    Pump(() => window.IsDisposed);
+                            // Settings is only recorded as the current page; Help asks for the help content and closes.
+                            browser.Load(window.Link + "/Settings");
+                            Pump(() => TELBEZOApplicationSettings.Instance.CurrentBrowserUrl == window.Link + "/Settings");
+                            Application.DoEvents();
+                            Assert.False(window.IsDisposed);
+                            browser.Load(window.Link + "/Help");
+                            script.Interval = 30000;
+                            script.Start();
+                        }
+                        catch (Exception exception)
+                        {
+                            failure = exception;
+                            window.Close();
+                        }
+                    };
+                    script.Start();
+                    Startup.StartBrowser();
+                    script.Dispose();
+                    Assert.True(ran);
+                    Assert.Null(failure);
                     Assert.Equal(TELBEZOFrameworkEventType.LaunchHTMLHelpContent, Assert.Single(events));
 
-                    Assert.Throws<EntryPointNotFoundException>(() => Startup.StartBrowser());
-                    window = WebFrm.Instance;
-                    Pump(() => window.ChromeBrowser.Address == window.Link);
-                    window.ChromeBrowser.Load(window.Link + "/Close");
-                    Pump(() => window.IsDisposed);
+                    // The window's own loop has ended with Compass (Application.Exit): a window shown again closes on Close.
+                    var again = new WebFrm { Link = servers.Url("portal") + "/CPWeb" };
+                    again.Show();
+                    Pump(() => again.ChromeBrowser.Address == again.Link);
+                    again.ChromeBrowser.Load(again.Link + "/Close");
+                    Pump(() => again.IsDisposed);
                     Assert.Single(events);
                 }
                 finally
@@ -281,7 +329,7 @@ namespace Obvorix.Tests.Compass
                 var window = new WebFrm { Link = servers.Url("portal") + "/CPWeb" };
                 var closed = false;
                 window.FormClosed += (sender, e) => closed = true;
-                Assert.Throws<EntryPointNotFoundException>(() => window.Show());
+                window.Show();
                 using (CompassHost(out var baseUri))
                 {
                     try

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using EllaRen.UI;
 using Newtonsoft.Json.Linq;
@@ -57,7 +56,7 @@ namespace Obvorix.Tests.UI
                     }
                 };
                 var pages = new List<string>();
-                Task<bool> launch = null;
+                ResultPathwayControl result = null;
 
                 // The dialogs that Confirm opens, answered as the proctor does.
                 var dialogs = new Timer { Interval = 100 };
@@ -102,30 +101,29 @@ namespace Obvorix.Tests.UI
                     },
                     () =>
                     {
-                        // What the wizard's Next runs on its worker thread for the Launch step.
+                        // The wizard's Next for the Launch step: the launch on the wait-mode worker, then
+                        // AfterExam brings the wizard back on the Result step. The portal's score for the
+                        // upload is added to what the portal stand-in answers.
                         var page = (LaunchPathwayControl)Page();
                         Assert.True(page.ShouldMoveNext());
-                        launch = Task.Run(() => page.LaunchExam());
+                        wizard.ExecuteWaitModeMethod(data =>
+                        {
+                            if (!page.LaunchExam())
+                            {
+                                return OperationResult.CreateFailedResult(false);
+                            }
+                            var launched = settings.CandidateExamData;
+                            launched.ResultID = 9001;
+                            launched.CandidateExamResult.ExamUploadResult.Data.ExamResponse = new ExamResponse
+                            {
+                                ResultID = 9001, ExamScore = 850, PassFail = "PASS",
+                                SkillGroupScores = { new SkillGroupResult { SkillGroupName = "Formatting", Percentage = "90" }, new SkillGroupResult { SkillGroupName = "Tables", Percentage = "75" } }
+                            };
+                            return OperationResult.CreateSuccessResult(true);
+                        });
                         return true;
                     },
-                    () =>
-                    {
-                        if (!launch.IsCompleted)
-                        {
-                            return false;
-                        }
-                        Assert.True(launch.Result);
-                        // The portal's score for the upload, then the Result step as the wizard shows it after the exam.
-                        var launched = settings.CandidateExamData;
-                        launched.ResultID = 9001;
-                        launched.CandidateExamResult.ExamUploadResult.Data.ExamResponse = new ExamResponse
-                        {
-                            ResultID = 9001, ExamScore = 850, PassFail = "PASS",
-                            SkillGroupScores = { new SkillGroupResult { SkillGroupName = "Formatting", Percentage = "90" }, new SkillGroupResult { SkillGroupName = "Tables", Percentage = "75" } }
-                        };
-                        wizard.SetCurrentPage(PathwayWizardFrm.PathwayPages.Results);
-                        return true;
-                    }
+                    () => (result = Page() as ResultPathwayControl) != null && wizard.Visible
                 });
                 // A step that throws, or a walk that takes over two minutes, ends the dialog and the test.
                 var script = new Timer { Interval = 600 };
@@ -156,8 +154,10 @@ namespace Obvorix.Tests.UI
                     script.Stop();
                     wizard.Close();
                 };
+                // Shown as the console's Program shows it, so hiding it for the exam does not end its loop.
                 wizard.Shown += (sender, e) => script.Start();
-                wizard.ShowDialog();
+                wizard.Show();
+                Application.Run(wizard);
                 dialogs.Dispose();
                 script.Dispose();
                 Assert.Null(failure);
@@ -181,7 +181,6 @@ namespace Obvorix.Tests.UI
                 Assert.Equal(long.Parse(exam.CandidateExamID), (long)uploaded["EssentialData"]["CandidateExamID"]);
                 Assert.Equal(1200, (int)uploaded["EssentialData"]["TimeInvolved"]);
 
-                var result = Page();
                 Assert.Equal("850", Field<Control>(result, "c_ScoreLbl").Text);
                 Assert.Equal(LocalizationManager.localStrings.General_Passed, Field<Control>(result, "c_PassLbl").Text);
                 Assert.Equal("Formatting: 90%\r\n\r\nTables: 75%\r\n\r\n", Field<TextBox>(result, "c_ScoreSummaryTxt").Text);
