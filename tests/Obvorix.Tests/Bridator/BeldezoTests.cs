@@ -67,7 +67,7 @@ namespace Obvorix.Tests.Bridator
         }
 
         [Fact]
-        public void StartedAsCompassStartsItTheBrowserReadsParamsDatAndDownloadsItsConfiguration()
+        public void StartedAsCompassStartsItTheBrowserDownloadsItsConfigurationAndStaysOpenWithThePluginsSocket()
         {
             using (var server = new LoopbackServer())
             {
@@ -77,6 +77,7 @@ namespace Obvorix.Tests.Bridator
                 {
                     File.Copy(file, Path.Combine(layout, Path.GetFileName(file)));
                 }
+                File.Move(Path.Combine(layout, "BRIDATOR.Plugin.dll"), Path.Combine(Directory.CreateDirectory(Path.Combine(layout, "Plugins")).FullName, "BRIDATOR.Plugin.dll"));
                 File.WriteAllText(Path.Combine(layout, "params.dat"), File.ReadAllText(Path.Combine(layout, "params.dat"))
                     .Replace("http://127.0.0.1:8000/GetConfiguration.aspx", server.BaseURL).Replace("<InitialSecurity>0", "<InitialSecurity>1"));
                 var start = new ProcessStartInfo("mono", "\"" + Path.Combine(layout, "beldezo.exe") + "\" /url\"http://127.0.0.1:8000/exam\"") { UseShellExecute = false, WorkingDirectory = layout };
@@ -86,13 +87,27 @@ namespace Obvorix.Tests.Bridator
                     try
                     {
                         Assert.Equal("GET /GetConfiguration.aspx?AgentIdentifier=BELDEZO&ProgramId=1&Environment=production&IPAddress=127.0.0.1&InstitutionID=1&CandidateID=1&Language=en&Enc=1", server.WaitFor("GET /GetConfiguration.aspx", 60));
+                        // Past its first load (the WebBrowser has no engine under Mono) it stays open, and its plug-in
+                        // (not one this process holds: ProgramID 1 is params.dat's) answers the Adobe application.
+                        Assert.False(beldezo.WaitForExit(5000));
+                        using (var adobe = new WebSocketSharp.WebSocket("ws://127.0.0.1:8433/"))
+                        {
+                            var helo = new System.Collections.Concurrent.BlockingCollection<string>();
+                            adobe.OnMessage += (sender, e) => helo.Add(e.Data);
+                            adobe.Connect();
+                            adobe.Send("HELO");
+                            string answer;
+                            Assert.True(helo.TryTake(out answer, 10000));
+                            Assert.Contains("{\"name\":\"ProgramID\",\"value\":\"1\"}", answer);
+                        }
                     }
                     finally
                     {
-                        if (!beldezo.WaitForExit(20000))
+                        if (!beldezo.HasExited)
                         {
                             beldezo.Kill();
                         }
+                        beldezo.WaitForExit();
                     }
                 }
                 Directory.Delete(layout, true);

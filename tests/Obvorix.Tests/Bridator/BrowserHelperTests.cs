@@ -12,17 +12,8 @@ namespace Obvorix.Tests.Bridator
     [Collection("Bridator")]
     public class BrowserHelperTests
     {
-        internal static void Launch(BrowserHelper helper, Form form)
-        {
-            try
-            {
-                helper.LaunchBrowser(form, null, null);
-            }
-            catch (DllNotFoundException)
-            {
-                // urlmon.dll, which sets the user agent, is Windows only; the browser is set up before it.
-            }
-        }
+        // LaunchBrowser calls urlmon; Mono looks for liburlmon.so beside the assembly as loaded (the runner may shadow-copy it).
+        public BrowserHelperTests() => File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "liburlmon.so"), Path.Combine(Path.GetDirectoryName(typeof(BrowserHelper).Assembly.Location), "liburlmon.so"), true);
 
         // Mono's WebBrowser has no engine and raises no navigation itself, so the test raises it.
         private static bool Navigate(BrowserHelper helper, string url)
@@ -42,7 +33,7 @@ namespace Obvorix.Tests.Bridator
                 URLBlackList = "blocked.example|ads.example",
                 OnInvalidDomain = (lParam, domain) => violations.Add(lParam + " " + domain)
             };
-            Launch(helper, new Form());
+            helper.LaunchBrowser(new Form(), null, null);
 
             Assert.False(Navigate(helper, "http://127.0.0.1:8000/exam"));
             Assert.True(Navigate(helper, "http://other.example/"));
@@ -57,7 +48,7 @@ namespace Obvorix.Tests.Bridator
             var secure = new SecureConfiguration("http://127.0.0.1:1/GetConfiguration.aspx", "AGENT", 7, "uat", "127.0.0.1", 3, 5, null, null, "en", false);
             var helper = new BrowserHelper("http://127.0.0.1:1/GetConfiguration.aspx") { ISecurityConfiguration = secure, SBVersion = "2.1.0.0", Logpath = publicFolder + Path.DirectorySeparatorChar };
             helper.GetPlugins();
-            Launch(helper, new Form());
+            helper.LaunchBrowser(new Form(), null, null);
             dynamic router = typeof(BrowserHelper).GetField("_dynamicPluginRouter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(helper);
 
             router.SetValue("section", "2");
