@@ -34,8 +34,6 @@ namespace Obvorix.Tests.Bridator
         [Fact]
         public void TheExitKeysCloseTheBrowserThroughCloseBrowserAndAltF4IsSwallowed()
         {
-            // Mono looks for the native library beside the assembly as loaded (the runner may shadow-copy it).
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libclearCache.so"), Path.Combine(Path.GetDirectoryName(typeof(ClearCache).Assembly.Location), "libclearCache.so"), true);
             var secure = Secure(new List<string>());
             secure.Configuration.ClearCacheAfter = true;
             secure.EnableSecurity(1);

@@ -12,9 +12,6 @@ namespace Obvorix.Tests.Bridator
     [Collection("Bridator")]
     public class BrowserHelperTests
     {
-        // LaunchBrowser calls urlmon; Mono looks for liburlmon.so beside the assembly as loaded (the runner may shadow-copy it).
-        public BrowserHelperTests() => File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "liburlmon.so"), Path.Combine(Path.GetDirectoryName(typeof(BrowserHelper).Assembly.Location), "liburlmon.so"), true);
-
         // Mono's WebBrowser has no engine and raises no navigation itself, so the test raises it.
         private static bool Navigate(BrowserHelper helper, string url)
         {
