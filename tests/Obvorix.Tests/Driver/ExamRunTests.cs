@@ -5,18 +5,20 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using Obvorix.Driver.BusinessLogic;
 using Obvorix.Driver.Common;
 using Obvorix.Driver.Data.Api;
+using Obvorix.SecureBrowser;
 using Xunit;
 
 namespace Obvorix.Tests.Driver
 {
     /// <summary>
-    /// An exam on the sample in Data/Driver/ExamContent, run in this process as
-    /// ExamProcessor.StartExam runs it up to the browser (the secure browser form cannot be created
-    /// under Mono, see the README), with the test in the page's place and then the console's.
+    /// An exam on the sample in Data/Driver/ExamContent, run in this process by
+    /// ExamProcessor.StartExam with its secure browser form, in QA mode (the lockdown service cannot
+    /// be reached under Mono, see the README), with the test in the page's place and then the console's.
     /// </summary>
     public class ExamRunTests
     {
@@ -53,13 +55,29 @@ namespace Obvorix.Tests.Driver
                 ExamFormName = "Form_A",
                 CandidateExamID = 42,
                 IV = Encoding.ASCII.GetBytes("ObvorixSampleIV!"),
-                IsAutomated = true
+                IsAutomated = true,
+                QAMode = true
             };
+            // StartExam loads ..\..\SecureBrowser25\SecureBrowser.dll from the driver as loaded; Mono
+            // gives it the browser already loaded here and looks for its native stand-in beside that
+            // (the runner shadow-copies both).
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            var browserDir = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(typeof(ExamProcessor).Assembly.Location), "..", "..", "SecureBrowser25")).FullName;
+            File.Copy(Path.Combine(bin, "SecureBrowser.dll"), Path.Combine(browserDir, "SecureBrowser.dll"), true);
+            foreach (var lib in new[] { "libuser32.so", "libkernel32.so" })
+                File.Copy(Path.Combine(bin, lib), Path.Combine(Path.GetDirectoryName(typeof(LockdownBrowserFormCef).Assembly.Location), lib), true);
             var processor = new ExamProcessor(start);
+            var exam = new Thread(processor.StartExam);
+            exam.Start();
             try
             {
-                processor.StartNancyServer();
-                ExamProcessor.ExamManager = new ExamManager();
+                LockdownBrowserFormCef form = null;
+                for (int i = 0; i < 300 && form == null; i++)
+                {
+                    Thread.Sleep(100);
+                    form = Application.OpenForms.OfType<LockdownBrowserFormCef>().FirstOrDefault(f => f.Visible);
+                }
+                Assert.NotNull(form);
 
                 // The tutorial page, and the tutorial and item content through FileHandler, which
                 // decrypts .js and .xml files.
@@ -89,7 +107,8 @@ namespace Obvorix.Tests.Driver
                 Assert.True((bool)Json("GET", "Home/EndExam?timeRemaining=560")["EndExam"]);
                 Assert.Contains("ended", Call("GET", "End?timeRemaining=560"));
                 Call("GET", "Close");
-                Assert.True(ExamProcessor.ChromeFinishedEvent.WaitOne(0));
+                Assert.True(exam.Join(20000));
+                Assert.True(form.IsDisposed);
 
                 var result = processor.GetResult();
                 Assert.Equal(40, result.TimeInvolved);
@@ -124,7 +143,9 @@ namespace Obvorix.Tests.Driver
             }
             finally
             {
-                processor.Dispose();
+                ExamProcessor.ChromeFinishedEvent.Set();
+                exam.Join();
+                Directory.Delete(browserDir, true);
             }
         }
     }
