@@ -14,5 +14,7 @@ if [ -d "$here/../025_ObvorixSecureBrowser/bin/Debug" ]; then
   # libraries (001, 002, the CefSharp stand-in) go beside the driver as well.
   cp -n "$here/../025_ObvorixSecureBrowser/bin/Debug/"*.dll "$root/Drivers/Obvorix/"
   rm "$root/Drivers/Obvorix/SecureBrowser.dll"
+  # For its DllImports Mono takes the folder before that path's last '/' (Drivers) as the browser's own.
+  cp "$here/../025_ObvorixSecureBrowser/bin/Debug/"lib*.so "$root/Drivers/"
 fi
 cp -r "$here/../tests/Obvorix.Tests/Data/Driver/ExamContent/." "$root/ExamContent/"

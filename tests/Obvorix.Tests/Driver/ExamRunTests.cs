@@ -58,14 +58,10 @@ namespace Obvorix.Tests.Driver
                 IsAutomated = true,
                 QAMode = true
             };
-            // StartExam loads ..\..\SecureBrowser25\SecureBrowser.dll from the driver as loaded; Mono
-            // gives it the browser already loaded here and looks for its native stand-in beside that
-            // (the runner shadow-copies both).
-            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            // StartExam loads ..\..\SecureBrowser25\SecureBrowser.dll from the driver as loaded (the
+            // runner may shadow-copy it); Mono gives it the browser already loaded here.
             var browserDir = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(typeof(ExamProcessor).Assembly.Location), "..", "..", "SecureBrowser25")).FullName;
-            File.Copy(Path.Combine(bin, "SecureBrowser.dll"), Path.Combine(browserDir, "SecureBrowser.dll"), true);
-            foreach (var lib in new[] { "libuser32.so", "libkernel32.so" })
-                File.Copy(Path.Combine(bin, lib), Path.Combine(Path.GetDirectoryName(typeof(LockdownBrowserFormCef).Assembly.Location), lib), true);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SecureBrowser.dll"), Path.Combine(browserDir, "SecureBrowser.dll"), true);
             var processor = new ExamProcessor(start);
             var exam = new Thread(processor.StartExam);
             exam.Start();
@@ -75,9 +71,17 @@ namespace Obvorix.Tests.Driver
                 for (int i = 0; i < 300 && form == null; i++)
                 {
                     Thread.Sleep(100);
-                    form = Application.OpenForms.OfType<LockdownBrowserFormCef>().FirstOrDefault(f => f.Visible);
+                    form = UI.UiTest.OpenForms<LockdownBrowserFormCef>().FirstOrDefault(f => f.Visible);
                 }
                 Assert.NotNull(form);
+                // The browser thread's loop outlives the form (Application.Run without a form): end it once the form is gone.
+                form.Invoke(new MethodInvoker(() => Application.Idle += (sender, e) =>
+                {
+                    if (form.IsDisposed)
+                    {
+                        Application.ExitThread();
+                    }
+                }));
 
                 // The tutorial page, and the tutorial and item content through FileHandler, which
                 // decrypts .js and .xml files.
@@ -118,18 +122,23 @@ namespace Obvorix.Tests.Driver
                 Assert.Equal("needs a picture", result.Items[1].Comments);
 
                 // The console then asks for the activity log, the result file and the results, and
-                // cleans up; saves run on their own threads, so they are let finish first.
+                // closes the driver, which deletes the exam's log; saves run on their own threads, so
+                // they are let finish first. A second run cleans the exam up.
                 Thread.Sleep(500);
+                var log = Logger.LogFileNameForCandidateExamId(42);
+                Assert.True(File.Exists(log));
                 using (var console = new FakeConsole(new Dictionary<string, (string, object)>
                 {
                     ["init"] = ("GetActivityLog", 42),
                     ["CurrentExam/ActivityLog"] = ("GetResultBinFile", 42),
                     ["CurrentExam/ResultBinFile"] = ("GetResults", new { CandidateExamID = 42 }),
-                    ["CurrentExam/Results"] = ("CleanupExam", 42),
-                    ["CurrentExam/CleanUp"] = ("Close", null)
+                    ["CurrentExam/Results"] = ("Close", null)
                 }))
+                using (var cleanup = new FakeConsole(new Dictionary<string, (string, object)> { ["init"] = ("CleanupExam", 42) }))
                 {
                     new ConsoleApiClient(console.Url);
+                    Assert.False(File.Exists(log));
+                    new ConsoleApiClient(cleanup.Url);
 
                     var activity = JObject.Parse((string)console.Posts["CurrentExam/ActivityLog"]["ResultObj"]);
                     Assert.Equal("needs a picture", (string)activity["Items"][1]["Comments"]);
@@ -137,7 +146,7 @@ namespace Obvorix.Tests.Driver
                     var results = console.Posts["CurrentExam/Results"]["ResultObj"];
                     Assert.Equal(42, (int)results["CandidateExamID"]);
                     Assert.Equal(1.0, (double)results["Items"][0]["ScoringPoints"][0]["RawScore"]);
-                    Assert.True((bool)console.Posts["CurrentExam/CleanUp"]["ResultObj"]["examInProgressDeleted"]);
+                    Assert.True((bool)cleanup.Posts["CurrentExam/CleanUp"]["ResultObj"]["examInProgressDeleted"]);
                     Assert.False(Directory.Exists(Path.Combine(Utilities.AppDataDir, "42")));
                 }
             }
