@@ -74,13 +74,21 @@ namespace Obvorix.Tests.Driver
                     form = UI.UiTest.OpenForms<LockdownBrowserFormCef>().FirstOrDefault(f => f.Visible);
                 }
                 Assert.NotNull(form);
-                // The browser thread's loop outlives the form (Application.Run without a form): end it once the form is gone.
-                form.Invoke(new MethodInvoker(() => Application.Idle += (sender, e) =>
+                // The browser thread's loop outlives the form (Application.Run without a form): end it once
+                // the form is gone. Mono raises Idle on every thread's loop.
+                form.Invoke(new MethodInvoker(() =>
                 {
-                    if (form.IsDisposed)
+                    var browserThread = Thread.CurrentThread;
+                    EventHandler end = null;
+                    end = (sender, e) =>
                     {
-                        Application.ExitThread();
-                    }
+                        if (form.IsDisposed && Thread.CurrentThread == browserThread)
+                        {
+                            Application.Idle -= end;
+                            Application.ExitThread();
+                        }
+                    };
+                    Application.Idle += end;
                 }));
 
                 // The tutorial page, and the tutorial and item content through FileHandler, which
