@@ -16,12 +16,17 @@ namespace Obvorix.Tests
     /// <summary>
     /// Before each test, the messages that earlier tests left in this thread's WinForms queue are
     /// handled: a quit message that a program's Application.Exit posted would otherwise end the
-    /// test's first dialog at once.
+    /// test's first dialog at once. A splash that an earlier test's window left open is closed: its
+    /// own loop on Mono's one X connection can take the X events that the test's thread waits for.
     /// </summary>
     [System.AttributeUsage(System.AttributeTargets.Assembly)]
     internal sealed class PendingMessagesFirstAttribute : BeforeAfterTestAttribute
     {
-        public override void Before(MethodInfo methodUnderTest) => Application.DoEvents();
+        public override void Before(MethodInfo methodUnderTest)
+        {
+            Application.DoEvents();
+            global::Splash.Splash.CloseSplashScreen();
+        }
     }
 
     /// <summary>

@@ -154,10 +154,21 @@ namespace Obvorix.Tests.UI
                     script.Stop();
                     wizard.Close();
                 };
+                // Mono's WindowsFormsSynchronizationContext posts to the first thread of the process that used it,
+                // which here need not be the wizard's: while the wizard runs, its workers' completions go to its
+                // own thread, as in the console, whose one UI thread is Main's.
+                var previous = System.Threading.SynchronizationContext.Current;
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                wizard.Shown += (sender, e) =>
+                {
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(new FormContext(wizard));
+                    script.Start();
+                };
                 // Shown as the console's Program shows it, so hiding it for the exam does not end its loop.
-                wizard.Shown += (sender, e) => script.Start();
                 wizard.Show();
                 Application.Run(wizard);
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
                 dialogs.Dispose();
                 script.Dispose();
                 Assert.Null(failure);
@@ -186,6 +197,16 @@ namespace Obvorix.Tests.UI
                 Assert.Equal("Formatting: 90%\r\n\r\nTables: 75%\r\n\r\n", Field<TextBox>(result, "c_ScoreSummaryTxt").Text);
                 Assert.Equal(LocalizationManager.localStrings.Information_Exam_ResultsUploaded, Field<Control>(result, "c_UploadStatusLbl").Text);
             }
+        }
+
+        /// <summary>Posts to the thread of the given form.</summary>
+        private sealed class FormContext : System.Threading.SynchronizationContext
+        {
+            private readonly Control _form;
+
+            public FormContext(Control form) => _form = form;
+
+            public override void Post(System.Threading.SendOrPostCallback callback, object state) => _form.BeginInvoke(callback, state);
         }
     }
 }
