@@ -10,6 +10,7 @@ using Xunit.Sdk;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 [assembly: Obvorix.Tests.PendingMessagesFirst]
 [assembly: Obvorix.Tests.NativeLibrariesBesideShadowCopies]
+[assembly: Obvorix.Tests.DriversLetGoAfterEachTest]
 
 namespace Obvorix.Tests
 {
@@ -27,6 +28,17 @@ namespace Obvorix.Tests
             Application.DoEvents();
             global::Splash.Splash.CloseSplashScreen();
         }
+    }
+
+    /// <summary>
+    /// After each test, the exam drivers that its console registered are let go: the console finds a
+    /// driver's host by the driver's file name, the first of that name in its list, so a later test's
+    /// driver would otherwise talk to an earlier test's host.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Assembly)]
+    internal sealed class DriversLetGoAfterEachTestAttribute : BeforeAfterTestAttribute
+    {
+        public override void After(MethodInfo methodUnderTest) => Obvorix.Drivers.ApiServerHost.Drivers.Clear();
     }
 
     /// <summary>
