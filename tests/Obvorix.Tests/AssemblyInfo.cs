@@ -19,14 +19,24 @@ namespace Obvorix.Tests
     /// handled: a quit message that a program's Application.Exit posted would otherwise end the
     /// test's first dialog at once. A splash that an earlier test's window left open is closed: its
     /// own loop on Mono's one X connection can take the X events that the test's thread waits for.
+    /// The close is tried again while the splash is still making its window (Mono's Invoke fails then).
     /// </summary>
     [System.AttributeUsage(System.AttributeTargets.Assembly)]
     internal sealed class PendingMessagesFirstAttribute : BeforeAfterTestAttribute
     {
+        private static readonly FieldInfo SplashInstance = typeof(global::Splash.Splash).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
+
         public override void Before(MethodInfo methodUnderTest)
         {
             Application.DoEvents();
-            global::Splash.Splash.CloseSplashScreen();
+            for (var tries = 0; tries < 20; tries++, System.Threading.Thread.Sleep(100))
+            {
+                global::Splash.Splash.CloseSplashScreen();
+                if (SplashInstance.GetValue(null) == null)
+                {
+                    break;
+                }
+            }
         }
     }
 
