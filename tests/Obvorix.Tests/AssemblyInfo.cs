@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -36,6 +37,11 @@ namespace Obvorix.Tests
                 {
                     break;
                 }
+            }
+            // Two shows in quick succession start two splashes, and it keeps only the last.
+            foreach (var splash in Application.OpenForms.OfType<global::Splash.Splash>().Where(form => form.IsHandleCreated).ToList())
+            {
+                splash.BeginInvoke(new MethodInvoker(splash.Close));
             }
         }
     }
