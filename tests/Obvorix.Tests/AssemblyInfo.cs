@@ -30,6 +30,11 @@ namespace Obvorix.Tests
         public override void Before(MethodInfo methodUnderTest)
         {
             Application.DoEvents();
+            CloseSplashes();
+        }
+
+        internal static void CloseSplashes()
+        {
             for (var tries = 0; tries < 20; tries++, System.Threading.Thread.Sleep(100))
             {
                 global::Splash.Splash.CloseSplashScreen();

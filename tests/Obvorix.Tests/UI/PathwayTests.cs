@@ -161,6 +161,8 @@ namespace Obvorix.Tests.UI
                 WindowsFormsSynchronizationContext.AutoInstall = false;
                 wizard.Shown += (sender, e) =>
                 {
+                    // A splash that the steps above left opening would share the X connection with the walk.
+                    PendingMessagesFirstAttribute.CloseSplashes();
                     System.Threading.SynchronizationContext.SetSynchronizationContext(new FormContext(wizard));
                     script.Start();
                 };
