@@ -44,7 +44,7 @@ namespace Obvorix.Tests
                 }
             }
             // Two shows in quick succession start two splashes, and it keeps only the last.
-            foreach (var splash in Application.OpenForms.OfType<global::Splash.Splash>().Where(form => form.IsHandleCreated).ToList())
+            foreach (var splash in UI.UiTest.OpenForms<global::Splash.Splash>().Where(form => form.IsHandleCreated))
             {
                 splash.BeginInvoke(new MethodInvoker(splash.Close));
             }

@@ -47,7 +47,6 @@ namespace Obvorix.Tests.Drivers
         public void Dispose()
         {
             ServerHost.Instance.Dispose();
-            ApiServerHost.Drivers.Remove(_host);
             if (_host.DriverProcess?.HasExited == false)
             {
                 _host.DriverProcess.Kill();

@@ -172,7 +172,6 @@ namespace Obvorix.Tests.UI
             settings.AuthenticatedUser = null;
             if (servers != null)
             {
-                ApiServerHost.Drivers.Clear();
                 ProgramManager.Reset();
             }
             return settings;
@@ -248,7 +247,6 @@ namespace Obvorix.Tests.UI
 
         public void Dispose()
         {
-            ApiServerHost.Drivers.RemoveAll(driver => driver is HostDriver host && host.DriverPath.StartsWith(Root));
             Environment.CurrentDirectory = _workingFolder;
             Registry.LocalMachine.DeleteSubKeyTree(OfficeKey, false);
             _console.Dispose();
