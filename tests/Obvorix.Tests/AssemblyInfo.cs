@@ -21,6 +21,9 @@ namespace Obvorix.Tests
     /// test's first dialog at once. A splash that an earlier test's window left open is closed: its
     /// own loop on Mono's one X connection can take the X events that the test's thread waits for.
     /// The close is tried again while the splash is still making its window (Mono's Invoke fails then).
+    /// Mono's WindowsFormsSynchronizationContext posts to one control, made on the first thread that
+    /// touches the type: it is made here, on a test's thread, not on a thread that a program starts and
+    /// ends (a splash's, the secure browser's), whose queue nothing would read.
     /// </summary>
     [System.AttributeUsage(System.AttributeTargets.Assembly)]
     internal sealed class PendingMessagesFirstAttribute : BeforeAfterTestAttribute
@@ -29,6 +32,7 @@ namespace Obvorix.Tests
 
         public override void Before(MethodInfo methodUnderTest)
         {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(WindowsFormsSynchronizationContext).TypeHandle);
             Application.DoEvents();
             CloseSplashes();
         }

@@ -5,18 +5,20 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using Obvorix.Driver.BusinessLogic;
 using Obvorix.Driver.Common;
 using Obvorix.Driver.Data.Api;
+using Obvorix.SecureBrowser;
 using Xunit;
 
 namespace Obvorix.Tests.Driver
 {
     /// <summary>
-    /// An exam on the sample in Data/Driver/ExamContent, run in this process as
-    /// ExamProcessor.StartExam runs it up to the browser, with the test in the page's place and then
-    /// the console's.
+    /// An exam on the sample in Data/Driver/ExamContent, run in this process by
+    /// ExamProcessor.StartExam with its secure browser form, in QA mode (the lockdown service cannot
+    /// be reached under Mono, see the README), with the test in the page's place and then the console's.
     /// </summary>
     public class ExamRunTests
     {
@@ -53,13 +55,30 @@ namespace Obvorix.Tests.Driver
                 ExamFormName = "Form_A",
                 CandidateExamID = 42,
                 IV = Encoding.ASCII.GetBytes("ObvorixSampleIV!"),
-                IsAutomated = true
+                IsAutomated = true,
+                QAMode = true
             };
+            // StartExam loads ..\..\SecureBrowser25\SecureBrowser.dll from the driver as loaded (the
+            // runner may shadow-copy it); Mono gives it the browser already loaded here.
+            var browserDir = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(typeof(ExamProcessor).Assembly.Location), "..", "..", "SecureBrowser25")).FullName;
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SecureBrowser.dll"), Path.Combine(browserDir, "SecureBrowser.dll"), true);
             var processor = new ExamProcessor(start);
+            var exam = new Thread(processor.StartExam);
+            exam.Start();
+            Thread browserThread = null;
             try
             {
-                processor.StartNancyServer();
-                ExamProcessor.ExamManager = new ExamManager();
+                LockdownBrowserFormCef form = null;
+                for (int i = 0; i < 300 && form == null; i++)
+                {
+                    Thread.Sleep(100);
+                    form = UI.UiTest.OpenForms<LockdownBrowserFormCef>().FirstOrDefault(f => f.Visible);
+                }
+                Assert.NotNull(form);
+                // The browser thread's loop outlives the form (Application.Run without a form), and Mono's
+                // ExitThread posts its quit to another thread when the loop has no form: the thread is ended
+                // once the exam is over, so its loop does not share the X connection with later tests.
+                form.Invoke(new MethodInvoker(() => browserThread = Thread.CurrentThread));
 
                 // The tutorial page, and the tutorial and item content through FileHandler, which
                 // decrypts .js and .xml files.
@@ -89,7 +108,8 @@ namespace Obvorix.Tests.Driver
                 Assert.True((bool)Json("GET", "Home/EndExam?timeRemaining=560")["EndExam"]);
                 Assert.Contains("ended", Call("GET", "End?timeRemaining=560"));
                 Call("GET", "Close");
-                Assert.True(ExamProcessor.ChromeFinishedEvent.WaitOne(0));
+                Assert.True(exam.Join(20000));
+                Assert.True(form.IsDisposed);
 
                 var result = processor.GetResult();
                 Assert.Equal(40, result.TimeInvolved);
@@ -129,7 +149,11 @@ namespace Obvorix.Tests.Driver
             }
             finally
             {
-                processor.Dispose();
+                ExamProcessor.ChromeFinishedEvent.Set();
+                exam.Join();
+                browserThread?.Abort();
+                browserThread?.Join();
+                Directory.Delete(browserDir, true);
             }
         }
     }

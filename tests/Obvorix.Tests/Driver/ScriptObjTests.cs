@@ -4,8 +4,8 @@ using Xunit;
 namespace Obvorix.Tests.Driver
 {
     /// <summary>
-    /// The page's "external" object. Its handlers are bound by LockdownBrowserFormCef's constructor,
-    /// which no test creates in this process; here are its answers without a form.
+    /// The page's "external" object. Its handlers are bound by LockdownBrowserFormCef's constructor
+    /// (ExamRunTests runs the exam with that form); here are its answers without a form.
     /// </summary>
     public class ScriptObjTests
     {
