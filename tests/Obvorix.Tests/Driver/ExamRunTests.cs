@@ -76,7 +76,7 @@ namespace Obvorix.Tests.Driver
                 }
                 Assert.NotNull(form);
                 // The browser thread's loop outlives the form (Application.Run without a form), and Mono's
-                // ExitThread posts its quit to another thread when the loop has no form: the thread is ended
+                // ExitThread posts its quit to another thread when the loop has no form: the thread is aborted
                 // once the exam is over, so its loop does not share the X connection with later tests.
                 form.Invoke(new MethodInvoker(() => browserThread = Thread.CurrentThread));
 
