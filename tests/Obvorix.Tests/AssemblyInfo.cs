@@ -21,6 +21,10 @@ namespace Obvorix.Tests
     /// test's first dialog at once. A splash that an earlier test's window left open is closed: its
     /// own loop on Mono's one X connection can take the X events that the test's thread waits for.
     /// The close is tried again while the splash is still making its window (Mono's Invoke fails then).
+    /// A close that comes just as the window is made runs on the caller's thread (Mono's Invoke sees the
+    /// handle before it records the window's thread), and the splash's loop then runs on with no form
+    /// left to end it: the threads that programs started with a loop of their own and left running are
+    /// ended.
     /// Mono's WindowsFormsSynchronizationContext posts to one control, made on the first thread that
     /// touches the type: it is made here, on a test's thread, not on a thread that a program starts and
     /// ends (a splash's, the secure browser's), whose queue nothing would read.
@@ -29,6 +33,7 @@ namespace Obvorix.Tests
     internal sealed class PendingMessagesFirstAttribute : BeforeAfterTestAttribute
     {
         private static readonly FieldInfo SplashInstance = typeof(global::Splash.Splash).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
+        private static readonly FieldInfo LoopThreads = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("MessageQueues", BindingFlags.Static | BindingFlags.NonPublic);
 
         public override void Before(MethodInfo methodUnderTest)
         {
@@ -51,6 +56,22 @@ namespace Obvorix.Tests
             foreach (var splash in UI.UiTest.OpenForms<global::Splash.Splash>().Where(form => form.IsHandleCreated))
             {
                 splash.BeginInvoke(new MethodInvoker(splash.Close));
+            }
+            // Left alone while a splash is still being closed: its thread's loop ends with it.
+            if (SplashInstance.GetValue(null) != null)
+            {
+                return;
+            }
+            var queues = (System.Collections.Hashtable)LoopThreads.GetValue(null);
+            System.Threading.Thread[] threads;
+            lock (queues.SyncRoot)
+            {
+                threads = queues.Keys.OfType<System.Threading.Thread>().ToArray();
+            }
+            foreach (var thread in threads.Where(thread => thread.IsAlive && thread.IsBackground && !thread.IsThreadPoolThread && thread != System.Threading.Thread.CurrentThread))
+            {
+                thread.Abort();
+                thread.Join(1000);
             }
         }
     }
