@@ -182,7 +182,7 @@ namespace Obvorix.Lockdown.API
                 switch (level)
                 {
                     case ErrorLevel.INFORMATION:
-                        if (m_LogLevel >= (int)ErrorLevel.INFORMATION)
+                        if (m_Debugging || m_LogLevel >= (int)ErrorLevel.INFORMATION)
                         {
                             m_Log.WriteLine(DateTime.Now + "\tINFO\t" + txt);
                         }
