@@ -178,6 +178,10 @@ namespace Obvorix.Lockdown.Common
                     installPath = respObjs[0].ValueData.ToString();
                 }
             } 
+            catch (Exception)
+            {
+                // Could not reach the service; the default path is used below
+            }
             finally 
             {
                 // Use current method on this machine if we can't connect to the service
