@@ -91,6 +91,9 @@ namespace EllaRen.UI
             if (_waitPnl != null)
             {
                 Controls.Remove(_waitPnl);
+                foreach (Control c in _waitPnl.Controls)
+                    (c as PictureBox)?.Image?.Dispose();
+                _waitPnl.Dispose();
                 _waitPnl = null;
             }
 
@@ -231,6 +234,12 @@ namespace EllaRen.UI
 
         private void LaunchCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                Log.Error("Error in OnLaunchExam", e.Error);
+                LaunchResult = null;
+            }
+
             AfterExam();
         }
 
