@@ -353,7 +353,8 @@ namespace EllaRen.UI
             {
                 // With CheckBoxes off, or in the designer, no state image list is set, so no boxes
                 // are drawn.
-                this.imageList = null;
+                this.StateImageList = null;
+                return;
             }
 
             this.StateImageList = this.imageList;
