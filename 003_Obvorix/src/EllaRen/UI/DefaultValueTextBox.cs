@@ -34,6 +34,7 @@ namespace EllaRen.UI
         private Color _BackgroundColor { get; set; }
         private Color _TextColor { get; set; }
         private char _PasswordChar { get; set; }
+        private bool _PlaceholderShown;
 
         public DefaultValueTextBox()
             : base()
@@ -69,8 +70,11 @@ namespace EllaRen.UI
         {
             // Original colours and password char are captured before the placeholder changes them.
             _BackgroundColor = this.BackColor;
-            _PasswordChar = PasswordChar;
-            _TextColor = this.ForeColor;
+            if (!_PlaceholderShown)
+            {
+                _PasswordChar = PasswordChar;
+                _TextColor = this.ForeColor;
+            }
 
             SetText(DefaultValue);
 
@@ -82,17 +86,35 @@ namespace EllaRen.UI
             this.Text = TextToSet;
             if (!string.IsNullOrEmpty(this.Text) && this.Text == DefaultValue)
             {
+                if (!_PlaceholderShown)
+                {
+                    _PasswordChar = PasswordChar;
+                    _TextColor = this.ForeColor;
+                    _PlaceholderShown = true;
+                }
                 // The password mask is turned off so the placeholder stays readable.
                 this.PasswordChar = new char();
                 this.ForeColor = Color.FromArgb(168, 168, 168);
             }
-            // Only an empty text restores the original mask and colour; other text keeps whatever
-            // was set before.
+            // An empty text restores the original mask and colour; other text is handled in
+            // OnTextChanged.
             if (string.IsNullOrEmpty(this.Text))
             {
                 this.PasswordChar = _PasswordChar;
                 this.ForeColor = _TextColor;
             }
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            // Any text other than the placeholder brings back the original mask and colour.
+            if (_PlaceholderShown && this.Text != DefaultValue)
+            {
+                _PlaceholderShown = false;
+                this.PasswordChar = _PasswordChar;
+                this.ForeColor = _TextColor;
+            }
+            base.OnTextChanged(e);
         }
     }
 }
