@@ -32,6 +32,8 @@ namespace EllaRen.UI
 
         Color _dropdownBackColor;
 
+        BackgroundWorker _serviceWorker;
+
         private IContainer components;
         private TableLayoutPanel c_MainPnl;
         private PictureBox c_LogoImg;
@@ -361,6 +363,12 @@ namespace EllaRen.UI
             base.OnShown(e);
         }
 
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            _serviceWorker?.CancelAsync();
+            base.OnFormClosed(e);
+        }
+
         protected override void OnPostLocalization()
         {
             base.OnPostLocalization();
@@ -416,27 +424,44 @@ namespace EllaRen.UI
         private void SetupBackgroundWorker()
         {
             BackgroundWorker backgroundWorker = new BackgroundWorker();
+            backgroundWorker.WorkerReportsProgress = true;
+            backgroundWorker.WorkerSupportsCancellation = true;
             backgroundWorker.DoWork += BackgroundWorker_DoWork;
+            backgroundWorker.ProgressChanged += BackgroundWorker_ProgressChanged;
+            _serviceWorker = backgroundWorker;
             backgroundWorker.RunWorkerAsync();
         }
 
+        private void BackgroundWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            if (!IsDisposed && !c_ServiceBox.IsDisposed)
+            {
+                UpdateServiceIcon();
+            }
+        }
+
         /// <summary>
-        /// Polls every 5 seconds for the life of the process, because the loop never exits. The
-        /// icon is redrawn only when the running state flips.
+        /// Polls every 5 seconds until the form closes. The icon is redrawn on the UI thread only
+        /// when the running state flips.
         /// </summary>
         private void BackgroundWorker_DoWork(object sender, EventArgs e)
         {
+            BackgroundWorker worker = (BackgroundWorker)sender;
             bool serviceRunning = UpdateServiceHandler.IsUpdateServiceRunning(false);
             bool newServiceRunning = serviceRunning;
 
-            while (true)
+            while (!worker.CancellationPending)
             {
                 Thread.Sleep(5000);
+                if (worker.CancellationPending)
+                {
+                    break;
+                }
                 newServiceRunning = UpdateServiceHandler.IsUpdateServiceRunning(false);
                 if (serviceRunning != newServiceRunning)
                 {
                     serviceRunning = newServiceRunning;
-                    UpdateServiceIcon();
+                    worker.ReportProgress(0);
                 }
             }
         }
@@ -674,6 +699,7 @@ namespace EllaRen.UI
                 c_UserDropdown.Leave -= c_UserDropdown_Leave;
             }
 
+            c_UserDropdown.DropDownLabelEvent -= new DropDownLabelDelegate(c_UserDropdown_DropDownLabelEvent);
             c_UserDropdown.DropDownLabelEvent += new DropDownLabelDelegate(c_UserDropdown_DropDownLabelEvent);
 
         }
