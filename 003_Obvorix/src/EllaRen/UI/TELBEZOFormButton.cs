@@ -35,6 +35,7 @@ namespace EllaRen.UI
 
         protected override void OnMouseEnter(EventArgs e)
         {
+            base.OnMouseEnter(e);
             if (System.Windows.Forms.SystemInformation.HighContrast)
             {
                 this.UseVisualStyleBackColor = false;
@@ -56,6 +57,7 @@ namespace EllaRen.UI
 
         protected override void OnMouseLeave(EventArgs e)
         {
+            base.OnMouseLeave(e);
             
             if (System.Windows.Forms.SystemInformation.HighContrast)
             {
