@@ -127,6 +127,7 @@ namespace EllaRen.UI
 
     private void PerformLoad()
     {
+      if (CefSharp.Cef.IsInitialized != true)
       CefSharp.Cef.Initialize(new CefSharp.CefSettings ()
 			{
 				CefCommandLineArgs = { { "disable-gpu", "" } },
