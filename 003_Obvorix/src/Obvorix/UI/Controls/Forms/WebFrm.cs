@@ -162,13 +162,18 @@ namespace Obvorix.UI.Controls.Forms
                         System.Threading.Thread t = new System.Threading.Thread(() =>
                         {
                             System.Threading.Thread.Sleep(5000); // a little hack to wait until zooming is finished
-                            if (!IsDisposed && Visible)
+                            try
                             {
-                                this.Invoke(new MethodInvoker(() =>
+                                if (!IsDisposed && Visible)
                                 {
-                                    ChromeBrowser.MinimumSize = _originalSize;
-                                    }));
+                                    this.Invoke(new MethodInvoker(() =>
+                                    {
+                                        ChromeBrowser.MinimumSize = _originalSize;
+                                        }));
+                                }
                             }
+                            catch (ObjectDisposedException) { } // Ignore
+                            catch (InvalidOperationException) { } // Ignore
                         });
                         if (_hideByDefault)
                         {
