@@ -1030,10 +1030,10 @@ namespace Obvorix.UI.Controls.PathwayControls
             this.c_NavPnl.Controls.Add(this.c_ResultsHeaderLbl, 0, 6);
             this.c_NavPnl.Controls.Add(this.c_LaunchHeaderLbl, 0, 5);
             this.c_NavPnl.Controls.Add(this.c_ConfirmHeaderLbl, 0, 4);
-            this.c_NavPnl.Controls.Add(this.c_ActivityHeaderLbl, 1, 0);
-            this.c_NavPnl.Controls.Add(this.c_ProgramHeaderLbl, 1, 1);
-            this.c_NavPnl.Controls.Add(this.c_SuiteHeaderLbl, 1, 2);
-            this.c_NavPnl.Controls.Add(this.c_ProductHeaderLbl, 1, 3);
+            this.c_NavPnl.Controls.Add(this.c_ActivityHeaderLbl, 0, 0);
+            this.c_NavPnl.Controls.Add(this.c_ProgramHeaderLbl, 0, 1);
+            this.c_NavPnl.Controls.Add(this.c_SuiteHeaderLbl, 0, 2);
+            this.c_NavPnl.Controls.Add(this.c_ProductHeaderLbl, 0, 3);
             this.c_NavPnl.Dock = DockStyle.Fill;
             this.c_NavPnl.ForeColor = System.Drawing.Color.FromArgb(191, 191, 191);
             this.c_NavPnl.Location = new System.Drawing.Point(20, 62);
