@@ -193,7 +193,8 @@ namespace Obvorix.UI.Controls.PathwayControls
             // The two serialized objects are appended back to back with no separator, so the
             // message box shows two JSON documents run together.
             examResult.Append(Obvorix.Common.JSONMethods.SerializeObject(Obvorix.BusinessLogic.TELBEZOApplicationSettings.Instance.CandidateExamData.CandidateExamResult.ExamResult));
-            examResult.Append(Obvorix.Common.JSONMethods.SerializeObject(Obvorix.BusinessLogic.TELBEZOApplicationSettings.Instance.CandidateExamData.CandidateExamResult.ExamUploadResult.Data));
+            if (Obvorix.BusinessLogic.TELBEZOApplicationSettings.Instance.CandidateExamData.CandidateExamResult.ExamUploadResult != null)
+                examResult.Append(Obvorix.Common.JSONMethods.SerializeObject(Obvorix.BusinessLogic.TELBEZOApplicationSettings.Instance.CandidateExamData.CandidateExamResult.ExamUploadResult.Data));
 
             if (!String.IsNullOrEmpty(examResult.ToString()))
             {
@@ -216,7 +217,7 @@ namespace Obvorix.UI.Controls.PathwayControls
 
             // The full result display needs a result, online mode, and an upload result. Offline
             // mode always falls to the else branch, even if a result exists.
-            if (CandidateExamResult != null &&
+            if (CandidateExamResult != null && CandidateExamResult.ExamUploadResult != null &&
                 !Obvorix.BusinessLogic.TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.OfflineEnabled)
             {
                 if (CandidateExamResult.ExamUploadResult != null)
@@ -288,7 +289,7 @@ namespace Obvorix.UI.Controls.PathwayControls
             }
             else
             {
-                // This branch is for a missing result or offline mode. The links are disabled and
+                // This branch is for a missing result, a missing upload result or offline mode. The links are disabled and
                 // only the status message is shown, since the main panel stays hidden.
                 c_ScoreLbl.Text = string.Empty;
                 c_ScoreSummaryTxt.Text = string.Empty;
