@@ -76,9 +76,9 @@ namespace Obvorix.UI.Controls
         /// </summary>
         private object CreateInstalledApplicationPrograms()
         {
-            // The ExamMapper's list is pruned in place, so the removals also change what later
-            // callers of ProgramManager see.
-            var programs = ProgramManager.Instance.ExamMapper.Programs;
+            // A copy of the ExamMapper's list is pruned, so the list that later callers of
+            // ProgramManager see is left as it is.
+            var programs = CopyViaJson(ProgramManager.Instance.ExamMapper.Programs);
 
             // A product is kept only if bridator exam application is installed and it has a non-empty
             // PackageID.
@@ -87,6 +87,11 @@ namespace Obvorix.UI.Controls
             programs.RemoveAll(p => p.Suites.Count == 0);
 
             return programs;
+        }
+
+        private static T CopyViaJson<T>(T source)
+        {
+            return JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(source));
         }
 
         #endregion
