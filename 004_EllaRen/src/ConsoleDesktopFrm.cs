@@ -316,7 +316,7 @@ namespace EllaRen
 
             if (canLaunchLan)
             {
-                c_OfflineEnabled = TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.CurrentTestCenter.OfflineEnabled;
+                c_OfflineEnabled = TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.CurrentTestCenter?.OfflineEnabled ?? false;
                 c_OfflineTile.Visible = c_OfflineEnabled;
                 // Exams and updates are offered only to administrators on a machine that is not a
                 // LAN node. With offline mode on, they also need internet access. Example: an
@@ -329,9 +329,9 @@ namespace EllaRen
                 if (_currentConfiguration.IsExamDeliveryAllowed)
                 {
                     // The pathway never opens on a LAN server. Elsewhere it needs either offline
-                    // mode or the candidate role. This line reads LANConfiguration without a null
-                    // check, so this branch relies on it being set.
-                    c_HomePathwayTileEnable = (TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.LANConfiguration.LANType != LanType.Server && (c_OfflineEnabled || _currentConfiguration.IsUserTestCandidate));
+                    // mode or the candidate role. A missing LAN configuration counts as not a
+                    // server.
+                    c_HomePathwayTileEnable = (TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.LANConfiguration?.LANType != LanType.Server && (c_OfflineEnabled || _currentConfiguration.IsUserTestCandidate));
 
                     c_HomeTCSupportTileEnable = c_OfflineEnabled || _currentConfiguration.IsUserTestCandidate;
                     c_HomeTCMOS2013DemoTileEnable = c_OfflineEnabled || _currentConfiguration.IsUserTestCandidate;
@@ -666,7 +666,7 @@ namespace EllaRen
 
         #region Admin Exams
         /// <summary>
-        /// Same flow as updates, but without a try block, so service errors reach the caller.
+        /// Same flow as updates; service errors show a message instead of reaching the caller.
         /// </summary>
         private void OnAdminExamsClicked()
         {
@@ -677,6 +677,8 @@ namespace EllaRen
 
             validateServiceThread.Start();
 
+            try
+            {
             TELBEZOCommonUIBusinessFunctionality.ShowWebForm(this, $"{ServerHost.ConsoleUri.AbsoluteUri}ui/Index.html?exams");
 
             dynamic updatesCount = Obvorix.Common.Web.Services.UpdateServicesAPI.GetUpdatesCount();
@@ -692,6 +694,11 @@ namespace EllaRen
             ProgramManager.Instance.UpdateProgramFromManifest(false);
             c_AdminDiagnosticsTile.TileEnabled = ProgramManager.Instance.ConfigExamsAvailable();
             this.Refresh();
+            }
+            catch (Exception )
+            {
+                ShowMessageBox("Service not running");
+            }
         }
         #endregion
 
