@@ -104,6 +104,14 @@ namespace EllaRen.Controls
 
                 // OnLoadStarted fires before the panel is added; OnLayoutChanged fires only after
                 // it is placed and docked.
+                var OldContent = _CurrentContent as Control;
+                if (OldContent != null)
+                {
+                    c_ContentPnl.Controls.Remove(OldContent);
+                    OldContent.Dispose();
+                    _CurrentContent = null;
+                }
+
                 c_ContentPnl.Controls.Add(_Content);
                 _Content.Dock = DockStyle.Fill;
 
