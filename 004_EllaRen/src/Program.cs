@@ -187,7 +187,7 @@ namespace EllaRen
 
                     argParser.SaveScheduleing = () => 
                     {
-                        if (serviceStartThread.ThreadState == System.Threading.ThreadState.Running 
+                        if (serviceStartThread.IsAlive 
                             && argParser.InstallMode == InstallModes.Service)
                         {
                             Log.Info("Waiting for the service to complete installing and starting before sending new configuration information from the arguments.");
@@ -665,7 +665,7 @@ namespace EllaRen
 
                 ApplicationState = ApplicationStates.ReInit;//will be waiting anyway in the update service restart method
                 ContinueMainLoop = true;
-                while (MainFrm.IsDisposed == false)
+                while (MainFrm?.IsDisposed == false)
                 {
                     MainFrm.Close();
                 }
