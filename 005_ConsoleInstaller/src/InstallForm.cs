@@ -152,16 +152,23 @@ namespace ConsoleInstaller
                                     // message is shown.
                                     errorMessage = errorMessage.Substring(errorMessage.LastIndexOf(')') + 1);
                                 }
-                                this.c_ErrorCntrl.ErrorText = errorMessage;
+                                this.Invoke(new Action(() => this.c_ErrorCntrl.ErrorText = errorMessage));
                             }
                             else
                             {
-                                this.c_ErrorCntrl.ErrorText = LocalizationManager.localStrings.Installer_GeneralError;
+                                this.Invoke(new Action(() => this.c_ErrorCntrl.ErrorText = LocalizationManager.localStrings.Installer_GeneralError));
                             }
 
                             this.SetWizardStep(WizardStep.Error);
                         }
                     });
+
+                installerTask.ContinueWith(t =>
+                    {
+                        var taskError = t.Exception;
+                        this.Invoke(new Action(() => this.c_ErrorCntrl.ErrorText = LocalizationManager.localStrings.Installer_GeneralError));
+                        this.SetWizardStep(WizardStep.Error);
+                    }, TaskContinuationOptions.OnlyOnFaulted);
 
                 installerTask.Start();
             }
