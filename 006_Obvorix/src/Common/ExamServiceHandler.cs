@@ -100,6 +100,11 @@ namespace Common
         private static void DeleteExamService(bool retry = false)
         {
             Log.Info("Cleaning any current instances of Obvorix.Lockdown.Service on this machine");
+            foreach (var examService in GetExamServiceInstances().Where(sc => sc.Status == ServiceControllerStatus.Running))
+            {
+                examService.Stop();
+                examService.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(10));
+            }
             var startInfo = new ProcessStartInfo("sc", "delete Obvorix.Lockdown.Service") {
                 RedirectStandardError = false,
                 RedirectStandardOutput = false,
