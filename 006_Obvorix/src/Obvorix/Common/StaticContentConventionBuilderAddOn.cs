@@ -81,8 +81,8 @@ namespace Obvorix.Common
         {
             get
             {
-                // Any failure reading the install location or building the path falls back to the
-                // process's current directory, which is then checked for existence.
+                // Any failure reading the install location or building the path yields null, so
+                // no folder is served.
                 try
                 {
                     //We might not have a plain-old-windows-install, so let's use the
@@ -95,7 +95,7 @@ namespace Obvorix.Common
                     Log.Info(
                         @"Unable to determine the location of the Views directory. Console Administration functions may not be supported in the current state. Try installing to a different directory.",
                         ex);
-                    return Environment.CurrentDirectory;
+                    return null;
                 }
             }
         }
