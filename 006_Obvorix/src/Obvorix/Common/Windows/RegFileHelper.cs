@@ -113,7 +113,7 @@ namespace Obvorix.Common.Windows
                                                 // values in bridator entries are ignored.
                                                 if (!key.KeyDeleted)
                                                 {
-                                                    string valueLine = string.Format("\"{0}\"=", key.Name);
+                                                    string valueLine = string.Format("\"{0}\"=", EscapeRegString(key.Name));
 
                                                     if (key.Value != null)
                                                     {
@@ -122,7 +122,7 @@ namespace Obvorix.Common.Windows
                                                             // Backslashes are doubled because the file format
                                                             // treats a backslash as an escape inside quoted
                                                             // strings. For example, C:\x is written as "C:\\x".
-                                                            valueLine += string.Format("\"{0}\"", key.Value.ToString().Replace(@"\", @"\\"));
+                                                            valueLine += string.Format("\"{0}\"", EscapeRegString(key.Value.ToString()));
                                                         }
                                                         else if (key.ValueKind == RegistryValueKind.MultiString)
                                                         {
@@ -144,10 +144,10 @@ namespace Obvorix.Common.Windows
                                                                                     .ToArray()))
                                                                         .ToArray();
 
-                                                                // The ",00,00," separator puts a two-byte UTF-16
-                                                                // null between strings. For example, {"A","B"} gives
-                                                                // "41,00,00,00,42,00".
-                                                                valueLine += StringExtensions.JoinIgnoreNullOrEmpty(string.Empty, ",00,00,", byteDataString);
+                                                                // Each string ends with a two-byte UTF-16 null and the
+                                                                // list ends with one more. For example, {"A","B"} gives
+                                                                // "41,00,00,00,42,00,00,00,00,00".
+                                                                valueLine += string.Join(",", Encoding.Unicode.GetBytes(string.Join("\0", stringTypeArray) + "\0\0").Select(b => b.ToString("X2")));
                                                             }
                                                             else
                                                             {
@@ -165,11 +165,23 @@ namespace Obvorix.Common.Windows
 
                                                             valueLine += String.Format("hex(2):{0}", hexString);
                                                         }
+                                                        else if (key.ValueKind == RegistryValueKind.DWord)
+                                                        {
+                                                            valueLine += string.Format("dword:{0:x8}", Convert.ToInt64(key.Value) & 0xFFFFFFFF);
+                                                        }
+                                                        else if (key.ValueKind == RegistryValueKind.QWord)
+                                                        {
+                                                            valueLine += "hex(b):" + string.Join(",", BitConverter.GetBytes(Convert.ToInt64(key.Value)).Select(b => b.ToString("x2")));
+                                                        }
+                                                        else if (key.ValueKind == RegistryValueKind.Binary)
+                                                        {
+                                                            valueLine += "hex:" + string.Join(",", ((byte[])key.Value).Select(b => b.ToString("x2")));
+                                                        }
                                                         else
                                                         {
                                                             // Other kinds use the lower-cased enum name as the
                                                             // prefix, followed by the value's ToString(). For
-                                                            // example, DWord with 16 gives "dword:16".
+                                                            // example, Unknown with 5 gives "unknown:5".
                                                             valueLine += string.Format("{0}:{1}", key.ValueKind.ToString().ToLower(), key.Value);
                                                         }
                                                     }
@@ -272,6 +284,14 @@ namespace Obvorix.Common.Windows
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Escapes backslashes and quotes for a quoted reg file string
+        /// </summary>
+        private static string EscapeRegString(string value)
+        {
+            return value == null ? value : value.Replace(@"\", @"\\").Replace("\"", "\\\"");
         }
     }
 }
