@@ -270,7 +270,7 @@ namespace Obvorix.BusinessLogic
                 {
                     // Substring match, so one key can match several names; the last registry entry
                     // with a value wins.
-                    if (valuePair.Key.Contains(ProcessName))
+                    if (ProcessName == null ? valuePair.Key == "" : valuePair.Key.Contains(ProcessName))
                     {
                         foreach (ApplicationRegistry Regitem in valuePair.Value)
                         {
