@@ -156,7 +156,7 @@ namespace Obvorix.BusinessLogic
                 var visibleInstalledSuites = Program.Suites.Where(o => o.Visible && o.SuiteInstalled)
                     .ToList();
 
-                if (visibleInstalledSuites != null)
+                if (visibleInstalledSuites.Count > 0)
                 {
                     suitesSupported = true;
                     // More than one visible installed suite is an error only for programs that do
@@ -169,8 +169,8 @@ namespace Obvorix.BusinessLogic
 
                      // For Practice, practice products are treated like hidden ones here. A suite
                      // whose only visible products are practice products therefore makes the test
-                     // count as unavailable. When there are no visible installed suites, All() is
-                     // true, so isTestAvailable becomes false.
+                     // count as unavailable. This branch is only reached with at least one visible
+                     // installed suite.
                      bool areAllProductsNotVisible = visibleInstalledSuites.All(
                         suite => suite.InstalledProducts.All(
                             product => !product.Visible || (Activity == PathwayActivities.Practice && product.ShortName.ContainsIgnoreCase("practice"))));
