@@ -59,7 +59,7 @@ namespace ClientMetrics
                         {
                             FileName = "cscript",
                             WorkingDirectory = outPutFolderpath,
-                            Arguments = "OfficeBasicScan.vbs " + outPutFolderpath + " " + safeCenterID,
+                            Arguments = "OfficeBasicScan.vbs \"" + outPutFolderpath + "\" " + safeCenterID,
                             UseShellExecute = false,
                             WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden,
                             CreateNoWindow = true
