@@ -242,7 +242,7 @@ namespace Obvorix.Drivers
 						        string iQsystemPath = LocalMachine.GetValue("").ToString();
 						        // The folder that the machine-wide Personal value points to is
 						        // deleted with all bridator contents before the path is reset.
-						        Directory.Delete(iQsystemPath, true);
+						        if (Directory.Exists(iQsystemPath)) Directory.Delete(iQsystemPath, true);
 						        LocalMachine.Close();
 						
 						        RegistryKey DefaultUser = Registry.Users; 
