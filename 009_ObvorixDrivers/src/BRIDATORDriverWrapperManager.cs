@@ -240,7 +240,7 @@ namespace Obvorix.Drivers
             try
             {
                 //Performs the BRIDATOR System Healing
-                LegacyIQSystemBRIDATORHealer.RestoreSystem(GetExamsWorkingDirectory());
+                LegacyIQSystemBRIDATORHealer.RestoreSystem(GetUserResultsStorageDirectory());
                 
                 
                 RemoveDiagnosticTest();
@@ -593,7 +593,9 @@ namespace Obvorix.Drivers
                             File.Delete(OldFileLocation + BaseOutFile);
                         }
 
-                        String OldFilePath = CombinePaths(new String[] { NewFileLocation, ExamResFileName });
+                        String OldFilePath = String.IsNullOrEmpty(ExamVersionObj.ExamVersion.ExamFilePath)
+                            ? CombinePaths(new String[] { NewFileLocation, ExamResFileName })
+                            : CombinePaths(new String[] { NewFileLocation, ExamVersionObj.ExamVersion.ExamFilePath, ExamResFileName });
                         String NewFilePath = CombinePaths(new String[] { OldFileLocation, BaseOutFile });
                         File.Copy(OldFilePath, NewFilePath, true);
 
