@@ -46,7 +46,7 @@ namespace Obvorix.Drivers
                 }
             }
 
-            if (RequestObject.ErrorObj != null)
+            if (RequestObject?.ErrorObj != null)
             {
                 try
                 {
@@ -60,7 +60,7 @@ namespace Obvorix.Drivers
                 driverFunction = Driver.StartExamData.IsSurvey ? DriverFunction.Survey : default(DriverFunction);
             }
 
-            Driver.IsReadyForCleanup = RequestObject.CompletedSuccessfully;
+            Driver.IsReadyForCleanup = RequestObject?.CompletedSuccessfully == true;
 
             return CreateResponse(driverFunction, false);
         }
@@ -84,7 +84,7 @@ namespace Obvorix.Drivers
 
             if (!IsResultObjNull)
             {
-                driverFunction = UploadFileToPortal(_requestObj.ResultObj.ToString(), Driver.StartExamData.CandidateExamID + "ActivityLog.log", "ActivityLog") ? DriverFunction.Log : DriverFunction.Closing;
+                driverFunction = UploadFileToPortal(_requestObj.ResultObj.ToString(), Driver.StartExamData?.CandidateExamID + "ActivityLog.log", "ActivityLog") ? DriverFunction.Log : DriverFunction.Closing;
             }
 
             return CreateResponse(driverFunction, false);

@@ -122,7 +122,7 @@ namespace Obvorix.Drivers
         /// to keep going; null if we should proceed with the rest of the function.</returns>
         public JsonResponse CheckRequestIsSuccess()
         {
-            if (RequestObject.CompletedSuccessfully == false)
+            if (RequestObject?.CompletedSuccessfully == false)
             {
                 // An empty id is sent when no exam has been started.
                 return CreateResponse(Driver.StartExamData == null ? "" : Driver.StartExamData.CandidateExamID.ToString(),
