@@ -23,7 +23,7 @@ namespace Obvorix.Drivers
             {
                 // The archive is named from the candidate exam ID followed by "Results_Bin.zip"
                 // and is staged under "BinResults".
-                driverFunction = MoveFileToUpload(_requestObj.ResultObj.ToString(), Driver.StartExamData.CandidateExamID + "Results_Bin.zip", "BinResults", false) ? DriverFunction.ReadyForUpload : DriverFunction.ReadyForCleanup;
+                driverFunction = MoveFileToUpload(_requestObj.ResultObj.ToString(), Driver.StartExamData?.CandidateExamID + "Results_Bin.zip", "BinResults", false) ? DriverFunction.ReadyForUpload : DriverFunction.ReadyForCleanup;
             }
             // When there is no exam data but an upload log is in progress, that log is marked as
             // uploaded successfully.
@@ -54,7 +54,7 @@ namespace Obvorix.Drivers
                     // present, QA driver mode is off and the driver is ready for cleanup. Any
                     // other case reports ReadyForCleanup.
                     driverFunction = UploadFileToPortal(_requestObj.ResultObj.ToString(),
-                        Driver.StartExamData.CandidateExamID + "Driver.log", "DriverLog")
+                        Driver.StartExamData?.CandidateExamID + "Driver.log", "DriverLog")
                         && Driver.StartExamData != null
                  && !Driver.StartExamData.QADriverMode && Driver.IsReadyForCleanup ? DriverFunction.CleanUpPending : DriverFunction.ReadyForCleanup;
 

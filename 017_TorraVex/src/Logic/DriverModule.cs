@@ -363,7 +363,7 @@ namespace TorraVex.Logic
             var postResponse = (JsonResponse)null;
             if (RequestObject.ResultObj != null)
             {
-                var OutResult = UploadFileToPortal(RequestObject.ResultObj.ToString(), Driver.StartExamData.CandidateExamID.ToString() + "Driver.log", "DriverLog");
+                var OutResult = UploadFileToPortal(RequestObject.ResultObj.ToString(), Driver.StartExamData?.CandidateExamID + "Driver.log", "DriverLog");
                 var nextFunction = OutResult && Driver.StartExamData != null && Driver.IsReadyForCleanup ? DriverFunction.CleanupExam : DriverFunction.CleanupLog;
                 Driver.FilesReady = true;
                 postResponse = CreateResponse(nextFunction);
