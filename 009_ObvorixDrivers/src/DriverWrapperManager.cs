@@ -341,9 +341,8 @@ namespace Obvorix.Drivers
                         exitRunSession = true;
                         break;
                     case Obvorix.Data.DriverStatusTypes.FatalErrorOccurred:
-                        // ToString throws when the payload is null. The exception then goes back
-                        // to the driver that made the callback.
-                        _ExamFinishedEventResult = Obvorix.Common.OperationResult.CreateFailedResult(statusObject.ToString());
+                        // A null payload gives an empty message.
+                        _ExamFinishedEventResult = Obvorix.Common.OperationResult.CreateFailedResult(Convert.ToString(statusObject));
                         exitRunSession = true;
                         break;
                     default:
