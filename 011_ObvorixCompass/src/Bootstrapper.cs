@@ -32,9 +32,9 @@ namespace Obvorix.Compass
       pipelines.OnError += (z, a) =>
       {
         Log.Error("Unhandled error on request: " + context.Request.Url + " : " + a.Message, a);
-        // The exception message becomes the response body through Nancy's implicit
-        // string-to-Response conversion, so the error text reaches the caller.
-        var response = (Response)a.Message;
+        // A generic message becomes the response body through Nancy's implicit
+        // string-to-Response conversion; the error text stays in the log.
+        var response = (Response)"Internal Server Error";
         response.StatusCode = Nancy.HttpStatusCode.InternalServerError;
         return response;
       };

@@ -284,10 +284,11 @@ namespace Obvorix.Tests.Compass
                     Assert.Equal("*", version.Headers["Access-Control-Allow-Origin"]);
                     Assert.Equal("deny", version.Headers["X-Frame-Options"]);
 
-                    // Mono has no service manager: the bootstrapper answers the error with its message.
+                    // Mono has no service manager: the bootstrapper answers the error with a generic
+                    // message and keeps the error's own text in the log.
                     var status = Call(baseUri, "console/ServiceStatus");
                     Assert.Equal(HttpStatusCode.InternalServerError, status.Status);
-                    Assert.Equal(new NotImplementedException().Message, status.Body);
+                    Assert.Equal("Internal Server Error", status.Body);
                     Assert.Equal("*", status.Headers["Access-Control-Allow-Origin"]);
 
                     var programs = JArray.Parse(Call(baseUri, "Console/UI/AvailableExams").Body);
