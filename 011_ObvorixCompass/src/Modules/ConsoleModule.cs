@@ -102,7 +102,6 @@ namespace Obvorix.Compass.Modules
                                 (CandidateExamData != null && CandidateExamData.Program.ID != 0) ? CandidateExamData.Program.ID.ToString() : "");
 
             ObjectRun = ObjectRun.Replace("%LanguageCode%", TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.SystemConfiguration.TELBEZOLanguageCode);
-            ObjectRun = ObjectRun.Replace("defaultlang=", "defaultlang=" + TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.SystemConfiguration.TELBEZOLanguageCode);
             ObjectRun = ObjectRun.Replace("%ResultID%", CandidateExamData == null ? "" : CandidateExamData.ResultID.ToString());
             return ObjectRun;
         }
