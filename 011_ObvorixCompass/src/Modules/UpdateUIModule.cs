@@ -56,7 +56,7 @@ namespace Obvorix.Compass.Modules
         private object CreateInstalledApplicationPrograms()
         {
             var programs = new List<Data.Exams.Program>();
-            programs = ProgramManager.Instance.ExamMapper.Programs;
+            programs = JsonConvert.DeserializeObject<List<Data.Exams.Program>>(JsonConvert.SerializeObject(ProgramManager.Instance.ExamMapper.Programs));
             // Products drop out first, then emptied suites, then emptied programs, so each removal
             // sees the counts left by the step before; reordering would keep empty suites or
             // programs.
