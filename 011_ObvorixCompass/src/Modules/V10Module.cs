@@ -147,7 +147,7 @@ namespace Obvorix.Compass.Modules
             Dictionary<string, string> versionInfo = ConfigManager.GetApplicationVersionInfo();
 
             var drive = Path.GetPathRoot(RegistryUtilities.ConsoleUninstallLocation);
-            var freeSpaceGB = clientMetrics.System.Drives.Find(a => a.Name.ToLower() == drive.ToLower()).FreeSpaceGB;
+            var consoleDrive = clientMetrics.System.Drives.Find(a => string.Equals(a.Name, drive, StringComparison.OrdinalIgnoreCase));
 
             var data = new LaunchSupplemental
             {
@@ -167,13 +167,14 @@ namespace Obvorix.Compass.Modules
                 RAM = clientMetrics.System.RAM,
                 CenterId = testCenterID,
                 MachineName = clientMetrics.System.MachineName,
-                FreeSpaceGB = freeSpaceGB,
                 Cores = clientMetrics.System.Processor.Cores,
                 LogicalProcessors = clientMetrics.System.Processor.LogicalProcessors,
                 ProcessorName = clientMetrics.System.Processor.Name,
                 Height = clientMetrics.ScreenData[0].Height,
                 Width = clientMetrics.ScreenData[0].Width
             };
+
+            if (consoleDrive != null) data.FreeSpaceGB = consoleDrive.FreeSpaceGB;
 
             return data;
         }
