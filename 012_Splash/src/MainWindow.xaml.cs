@@ -171,11 +171,12 @@ namespace Splash
                 var thread = new Thread(() =>
                 {
                     _instance = new MainWindow();
+                    _instance.Closed += (s, e) => System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvokeShutdown(System.Windows.Threading.DispatcherPriority.Background);
                     _instance.Show();
+                    System.Windows.Threading.Dispatcher.Run();
                 }) {IsBackground = true};
 
-                if (Thread.CurrentThread.ApartmentState != ApartmentState.STA)
-                    thread.SetApartmentState(ApartmentState.STA);
+                thread.SetApartmentState(ApartmentState.STA);
 
                 thread.Start();
             }
