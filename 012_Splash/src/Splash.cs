@@ -15,6 +15,7 @@ namespace Splash
           private static      string   _currentMessage = "Loading, please wait...";
           private static      Splash   _instance;
           private static      object   lockObj = new object();
+          private static      bool     _closeRequested;
           private             IContainer components;
           private delegate    void     CloseDelegate();
           protected           ProgressBar _progressBar;
@@ -62,6 +63,11 @@ namespace Splash
                // Shows a message set before the form appeared, replacing the designer text.
                label1.Text   = _currentMessage;
                Cursor = Cursors.AppStarting;
+               bool closeNow;
+               lock (lockObj)
+                    closeNow = _closeRequested && _instance == this;
+               if (closeNow)
+                    CloseFormInternal();
           }
 
 
@@ -73,6 +79,9 @@ namespace Splash
                     if (_instance != null)
                          return;
 
+                    lock (lockObj)
+                         _closeRequested = false;
+
                     // The form gets bridator own thread and message loop so the caller stays free. As a
                     // background thread it does not keep the process alive.
                     var t = new Thread(() =>
@@ -80,7 +89,7 @@ namespace Splash
                                             _instance   = new Splash();
                                             Application.Run(_instance);
                                        }){IsBackground = true};
-                    if (Thread.CurrentThread.ApartmentState != ApartmentState.STA)
+                    if (t.GetApartmentState() != ApartmentState.STA)
                          t.SetApartmentState(ApartmentState.STA);
 
                     t.Start();
@@ -105,7 +114,16 @@ namespace Splash
                try
                {
                     // Closing runs on the form's own thread, and Invoke blocks until the form is
-                    // closed and disposed. Nothing happens when no instance exists.
+                    // closed and disposed. When the form is not ready yet, the request is kept and
+                    // carried out once the form is shown.
+                    lock (lockObj)
+                    {
+                         if (_instance == null || !_instance.IsHandleCreated)
+                         {
+                              _closeRequested = true;
+                              return;
+                         }
+                    }
                     _instance?.Invoke(new CloseDelegate(CloseFormInternal));
                }
                catch (Exception e)
