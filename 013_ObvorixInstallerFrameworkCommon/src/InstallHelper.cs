@@ -179,8 +179,8 @@ namespace Obvorix.InstallerFramework.Common
                 Log.Info("Successfully uninstalled files, removing registry entries");
 
                 result = this.RemoveRegistryKeys();
-                // A failed registry removal is only not logged as successful; shortcut removal
-                // still runs and may reset the result.
+                // A failed registry removal is not logged as successful; shortcut removal
+                // still runs and the failure is kept.
                 if (result.Succeeded)
                 {
                     Log.Info("Successfully removed registry entries");
@@ -218,7 +218,7 @@ namespace Obvorix.InstallerFramework.Common
                 {
                     result = OperationResult.CreateSuccessResult(true);
                 }
-                else
+                else if (result.Succeeded)
                 {
                     result.SetSucceeded();
                 }
