@@ -103,14 +103,15 @@ namespace CompassLocal.Installer
                 Refresh();
                 // Runs off the UI thread so the form keeps painting. SetWizardStep and
                 // UpdatePercentage marshal back through Invoke.
+                var installPath = c_FileSelectCntrl.PathValue;
                 var task = new Task(() =>
                 {
-                    Instructions.InstallationPath = c_FileSelectCntrl.PathValue;
+                    Instructions.InstallationPath = installPath;
                     try
                     {
                         // The merge runs first, so a configuration that cannot be read stops the
                         // install before InstallConsole runs.
-                        ConfigHandler.MergeConfigFiles(c_FileSelectCntrl.PathValue);
+                        ConfigHandler.MergeConfigFiles(installPath);
                         InstallConsole();
                         SetWizardStep(WizardStep.Finish);
                     }
@@ -126,13 +127,13 @@ namespace CompassLocal.Installer
                                 message = message.Substring(message.LastIndexOf(')') + 1);
                             }
 
-                            c_ErrorCntrl.ErrorText = message;
+                            Invoke((Action) (() => { c_ErrorCntrl.ErrorText = message; }));
                         }
                         else
                         {
                             // Empty or whitespace-only messages fall back to the generic localized
                             // error.
-                            c_ErrorCntrl.ErrorText = LocalizationManager.localStrings.Installer_GeneralError;
+                            Invoke((Action) (() => { c_ErrorCntrl.ErrorText = LocalizationManager.localStrings.Installer_GeneralError; }));
                         }
 
                         SetWizardStep(WizardStep.Error);
