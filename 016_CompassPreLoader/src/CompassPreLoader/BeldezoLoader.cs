@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Common.Logging;
 using Newtonsoft.Json;
 using log4net;
@@ -13,6 +14,7 @@ namespace CompassPreLoader
     {
         private static readonly ILog Log = LogManager.GetLogger(typeof(BeldezoLoader));
         private static bool IsBELDEZOLaunched = false;
+        private static int _examLaunchStarted = 0;
         private static FileSystemWatcher _beldezoFileWatcher;
         private static FileSystemWatcher _beldezoExamLaunchWatcher;
 
@@ -85,6 +87,10 @@ namespace CompassPreLoader
 
                 if (launchUrlValue != null && !string.IsNullOrWhiteSpace(launchUrlValue.ToString()))
                 {
+                    if (Interlocked.CompareExchange(ref _examLaunchStarted, 1, 0) != 0)
+                    {
+                        return;
+                    }
                     string launchUrl = jsonData["launchUrl"].Value.ToString();
 
                     string appLocation = Obvorix.Common.RegistryUtilities.ConsoleUninstallLocation;
@@ -112,8 +118,7 @@ namespace CompassPreLoader
             catch (Exception ex)
             {
                 Log.Error("Failed to launch beldezo", ex);
-                // The error is logged and then rethrown onto the watcher's event thread.
-                throw;
+                // The error is logged and not rethrown onto the watcher's event thread.
             }
 
         }
