@@ -89,7 +89,9 @@ namespace CompassPreLoader
             // whatever value the failure produced, not the OperationResult wrapper.
             request.AddJsonBody(results.ResultValue);
 
-            client.Execute(request);
+            var response = client.Execute(request);
+            if (response.ResponseStatus != ResponseStatus.Completed || (int)response.StatusCode >= 400)
+                Log.Error($"Failed to send exam results to the console: {response.StatusCode} {response.ErrorMessage} {response.Content}");
         }
     }
 }
