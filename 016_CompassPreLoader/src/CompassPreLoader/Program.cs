@@ -43,12 +43,15 @@ namespace CompassPreLoader
             if (args.Contains("/Restart", StringComparer.OrdinalIgnoreCase))
             {
                 Log.Info("Restarting CompassPreLoader. Trying to close any existing Compass process...");
-                // WaitForExit has no timeout, so a console process that ignores the close request
-                // keeps startup waiting here.
+                // A console process that ignores the close request within the wait is ended.
                 foreach (var p in Process.GetProcessesByName("Compass"))
                 {
                     p.CloseMainWindow();
-                    p.WaitForExit();
+                    if (!p.WaitForExit(10000))
+                    {
+                        p.Kill();
+                        p.WaitForExit();
+                    }
                     Log.Debug("A Compass process has been closed!");
                 }
             }
