@@ -27,9 +27,19 @@ namespace TorraVex.Logic
                 }
                 catch (Exception e)
                 {
-                    // Failures are only logged, so host may stay set to an unstarted instance and
-                    // block later starts.
+                    // Failures are logged and the unstarted instance is released so a later start
+                    // can try again.
                     Log.Error("Error Starting Nancy", e); 
+                    var failedHost = host;
+                    host = null;
+                    try
+                    {
+                        failedHost?.Dispose();
+                    }
+                    catch (Exception disposeError)
+                    {
+                        Log.Warn("Error releasing Nancy host", disposeError);
+                    }
                 }
             }
         }
