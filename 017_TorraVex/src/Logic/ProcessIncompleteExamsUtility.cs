@@ -104,7 +104,18 @@ namespace TorraVex.Logic
                         pathToDriver = currentPath;
                         CurrentFileTrack = FileTrack;
 
-                        if (PassesPrerequisites())
+                        bool passes;
+                        try
+                        {
+                            passes = PassesPrerequisites();
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.Error("Error checking prerequisites for file " + FileTrack.CandidateExamID, ex);
+                            continue;
+                        }
+
+                        if (passes)
                         {
                             try
                             {
@@ -128,10 +139,8 @@ namespace TorraVex.Logic
 
                                 ExecuteCommand();
 
-                                // Blocks until ProcessResults counts this exam. If the upload
-                                // branch is skipped because the update service is not running, or
-                                // ProcessResults returns early, the count never rises and this
-                                // loop never ends.
+                                // Blocks until ProcessResults counts this exam. A skipped upload,
+                                // an early return or an error in ProcessResults still counts it.
                                 while (ProcessCount < 1)
                                 {
                                     Thread.Sleep(500);
@@ -211,8 +220,8 @@ namespace TorraVex.Logic
         {
             Log.Info("Checking version of Wtd.Driver.exe in " + pathToDriver);
 
-            // Throws if the driver file is missing; the caller's outer catch then stops processing
-            // the remaining track files.
+            // Throws if the driver file is missing; the caller then logs it and moves on to the
+            // next track file.
             var versionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(pathToDriver);
 
             // Despite the name, this returns true when the driver is older than MinVersion, in
@@ -338,7 +347,15 @@ namespace TorraVex.Logic
             driverProcessFinished.Set();
             NancyMethods.StopNancy();
 
-            ProcessResults();
+            try
+            {
+                ProcessResults();
+            }
+            catch (Exception ex)
+            {
+                Log.Error("Error processing results after driver exit", ex);
+                ProcessCount++;
+            }
 
         }
 
@@ -353,7 +370,7 @@ namespace TorraVex.Logic
             CurrentFileTrack.DeleteStateFile(Log);
 
             var driverModule = DriverModule.Driver;
-            if (driverModule == null) return;
+            if (driverModule == null) { ProcessCount++; return; }
 
 
             if (driverModule.ResultData != null)
@@ -418,6 +435,11 @@ namespace TorraVex.Logic
                     // Fire-and-forget: upload errors are not observed here, and the exam is
                     // counted as done as soon as the upload starts.
                     _ = System.Threading.Tasks.Task.Factory.StartNew(() => UpdateServicesAPI.UploadExamResult(theResults));
+                    ProcessCount++;
+                }
+                else
+                {
+                    Log.Error("Update Service is not running; exam results were not uploaded.");
                     ProcessCount++;
                 }
             }
