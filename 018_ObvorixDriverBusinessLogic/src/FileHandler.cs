@@ -38,6 +38,12 @@ namespace Obvorix.Driver.BusinessLogic
             
             var filePath = contentKey.Split('/').Aggregate(Directories.ExamContentPath, Path.Combine);
 
+            var contentRoot = Path.GetFullPath(Directories.ExamContentPath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            if (!Path.GetFullPath(filePath).StartsWith(contentRoot, StringComparison.OrdinalIgnoreCase))
+            {
+                throw new FileNotFoundException("The file you are looking for could not be found.");
+            }
+
             if (!File.Exists(filePath))
             {
                 filePath += Context.Request.Headers.Accept.First().Item1.IndexOf("xml", StringComparison.InvariantCultureIgnoreCase) >
