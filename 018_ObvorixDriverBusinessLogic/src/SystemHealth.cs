@@ -111,6 +111,7 @@ namespace Obvorix.Driver.BusinessLogic
             if (!System.IO.Directory.Exists(System.IO.Path.Combine(Directories.ExamContentPath,"Tutorials")))
             {
                 _configIssues.Add("Missing Tutorials Directory! Exam will not start");
+                healthy = false;
             }
 
             return healthy;
@@ -123,7 +124,7 @@ namespace Obvorix.Driver.BusinessLogic
             const string versionValue = "Version";
             const double minVersion = 12.0;
             var isInstalled = true;
-            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyString, true))
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyString, false))
             {
                 if (key == null)
                 {
@@ -152,9 +153,9 @@ namespace Obvorix.Driver.BusinessLogic
 
             var key = Environment.Is64BitOperatingSystem
                 ? Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine,
-                    Microsoft.Win32.RegistryView.Registry64).OpenSubKey(keyString, true)
+                    Microsoft.Win32.RegistryView.Registry64).OpenSubKey(keyString, false)
                 : Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine,
-                    Microsoft.Win32.RegistryView.Registry32).OpenSubKey(keyString, true);
+                    Microsoft.Win32.RegistryView.Registry32).OpenSubKey(keyString, false);
 
             if (key == null)
             {
