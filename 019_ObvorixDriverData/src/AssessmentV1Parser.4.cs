@@ -69,9 +69,9 @@ namespace Obvorix.Driver.Data
                 //calculate skill item count
                 if (_randomize && count > 0 && count < items.Count())
                 {
-                    // Keeps the first count items. For example, 10 items with count 4 keeps items
-                    // 0 to 3.
-                    items = items.GetRange(0, count).ToList();
+                    // Keeps count items, picked at random when the order type is random, otherwise
+                    // the first ones. For example, 10 items with count 4 keeps items 0 to 3.
+                    items = (isRandomOrder ? items.OrderBy(item => _randomGen.Next()) : items.AsEnumerable()).Take(count).ToList();
                 }
 
                 //calculate max score by skill group
