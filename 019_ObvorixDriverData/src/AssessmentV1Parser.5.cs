@@ -55,6 +55,8 @@ namespace Obvorix.Driver.Data
             // A weight of zero or at least the item count keeps every item.
             if (_randomize && assessmentWeight > 0 && assessmentWeight < items.Count())
             {
+                items.GetRange(assessmentWeight, items.Count() - assessmentWeight).OfType<Section>().ToList()
+                    .ForEach(dropped => RemoveSectionScore(dropped, skillGroupId));
                 items = items.GetRange(0, assessmentWeight).ToList();
             }
             items.ForEach(item =>
@@ -66,6 +68,17 @@ namespace Obvorix.Driver.Data
             });
             section.Selectables = items.ToList();
             return section;
+        }
+
+        private void RemoveSectionScore(Section section, int skillGroupId)
+        {
+            foreach (var selectable in section.Selectables)
+            {
+                if (selectable.GetType() == typeof (Item))
+                    _skillGroups[skillGroupId].MaxScore -= ((Item) selectable).MaxScore;
+                else if (selectable is Section)
+                    RemoveSectionScore((Section) selectable, skillGroupId);
+            }
         }
     }
 }
