@@ -43,7 +43,7 @@ namespace Obvorix.Driver.Data
             var exam = RootToExam(_qtiExam);
             // Underscores and spaces count as equal and case is ignored, so "Form_A" matches "form
             // a"; with no match the first form is used.
-            var defaultForm = _qtiExam.Forms.FirstOrDefault(assessment => assessment.Identity.Replace('_', ' ').Equals(formName.Replace('_', ' '), StringComparison.InvariantCultureIgnoreCase));
+            var defaultForm = _qtiExam.Forms.FirstOrDefault(assessment => formName != null && assessment.Identity.Replace('_', ' ').Equals(formName.Replace('_', ' '), StringComparison.InvariantCultureIgnoreCase));
             defaultForm = defaultForm ?? _qtiExam.Forms[0];
             // Duration is an XML duration, so "PT1H30M" gives 5400 seconds; both Duration and
             // TimeRemaining start from it.
