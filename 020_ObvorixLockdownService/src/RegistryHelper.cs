@@ -141,7 +141,8 @@ namespace Obvorix.Lockdown.Service
             RegistryKey regKeyAppRoot = Registry.LocalMachine;
             string subKey = "Software\\Obvorix\\LockdownService";
 
-          Debugger.Break();
+          if (Debugger.IsAttached)
+              Debugger.Break();
 
 
             RegistryKey regKeyObvorix = regKeyAppRoot.OpenSubKey(subKey, RegistryKeyPermissionCheck.ReadWriteSubTree);
