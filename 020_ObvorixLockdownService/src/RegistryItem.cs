@@ -466,7 +466,7 @@ namespace Obvorix.Lockdown.Service
                         // otherwise.
                         regKey = m_Root.CreateSubKey(m_SubKey, RegistryKeyPermissionCheck.ReadWriteSubTree);
                         if (regKey != null)
-                            if (m_ValueName != null)
+                            if (m_ValueName != null && m_OriginalValue != null)
                                 regKey.SetValue(m_ValueName, m_OriginalValue, m_ValueKind);
                     }
                     m_RegistryAction = RegistryActionType.None;
