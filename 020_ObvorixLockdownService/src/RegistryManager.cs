@@ -118,7 +118,7 @@ namespace Obvorix.Lockdown.Service
 
                 case ProcessAction.UnlockDesktop:
                     // Restore desktop to bridator previous state (as saved at time of lockdown)
-                    RestorePreviousItemState();
+                    RestorePreviousItemState(true);
                     break;
 
                 case ProcessAction.UnlockDesktopForced: 
@@ -240,7 +240,7 @@ namespace Obvorix.Lockdown.Service
         /// to restore desktop to the state prior to the most recent lockdown request.
         /// Will not throw exception if it does not exist.
         /// </summary>
-        private void RestorePreviousItemState()         
+        private void RestorePreviousItemState(bool reportFailure = false)         
         {
             try {
                 // Read saved state (cached from previous lockdown request)
@@ -253,9 +253,12 @@ namespace Obvorix.Lockdown.Service
                 RemoveUserState();
             }
             catch( Exception ex) {
-                // nothing was saved - so log error however ignore and continue.                
+                // restore or state removal failed - log error; an unlock request reports it to the
+                // caller, a new lockdown goes on.
                 LogEvent.WriteEntry( new ExamException(new RequestStatus(RequestStatusType.RestoreDesktopFailed), ex).ToString(), 
-                    System.Diagnostics.EventLogEntryType.Information);
+                    System.Diagnostics.EventLogEntryType.Error);
+                if (reportFailure)
+                    throw new ExamException(new RequestStatus(RequestStatusType.RestoreDesktopFailed), ex);
             }
         }
 
