@@ -532,7 +532,7 @@ namespace BRIDATOR.Plugin
 
                     if (pristineSha != workingSha)
                     {
-                        string tmpName = workingPath.Replace(basePath, string.Empty).Replace("/", "-");
+                        string tmpName = (string.IsNullOrEmpty(basePath) ? Path.GetFileName(workingPath) : workingPath.Replace(basePath, string.Empty)).Replace("/", "-");
                         string zipPath = Path.Combine(rootPath, tmpName + ".zip");
                         if (!IsWithinFolder(rootPath, zipPath))
                         {
