@@ -735,7 +735,7 @@ namespace Obvorix.SecureBrowser
 
         /// <summary>
         /// When locked down, the release path closes and disposes the form itself. Otherwise the
-        /// form is disposed here.
+        /// form is closed and disposed here.
         /// </summary>
         private void ReleaseAndDispose()
         {
@@ -746,6 +746,7 @@ namespace Obvorix.SecureBrowser
             }
             else
             {
+                Close();
                 Dispose();
             }
         }
