@@ -180,6 +180,11 @@ namespace Obvorix.Common
         private static void DeleteUpdateService()
         {
             Log.Info("Cleaning any current instances of Update Service on this machine");
+            foreach (var updateService in GetUpdateServiceInstances().Where(sc => sc.Status == ServiceControllerStatus.Running))
+            {
+                updateService.Stop();
+                updateService.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(10));
+            }
             // Kills the update service to reinstall a new version upon startup
             Process.Start("sc", "delete ObvorixNow")
                 ?.WaitForExit(10000);
