@@ -304,13 +304,18 @@ namespace Obvorix.Compass.Forms
                         {
                             Thread.Sleep(5000);
 
-                            if (!IsDisposed && Visible)
+                            try
                             {
-                                this.Invoke(new MethodInvoker(() =>
+                                if (!IsDisposed && Visible)
                                 {
-                                    ChromeBrowser.MinimumSize = _originalSize;
-                                }));
+                                    this.Invoke(new MethodInvoker(() =>
+                                    {
+                                        ChromeBrowser.MinimumSize = _originalSize;
+                                    }));
+                                }
                             }
+                            catch (ObjectDisposedException) { } // Ignore
+                            catch (InvalidOperationException) { } // Ignore
                         }));
 
                         if (_hideByDefault)
