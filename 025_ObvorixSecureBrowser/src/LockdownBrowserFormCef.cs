@@ -820,7 +820,7 @@ namespace Obvorix.SecureBrowser
 
         /// <summary>
         /// Wired to the Close button. It releases the lockdown and drops the view only when locked,
-        /// and then always disposes the form.
+        /// and then always closes and disposes the form.
         /// </summary>
         private void web_view_Disposed(object sender, EventArgs e)
         {
@@ -831,6 +831,7 @@ namespace Obvorix.SecureBrowser
                 _browserStarted = false;
             }
 
+            Close();
             Dispose();
         }
 
