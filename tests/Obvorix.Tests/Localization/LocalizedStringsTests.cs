@@ -1,7 +1,7 @@
 using Obvorix.Data;
 using Xunit;
 
-namespace Obvorix.Tests.Data010
+namespace Obvorix.Tests.Localization
 {
     public class LocalizedStringsTests
     {
