@@ -89,7 +89,7 @@ namespace Obvorix.Compass
                         UpdateServiceHandler.RestartUpdateService();
 
                         // wait to be assured obvorixnow has restarted
-                        for (int idleLoopi = 0; idleLoopi < 10; ++idleLoopi) {
+                        for (int attempt = 0; attempt < 10; ++attempt) {
                             if (!UpdateServiceHandler.IsUpdateServiceRunning()) {
                                  Thread.Sleep(1000);
                                  continue;

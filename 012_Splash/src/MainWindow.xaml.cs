@@ -63,10 +63,10 @@ namespace Splash
             // visual styles.
             System.Windows.Forms.Application.EnableVisualStyles();
             var host = new System.Windows.Forms.Integration.WindowsFormsHost();
-            var secondo = new System.Windows.Forms.TabControl();
-            secondo.TabPages.Add("Tab1");
-            secondo.TabPages.Add("Tab2");
-            host.Child = secondo;
+            var tabs = new System.Windows.Forms.TabControl();
+            tabs.TabPages.Add("Tab1");
+            tabs.TabPages.Add("Tab2");
+            host.Child = tabs;
             SplashGrid.Children.Add(host);
             label1.Content = _currentMessage;
             // Set only after the label shows the stored message. Until then, CurrentMessage just

@@ -112,14 +112,14 @@ namespace Obvorix.Driver.BusinessLogic
             version = StartExamData.SecureBrowserOverRide > 0 ? StartExamData.SecureBrowserOverRide : version;
             // The path climbs two folders above this assembly's folder, so the versioned
             // SecureBrowser folders must sit beside the install root.
-            var assys = Assembly.LoadFrom(
+            var secureBrowserAssembly = Assembly.LoadFrom(
                 currentFolder + $"\\..\\..\\SecureBrowser{version}\\SecureBrowser.dll"
                 );
 
-            Log.Info($"Secure Browser loaded **Version {assys.GetName().Version}");
+            Log.Info($"Secure Browser loaded **Version {secureBrowserAssembly.GetName().Version}");
             // Only the first exported type whose name contains LockdownBrowserFormCEF is created,
             // and the result is null when none matches.
-            foreach (var lbform in assys.GetExportedTypes()
+            foreach (var lbform in secureBrowserAssembly.GetExportedTypes()
                 .Where(ty => ty.Name.IndexOf("LockdownBrowserFormCEF", StringComparison.InvariantCultureIgnoreCase) > -1)
                 .Select(ty => (ISecureBrowser)Activator.CreateInstance(ty)))
             {

@@ -149,7 +149,7 @@ namespace Obvorix.Driver.BusinessLogic
             const string keyString = @"Software\Obvorix\LockdownService";
             const string installPathValue = "InstallPath";
 
-            var istalled = true;
+            var installed = true;
 
             var key = Environment.Is64BitOperatingSystem
                 ? Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine,
@@ -159,15 +159,15 @@ namespace Obvorix.Driver.BusinessLogic
 
             if (key == null)
             {
-                istalled = false;
+                installed = false;
             }
             else if ((String.IsNullOrEmpty(key.GetValue(installPathValue).ToString())) ||
                      (!System.IO.Directory.Exists(key.GetValue(installPathValue).ToString())))
             {
-                istalled = false;
+                installed = false;
             }
 
-            return istalled;
+            return installed;
         }
 
         private static bool IsExamServiceRunning()

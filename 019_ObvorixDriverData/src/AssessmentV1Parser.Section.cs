@@ -15,10 +15,10 @@ namespace Obvorix.Driver.Data
         /// </summary>
         private Section ParseSection(dynamic input, int skillGroupId)
         {
-            int assessmentWeight;
-            int.TryParse(input.selection_ordering.selection.selection_number.Value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out assessmentWeight);
+            int selectionCount;
+            int.TryParse(input.selection_ordering.selection.selection_number.Value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out selectionCount);
             var section = new Section {Identity = input["@ident"], Title = input["@title"], IncludeWithParent = false, IsRandom = input.selection_ordering.order["@order_type"].Value.ToString().Equals("random", StringComparison.InvariantCultureIgnoreCase)};
-            section.MaxItems = assessmentWeight;
+            section.MaxItems = selectionCount;
             section.SectionId = _sections.Count();
             _sections.Add(section);
             List<Selectable> items = new List<Selectable>();
@@ -52,12 +52,12 @@ namespace Obvorix.Driver.Data
             }
             // Shuffles by a random sort key; sections and items are shuffled together.
             items = section.IsRandom ? items.OrderBy(item => _randomGen.Next()).ToList() : items;
-            // A weight of zero or at least the item count keeps every item.
-            if (_randomize && assessmentWeight > 0 && assessmentWeight < items.Count())
+            // A count of zero or at least the item count keeps every item.
+            if (_randomize && selectionCount > 0 && selectionCount < items.Count())
             {
-                items.GetRange(assessmentWeight, items.Count() - assessmentWeight).OfType<Section>().ToList()
+                items.GetRange(selectionCount, items.Count() - selectionCount).OfType<Section>().ToList()
                     .ForEach(dropped => RemoveSectionScore(dropped, skillGroupId));
-                items = items.GetRange(0, assessmentWeight).ToList();
+                items = items.GetRange(0, selectionCount).ToList();
             }
             items.ForEach(item =>
             {

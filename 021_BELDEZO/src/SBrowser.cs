@@ -224,14 +224,14 @@ namespace BELDEZO
                 try
                 {
                     string folderPath = Directory.GetCurrentDirectory();
-                    string appFila = Path.Combine(folderPath, "AppLauncher.exe");
+                    string appLauncherPath = Path.Combine(folderPath, "AppLauncher.exe");
                     log("RunAsAdmin current directory: " + folderPath);
-                    log("RunAsAdmin app launcher path: " + appFila);
+                    log("RunAsAdmin app launcher path: " + appLauncherPath);
                     ProcessStartInfo processInfo = new ProcessStartInfo();
                     processInfo.Arguments = ('"') + Application.ExecutablePath + ('"');
                     processInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     processInfo.CreateNoWindow = true;
-                    processInfo.FileName = appFila;
+                    processInfo.FileName = appLauncherPath;
                     processInfo.WorkingDirectory = folderPath;
                     Process.Start(processInfo);
                     CloseBrowser();

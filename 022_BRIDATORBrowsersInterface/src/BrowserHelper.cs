@@ -363,11 +363,11 @@ namespace BRIDATOR.BrowsersInterface
 
         private void LoadFireFoxBrowser(string startUpURL)
         {
-            string foxfireMainDll = Path.Combine(Application.StartupPath, FIREFOX_DLL_NAME);
-            if (File.Exists(foxfireMainDll))
+            string firefoxMainDll = Path.Combine(Application.StartupPath, FIREFOX_DLL_NAME);
+            if (File.Exists(firefoxMainDll))
             {
                 // assume the dll name equals assembly name and class name      
-                Assembly dll = Assembly.LoadFile(foxfireMainDll);
+                Assembly dll = Assembly.LoadFile(firefoxMainDll);
                 List<string> myTypeNames = new List<string>();
                 Type type = dll.GetType("FireFoxBrowser.Browser");
                 if (type != null)

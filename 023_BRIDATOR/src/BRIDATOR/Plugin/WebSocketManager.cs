@@ -239,7 +239,7 @@ namespace BRIDATOR.Plugin
             String zipFilePath = GetBackupRootPath(resultID);
             zipFilePath = Path.Combine(zipFilePath, BACKUP_MANIFEST_ZIP);
             string password = GetzipFilePassword(resultID);
-            string tmpMiliseconds = Path.GetTempFileName();
+            string timestampFile = Path.GetTempFileName();
             byte[] buffer = new byte[4096];
 
             if (System.IO.File.Exists(zipFilePath))
@@ -258,12 +258,12 @@ namespace BRIDATOR.Plugin
 
                         Stream zipStream = file.GetInputStream(zipEntry);
 
-                        using (Stream fsOutput = File.Create(tmpMiliseconds))
+                        using (Stream fsOutput = File.Create(timestampFile))
                         {
                             StreamUtils.Copy(zipStream, fsOutput, buffer);
                         }
                         DateTime lastDate;
-                        if (DateTime.TryParse(File.ReadAllText(tmpMiliseconds), out lastDate))
+                        if (DateTime.TryParse(File.ReadAllText(timestampFile), out lastDate))
                         {
                             int totalDays = DateTime.UtcNow.Subtract(lastDate).Days;
                             if (totalDays >= GetExpireDays())
@@ -285,7 +285,7 @@ namespace BRIDATOR.Plugin
         private void GenerateBackupZipFile(string resultID)
         {
             string password = GetzipFilePassword(resultID);
-            string tmpMiliseconds = Path.GetTempFileName();
+            string timestampFile = Path.GetTempFileName();
             String baseOutput = GetBackupRootPath(resultID);
             if (!Directory.Exists(baseOutput))
             {
@@ -293,11 +293,11 @@ namespace BRIDATOR.Plugin
             }
 
             DateTime uploadingDate = DateTime.UtcNow;
-            File.WriteAllText(tmpMiliseconds, uploadingDate.AddDays(0).ToString("yyyy-MM-dd HH:mm"));
-            CreateZipFile(Path.Combine(baseOutput, BACKUP_MANIFEST_ZIP), password, tmpMiliseconds, string.Empty);
-            if (File.Exists(tmpMiliseconds))
+            File.WriteAllText(timestampFile, uploadingDate.AddDays(0).ToString("yyyy-MM-dd HH:mm"));
+            CreateZipFile(Path.Combine(baseOutput, BACKUP_MANIFEST_ZIP), password, timestampFile, string.Empty);
+            if (File.Exists(timestampFile))
             {
-                File.Delete(tmpMiliseconds);
+                File.Delete(timestampFile);
             }
         }
 
