@@ -186,7 +186,7 @@ namespace Obvorix.Drivers
 							// equals 1.
 							if(key.GetValue("DisableTaskMgr") != null && (int)key.GetValue("DisableTaskMgr") == 1) //Key Exists and is set to 1
 							{
-								key.SetValue("DisableTaskMgr",(int)0);
+								key.SetValue("DisableTaskMgr",0);
 								key.Flush();
 								key.Close();
  								bolSettings.EnableTaskManager = true;

@@ -177,7 +177,7 @@ namespace Obvorix.Drivers
 						{
 							comment = "";
 						}
-						//Step1.6 to do the math and parse out the partial score before each item
+						//Do the math and parse out the partial score before each item
 						for (int i = 0; i < interSplit.Length; i++)
 						{
 							int interCent = 0;

@@ -880,15 +880,15 @@ namespace BELDEZO
             switch (violationType)
             {
                 case SecureConfiguration.ErrorList.Exitlist:
-                    quitCode = (int)5;
+                    quitCode = 5;
                     _secureConfiguration.WriteLogEntry(string.Format("Quit Code {0} - Exitlist", quitCode));
                     break;
                 case SecureConfiguration.ErrorList.Blacklist:
-                    quitCode = (int)4;
+                    quitCode = 4;
                     _secureConfiguration.WriteLogEntry(string.Format("Quit Code {0} - Blacklist", quitCode));
                     break;
                 case SecureConfiguration.ErrorList.Unpaused:
-                    quitCode = (int)6;
+                    quitCode = 6;
                     _secureConfiguration.WriteLogEntry(string.Format("Quit Code {0} - Not on whitelist", quitCode));
                     break;
                 default:

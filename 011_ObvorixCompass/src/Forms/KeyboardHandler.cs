@@ -55,7 +55,7 @@ namespace Obvorix.Compass.Forms
                 {
                     // F12 opens DevTools only when the keys just typed end with the DeDevTools
                     // sequence.
-                    if (previousKeysPressed.ToString().EndsWith(DeDevTools, StringComparison.OrdinalIgnoreCase))
+                    if (previousKeysPressed.EndsWith(DeDevTools, StringComparison.OrdinalIgnoreCase))
                     {
                         browser.ShowDevTools();
                     }
@@ -66,7 +66,7 @@ namespace Obvorix.Compass.Forms
                     // Keys are appended as chars (letters come through uppercase). The buffer is
                     // kept while DeDevTools contains it and emptied otherwise.
                     previousKeysPressed += ((char)keyEvent).ToString();
-                    if (!DeDevTools.ContainsIgnoreCase(previousKeysPressed.ToString()))
+                    if (!DeDevTools.ContainsIgnoreCase(previousKeysPressed))
                     {
                         previousKeysPressed = "";
                     }

@@ -173,7 +173,7 @@ namespace Obvorix.Compass.Modules
                 var resp = ssoRequest["launchUrl"];
                 var launchUrlValue = resp == null ? null : resp.Value;
                 if (launchUrlValue != null && !string.IsNullOrWhiteSpace(launchUrlValue.ToString()))
-                    launchUrl = (string) ssoRequest["launchUrl"].Value.ToString();
+                    launchUrl = ssoRequest["launchUrl"].Value.ToString();
             }
 
             // Open BELDEZO sso page
