@@ -1038,7 +1038,7 @@ namespace EllaRen
             {
                 TELBEZOApplicationSettings.Instance.AuthenticatedUser = verifyUser;
 
-                TELBEZORole currentCenterRole = verifyUser.RoleInfo.Where(currentCenter => currentCenter.CustomerID == TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.CurrentTestCenter.CustomerID && currentCenter.RoleID == 23).FirstOrDefault();
+                TELBEZORole currentCenterRole = verifyUser.RoleInfo.Where(currentCenter => currentCenter.CustomerID == TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.CurrentTestCenter.CustomerID && currentCenter.RoleID == (int)ObvorixRoles.OrgAdmin).FirstOrDefault();
                 if (currentCenterRole != null)
                 {
                     if (!(TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.CurrentTestCenter.OfflineEnabled == currentCenterRole.OfflineEnabled))

@@ -1,3 +1,4 @@
+using Obvorix.Data.Enums;
 using Obvorix.Data.Exams;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,7 +46,7 @@ namespace Obvorix.Data
             if (this.RoleInfo == null || this.RoleInfo.Count <= 0)
                 return false;
 
-            return this.RoleInfo.Where(p => p.IsCenterRoleValid && p.CustomerID == CenterID && (p.RoleID == 23 || p.RoleID == 76)).Count() > 0 ? true : false;
+            return this.RoleInfo.Where(p => p.IsCenterRoleValid && p.CustomerID == CenterID && (p.RoleID == (int)ObvorixRoles.OrgAdmin || p.RoleID == (int)ObvorixRoles.OrgMember)).Count() > 0 ? true : false;
         }
 
         /// <summary>
@@ -58,7 +59,7 @@ namespace Obvorix.Data
             if (this.RoleInfo == null || this.RoleInfo.Count <= 0)
                 return centerCount;
 
-            centerCount = this.RoleInfo.Where(p => p.IsCenterRoleValid && (p.RoleID == 23 || p.RoleID == 76)).Count();
+            centerCount = this.RoleInfo.Where(p => p.IsCenterRoleValid && (p.RoleID == (int)ObvorixRoles.OrgAdmin || p.RoleID == (int)ObvorixRoles.OrgMember)).Count();
             return centerCount;
         }
 
@@ -70,7 +71,7 @@ namespace Obvorix.Data
             if (this.RoleInfo == null || this.RoleInfo.Count <= 0)
                 return false;
 
-            return this.RoleInfo.Where(p => p.RoleID == 1 || p.RoleID == 313).Count() > 0 ? true : false;
+            return this.RoleInfo.Where(p => p.RoleID == (int)ObvorixRoles.TestCandidate || p.RoleID == (int)ObvorixRoles.GlobalCandidate).Count() > 0 ? true : false;
         }
 
     }
