@@ -775,8 +775,7 @@ namespace BRIDATOR.BrowsersInterface
 
         private Type Getdelegate(Type type, string methodName)
         {
-            Type delegateTypeBulkPrint = type.GetNestedType(methodName + "Delegate");
-            return delegateTypeBulkPrint;
+            return type.GetNestedType(methodName + "Delegate");
 
         }
 

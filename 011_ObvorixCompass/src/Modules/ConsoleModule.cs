@@ -291,8 +291,7 @@ namespace Obvorix.Compass.Modules
 
         private object IsExamRunning(object arg)
         {
-            bool examRunning = AreExamsRunning();
-            return examRunning;
+            return AreExamsRunning();
         }
 
         private object IsConsoleRunning(object arg)
@@ -354,22 +353,19 @@ namespace Obvorix.Compass.Modules
         public object PingObvorixTest(object parameters)
         {
             string serverURL = "https://" + TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.GetObvorixServerBaseURL("ObvorixRegistrationUrl", ObvorixServerTypes.RELEASE_TEST);
-            bool pingResult = DiagnosticUtilities.CanPingServer(serverURL, false, 30000, 3);
-            return pingResult;
+            return DiagnosticUtilities.CanPingServer(serverURL, false, 30000, 3);
         }
 
         public object PingObvorixStage(object parameters)
         {
             string serverURL = "https://" + TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.GetObvorixServerBaseURL("ObvorixRegistrationUrl", ObvorixServerTypes.RELEASE_TEST_2);
-            bool pingResult = DiagnosticUtilities.CanPingServer(serverURL, false, 30000, 3);
-            return pingResult;
+            return DiagnosticUtilities.CanPingServer(serverURL, false, 30000, 3);
         }
 
         public object PingObvorixSandbox(object parameters)
         {
             string serverURL = "https://" + TELBEZOApplicationSettings.Instance.TELBEZOConfigurationManager.GetObvorixServerBaseURL("ObvorixRegistrationUrl", ObvorixServerTypes.SANDBOX);
-            bool pingResult = DiagnosticUtilities.CanPingServer(serverURL, false, 30000, 3);
-            return pingResult;
+            return DiagnosticUtilities.CanPingServer(serverURL, false, 30000, 3);
         }
 
         public object GetRegisterLink(object parameters)

@@ -15,8 +15,7 @@ namespace TorraVex.Logic
         {
             // Indented formatting has no effect on the result and only adds whitespace.
             var serialize = Newtonsoft.Json.JsonConvert.SerializeObject(startData,Newtonsoft.Json.Formatting.Indented);
-            var syderiaData = Newtonsoft.Json.JsonConvert.DeserializeObject<Obvorix.Data.ExamStartData>(serialize);
-            return syderiaData;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<Obvorix.Data.ExamStartData>(serialize);
         }
 
         /// <summary>
@@ -25,15 +24,13 @@ namespace TorraVex.Logic
         public static Obvorix.Data.ExamResults.EssentialScoringData ConvertToObvorixExamResults(ExamResultData resultData)
         {
             var serialize = Newtonsoft.Json.JsonConvert.SerializeObject(resultData,Newtonsoft.Json.Formatting.Indented);
-            var syderiaData = Newtonsoft.Json.JsonConvert.DeserializeObject<Obvorix.Data.ExamResults.EssentialScoringData>(serialize);
-            return syderiaData;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<Obvorix.Data.ExamResults.EssentialScoringData>(serialize);
         }
 
         public static ExamStartData ConvertToSyderiaExamData(Obvorix.Data.ExamStartData startData)
         {
             var serialize = Newtonsoft.Json.JsonConvert.SerializeObject(startData, Newtonsoft.Json.Formatting.Indented);
-            var syderiaData = Newtonsoft.Json.JsonConvert.DeserializeObject<TorraVex.DataModel.ExamStartData>(serialize);
-            return syderiaData;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<TorraVex.DataModel.ExamStartData>(serialize);
         }
     }
 }
