@@ -112,6 +112,22 @@ namespace Obvorix.Tests.TorraVex
         }
 
         [Fact]
+        public void TrackFileWithoutItsDriverIsSkippedAndTheNextOneIsProcessed()
+        {
+            // Files in Data are listed before those in its subfolders, so the one without a driver comes first.
+            var compass = NewCompass();
+            Track(compass, "880005", Path.Combine(compass, "Missing"), 8);
+            var later = Directory.CreateDirectory(Path.Combine(compass, "Data", "later")).FullName;
+            File.Move(Track(compass, "880006", Driver(compass, "WTD", "WTD.Driver.exe", "880006"), 8), Path.Combine(later, "880006.track"));
+
+            var log = RunTorraVex(compass);
+
+            Assert.Contains("Starting results process for file 880006", log);
+            Assert.Equal("activity of 880006", File.ReadAllText(Path.Combine(compass, "Results", "Upload", "880006ActivityLog.log")));
+            Assert.Contains("***TORRAVEX Finished", log);
+        }
+
+        [Fact]
         public void EachRouteAnswersTheNextStepAndTheDriversErrorsAreLogged()
         {
             var compass = NewCompass();
