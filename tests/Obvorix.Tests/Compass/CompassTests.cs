@@ -293,6 +293,13 @@ namespace Obvorix.Tests.Compass
 
                     var programs = JArray.Parse(Call(baseUri, "Console/UI/AvailableExams").Body);
                     Assert.Equal("Office Specialist", (string)programs.Single()["Name"]);
+                    // A LAN console's update list drops the exams not installed without taking them from the shared program list.
+                    settings.TELBEZOConfigurationManager.LANConfiguration.LANType = LanType.Client;
+                    int Products() => ProgramManager.Instance.ExamMapper.Programs.SelectMany(p => p.Suites).Sum(s => s.InstalledProducts.Count);
+                    Assert.Equal(3, Products());
+                    Assert.Equal("[]", Call(baseUri, "Console/Update/UI/AvailableExams").Body);
+                    Assert.Equal(3, Products());
+                    settings.TELBEZOConfigurationManager.LANConfiguration.LANType = LanType.StandAlone;
                     var installed = JArray.Parse(Call(baseUri, "V10/installedExamList").Body);
                     Assert.Equal(new[] { "Excel 2019 Core", "Word 2016 Core", "Word Practice Test" }, installed.Select(p => (string)p["description"]).ToArray());
                     var available = JObject.Parse(Call(baseUri, "V10/availableExamList", "").Body);

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Nancy.Hosting.Self;
 using Newtonsoft.Json.Linq;
+using Obvorix.BusinessLogic;
 using Obvorix.Common;
 using Obvorix.UI.Controls;
 using Obvorix.UI.Controls.Forms;
@@ -41,7 +42,12 @@ namespace Obvorix.Tests.UI
                         (string)JObject.Parse(web.DownloadString(new Uri(baseUri, "Console/UI/Localizations")))["general_Logout"]);
                     Assert.Equal("E:\\", web.UploadString(new Uri(baseUri, "Console/UI/UpdateContent"), "{\"IsConnectedToInternet\":\"true\",\"RemovableMedia\":\"E:\\\\\"}"));
                     Assert.Equal(RegistryUtilities.UpdateServiceUrl, (string)JObject.Parse(web.DownloadString(new Uri(baseUri, "Console/Update/UI/UpdateServiceUrl")))["url"]);
+                    // The list of installed exams leaves the shared program list as it was.
+                    int Products() => ProgramManager.Instance.ExamMapper.Programs.SelectMany(p => p.Suites).Sum(s => s.InstalledProducts.Count);
+                    var products = Products();
+                    Assert.NotEqual(0, products);
                     Assert.Equal(JTokenType.Array, JToken.Parse(web.DownloadString(new Uri(baseUri, "Console/Update/UI/AvailableExams"))).Type);
+                    Assert.Equal(products, Products());
 
                     // The folder pickers open on the console's web window (WebFrm.Instance, the window the
                     // console last opened); cancelling answers 406.
