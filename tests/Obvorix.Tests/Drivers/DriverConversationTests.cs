@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Obvorix.Common;
 using Obvorix.Data;
+using Obvorix.Data.Drivers;
 using Obvorix.Data.Enums;
 using Obvorix.Drivers;
 using Xunit;
@@ -79,9 +80,10 @@ namespace Obvorix.Tests.Drivers
         {
             var web = (HttpWebRequest)WebRequest.Create(new Uri(ServerHost.ConsoleUri, $"v1/Driver/{_host.DriverName}/{route}"));
             web.Method = method;
-            if (request != null)
+            if (request != null || method == "POST")
             {
-                var bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(request));
+                var bytes = Encoding.UTF8.GetBytes(request == null ? "" : JsonConvert.SerializeObject(request));
+                web.ContentLength = bytes.Length;
                 using (var stream = web.GetRequestStream())
                 {
                     stream.Write(bytes, 0, bytes.Length);
@@ -151,6 +153,36 @@ namespace Obvorix.Tests.Drivers
             // With no upload folder the bin file cannot be staged, and the driver is let go.
             _host.UploadDirectory = null;
             Assert.Equal("Close", Post("CurrentExam/ResultBinFile", Path.Combine(_root, "results.zip")).Next);
+        }
+
+        [Fact]
+        public void ResultsWithoutABodyAndAnActivityLogWithoutExamDataAreAnswered()
+        {
+            // Results sent with no body are answered and leave the exam not ready for cleanup.
+            _host.IsReadyForCleanup = true;
+            Assert.Equal("GetActivityLog", Call("POST", "CurrentExam/Results").Next);
+            Assert.False(_host.IsReadyForCleanup);
+
+            // An activity log sent while no exam data is held is still staged for upload.
+            _host.StartExamData = null;
+            Assert.Equal("Close", Post("CurrentExam/ActivityLog", "activity").Next);
+            Assert.Equal("activity", Uploaded("ActivityLog.log"));
+        }
+
+        [Fact]
+        public void WithoutExamDataTheBinFileAndDriverLogAreTakenAndTheLogInProgressCountsAsUploaded()
+        {
+            // With no exam data, the bin file marks the log in progress uploaded and the driver log is still taken.
+            _host.StartExamData = null;
+            var inProgress = new Log { LogId = Path.Combine("logs", "7", "run.log"), State = DriverState.ExamInProcess };
+            _host.LogIds = new List<Log> { inProgress };
+            var bin = Path.Combine(_root, "results.zip");
+            File.WriteAllText(bin, "zip");
+            Assert.Equal("Close", Post("CurrentExam/ResultBinFile", bin).Next);
+            Assert.True(inProgress.UploadSuccessful);
+            Assert.Equal("zip", Uploaded("Results_Bin.zip"));
+            Assert.Equal("Close", Post("DriverLog", "driver log").Next);
+            Assert.Equal("driver log", Uploaded("Driver.log"));
         }
 
         [Fact]
