@@ -42,6 +42,7 @@ namespace Obvorix.Tests.Console
             Program.GetMethod("Program_TELBEZOFrameworkGlobalEvent", BindingFlags.Static | BindingFlags.NonPublic));
         private readonly List<Timer> _timers = new List<Timer>();
         private readonly List<string> _messages = new List<string>();
+        private DialogResult _answer = DialogResult.OK;
         private ServersProcess _servers;
         private BusinessLogic.BusinessLogicTests.ConsoleAt _console;
 
@@ -73,11 +74,11 @@ namespace Obvorix.Tests.Console
             TELBEZOFrameworkGlobalEvent += _handler;
             TELBEZOApplicationSettings.ConfigureConsoleAPI();
             ServerHost.Instance.Start();
-            // Framework message boxes are answered OK and their texts kept.
+            // Framework message boxes are answered with _answer (OK) and their texts kept.
             OnForm<EllaRen.UI.MessageBox>(box =>
             {
                 _messages.Add(box.MessageText);
-                box.DialogResult = DialogResult.OK;
+                box.DialogResult = _answer;
             });
             return settings;
         }
@@ -283,6 +284,27 @@ namespace Obvorix.Tests.Console
         }
 
         [Fact]
+        public void DesktopSetsItsTilesWithoutALanConfigurationOrACurrentCentre()
+        {
+            // With no LAN configuration, then with no current centre, the desktop still sets its tiles (offline tile off).
+            var settings = Start();
+            settings.AuthenticatedUser = SignIn("proctor", "Proctor#1");
+            var configuration = settings.TELBEZOConfigurationManager;
+            var offlineTile = new List<bool>();
+            Action<ConsoleDesktopFrm> look = desktop =>
+            {
+                offlineTile.Add(Field<ModernUITile>(desktop, "c_OfflineTile").TileEnabled);
+                desktop.Close();
+            };
+            configuration.LANConfiguration = null;
+            Desktop(look);
+            configuration.LANConfiguration = new LANConfig();
+            configuration.CurrentTestCenter = null;
+            Desktop(look);
+            Assert.Equal(new[] { false, false }, offlineTile);
+        }
+
+        [Fact]
         public void LoginOfAnAdministratorOfAnotherCentreOpensTheOrganisationChooserAndTakesTheCentreChosen()
         {
             var settings = Start();
@@ -338,6 +360,26 @@ namespace Obvorix.Tests.Console
             settings.InitializeTELBEZOApplicationSettings(Folder);
             var lan = settings.TELBEZOConfigurationManager.LANConfiguration;
             Assert.Equal((LanType.Client, "127.0.0.1", 8782), (lan.LANType.Value, lan.LANServerAddress, lan.LANServerPort));
+        }
+
+        [Fact]
+        public void OpeningTheConnectionPageAgainLeavesOnePageInTheSettings()
+        {
+            // The connection page opened again (saving the first) replaces the first one in the content panel.
+            Start();
+            _answer = DialogResult.Yes;
+            var pages = new List<Control>();
+            OnForm<Settings>(dialog =>
+            {
+                var host = dialog.Controls.OfType<ConsoleSettingsControl>().Single();
+                Click(Field<Control>(host, "c_ConnectionLbl"));
+                pages.AddRange(Field<Control>(host, "c_ContentPnl").Controls.Cast<Control>());
+                Click(Field<Control>(host, "c_CancelBtn"));
+            });
+            new Settings().ShowDialog();
+
+            Assert.Equal(new[] { LocalizationManager.localStrings.General_Save_PromptSaveChanges }, _messages);
+            Assert.IsType<ConsoleSettingsConnectionControl>(Assert.Single(pages));
         }
 
         /// <summary>

@@ -38,6 +38,17 @@ namespace Obvorix.Tests.Splash
         }
 
         [Fact]
+        public void ACloseRightAfterTheShowClosesTheSplashOnceItIsUp()
+        {
+            // A close that comes before the splash's form exists still closes it once it is shown.
+            global::Splash.Splash.ShowSplashScreen();
+            global::Splash.Splash.CloseSplashScreen();
+            Thread.Sleep(2000);
+            WaitForSplash(false);
+            Assert.Null(typeof(global::Splash.Splash).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+        }
+
+        [Fact]
         public void UpdateModeShowsTheUpdateMessageAndOtherArgumentsEndTheProgram()
         {
             Main.Invoke(null, new object[] { new[] { "Splash.exe", "CMD=foo" } });

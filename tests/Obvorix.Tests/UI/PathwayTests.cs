@@ -57,6 +57,8 @@ namespace Obvorix.Tests.UI
                 };
                 var pages = new List<string>();
                 ResultPathwayControl result = null;
+                string noUploadStatus = null;
+                string[] noUploadMessages = null;
 
                 // The dialogs that Confirm opens, answered as the proctor does.
                 var dialogs = new Timer { Interval = 100 };
@@ -123,7 +125,17 @@ namespace Obvorix.Tests.UI
                         });
                         return true;
                     },
-                    () => (result = Page() as ResultPathwayControl) != null && wizard.Visible
+                    () => (result = Page() as ResultPathwayControl) != null && wizard.Visible,
+                    () =>
+                    {
+                        // The result page again, for a result without the portal's upload answer.
+                        settings.CandidateExamData.CandidateExamResult.ExamUploadResult = null;
+                        wizard.ShowPage(PathwayWizardFrm.PathwayPages.Results);
+                        noUploadStatus = Field<Control>(Page(), "_statusMessageLbl").Text;
+                        noUploadMessages = answerer.Messages.ToArray();
+                        answerer.Messages.Clear();
+                        return true;
+                    }
                 });
                 // A step that throws, or a walk that takes over two minutes, ends the dialog and the test.
                 var script = new Timer { Interval = 600 };
@@ -198,6 +210,10 @@ namespace Obvorix.Tests.UI
                 Assert.Equal(LocalizationManager.localStrings.General_Passed, Field<Control>(result, "c_PassLbl").Text);
                 Assert.Equal("Formatting: 90%\r\n\r\nTables: 75%\r\n\r\n", Field<TextBox>(result, "c_ScoreSummaryTxt").Text);
                 Assert.Equal(LocalizationManager.localStrings.Information_Exam_ResultsUploaded, Field<Control>(result, "c_UploadStatusLbl").Text);
+
+                // Without the upload answer the page reports the failed scoring instead of loading on.
+                Assert.Equal(new[] { LocalizationManager.localStrings.Error_Exam_FailedScoring }, noUploadMessages);
+                Assert.Equal(LocalizationManager.localStrings.Error_Exam_FailedScoring, noUploadStatus);
             }
         }
 
