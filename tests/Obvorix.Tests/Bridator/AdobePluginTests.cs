@@ -147,6 +147,10 @@ namespace Obvorix.Tests.Bridator
             _adobe.Send("REST::R4::" + work);
             Assert.Equal(";$EE", WaitFor(() => File.Exists(manifest) ? File.ReadAllText(manifest) : null));
             Assert.False(Directory.Exists(Path.Combine(backups, "R4")));
+
+            // A changed file sent without a base path is kept under its file name.
+            _adobe.Send("SHABAK::R5::" + pristine + "::" + working);
+            Assert.Equal("F100.psd.zip", Path.GetFileName(WaitFor(() => zip("R5"))));
         }
     }
 }

@@ -95,6 +95,22 @@ namespace Obvorix.Tests.Lockdown
             Assert.Null(Registry.LocalMachine.OpenSubKey(@"Software\Obvorix\LockdownService\SID\" + _sid));
         }
 
+        // an unlock whose saved state cannot be read fails, while a new lock with that state goes on
+        [Fact]
+        public void AnUnlockFromAnUnreadableSavedStateFailsButANewLockGoesOn()
+        {
+            Registry.LocalMachine.CreateSubKey(@"Software\Obvorix\LockdownService\SID\" + _sid).SetValue("LState", "not a saved state");
+            LockdownRequest request = NewRequest(Credentials.GetToken("ExamClientUser", "EXAM_CLIENT_PASSWORD"));
+            request.BlockTaskMgr = true;
+
+            request.Action = ServiceRequest.ActionType.ReleaseOriginalLockdown;
+            Assert.Equal(RequestStatusType.RestoreDesktopFailed, Exchange(request).RequestType);
+
+            request.Action = ServiceRequest.ActionType.Lockdown;
+            Assert.Equal(RequestStatusType.Success, Exchange(request).RequestType);
+            Assert.Equal(1, Value(Policies, "DisableTaskMgr"));
+        }
+
         [Fact]
         public void TheServiceRefusesAnUnauthorizedRequestAndOneWithoutSid()
         {
@@ -144,6 +160,33 @@ namespace Obvorix.Tests.Lockdown
             readBack.ForEach(item => item.Restore());
             Assert.Null(Value(Policies, "DisableTaskMgr"));
             Assert.Equal("before", Value(@"\Software\ObvorixTest", "Name"));
+        }
+
+        // a key deleted with no value in it is created again on restore
+        [Fact]
+        public void AnEmptyKeyDeletedWithItsMissingValueComesBackOnRestore()
+        {
+            Registry.Users.CreateSubKey(_sid + @"\Software\ObvorixTest");
+            RegistryItem item = new RegistryItem(RegistryItem.RegistryItemType.Custom, Registry.CurrentUser, null, null, RegistryValueKind.String,
+                @"Software\ObvorixTest", "Name", _sid, true) { RegistryAction = RegistryItem.RegistryActionType.DeletedSubKeyAndValue };
+            item.Apply();
+            Assert.Equal(RegistryItem.RegistryActionType.DeletedSubKeyAndValue, item.RegistryAction);
+            Assert.Null(Registry.Users.OpenSubKey(_sid + @"\Software\ObvorixTest"));
+
+            item.Restore();
+            Assert.NotNull(Registry.Users.OpenSubKey(_sid + @"\Software\ObvorixTest"));
+            Assert.Null(Value(@"\Software\ObvorixTest", "Name"));
+        }
+
+        // with debugging on, an error still reaches the client's log at the default level
+        [Fact]
+        public void AnErrorIsLoggedWhileDebugging()
+        {
+            string line = "lockdown test error " + Guid.NewGuid();
+            LogEntry.Debugging = true;
+            try { LogEntry.Write(line, LogEntry.ErrorLevel.ERROR); }
+            finally { LogEntry.Debugging = false; }
+            Assert.Contains(line, File.ReadAllText(Machine.GetLogFilePath() + @"\ObvorixExam.log"));
         }
 
         [Fact]
