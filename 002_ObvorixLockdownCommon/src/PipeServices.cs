@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 
@@ -55,8 +57,28 @@ namespace Obvorix.Lockdown.Common
         /// <returns><see cref="object"/></returns>
         private static object DeserializeObject(Stream stream)
         {
-            BinaryFormatter formatter = new BinaryFormatter();
+            BinaryFormatter formatter = new BinaryFormatter { Binder = new PipeTypesBinder() };
             return formatter.Deserialize(stream);
+        }
+
+        /// <summary>
+        /// Binds only the types that requests and responses carry over the pipe: this assembly's
+        /// own, enums, strings, primitives and their arrays, and the lists they hold. Any other type
+        /// fails the read.
+        /// </summary>
+        private sealed class PipeTypesBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                Type element = type != null && type.IsArray ? type.GetElementType() : type;
+                if (element != null && (element.Assembly == typeof(PipeServices).Assembly || element.IsEnum || element.IsPrimitive
+                    || element == typeof(string) || element == typeof(List<string>) || element == typeof(List<RegistryActionItem>)))
+                {
+                    return type;
+                }
+                throw new SerializationException("Type not accepted over the pipe: " + typeName);
+            }
         }
 
         /// <summary>
