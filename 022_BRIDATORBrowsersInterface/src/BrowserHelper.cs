@@ -262,7 +262,7 @@ namespace BRIDATOR.BrowsersInterface
                 int trd = "Trident".Length;
                 int ie = rv.IndexOf("Trident");
                 string rv1 = rv.Substring(ie);
-                int trident1 = rv1.IndexOf(";");
+                int trident1 = rv1.IndexOf(";") - trd;
                 int rvc = rv.IndexOf(")");
 
                 if (trident1 < 0)
@@ -311,7 +311,7 @@ namespace BRIDATOR.BrowsersInterface
 
 
 
-                List<string> lstContains = lstdomains.Where(x => x.Contains(domain) || x == "*").ToList();
+                List<string> lstContains = lstdomains.Where(x => x.Equals(domain, StringComparison.OrdinalIgnoreCase) || x == "*").ToList();
 
                 blackllist = blackllist.Where(x => x.Contains(domain)).ToList();
 
@@ -668,7 +668,7 @@ namespace BRIDATOR.BrowsersInterface
         public void SetValue(string key, string value)
         {
             log("SetValue: key= " + key + ", value =" + value);
-            if (string.IsNullOrEmpty(GetValue(key))) { _jsVariables.Add(key, value); }
+            if (!_jsVariables.ContainsKey(key)) { _jsVariables.Add(key, value); }
             else
             {
                 this._jsVariables[key] = value;

@@ -34,8 +34,9 @@ namespace Obvorix.Tests.Bridator
 
             Assert.False(Navigate(helper, "http://127.0.0.1:8000/exam"));
             Assert.True(Navigate(helper, "http://other.example/"));
+            Assert.True(Navigate(helper, "http://27.0.0.1/"));
             Assert.True(Navigate(helper, "http://blocked.example/page"));
-            Assert.Equal(new[] { "0 other.example", "1 blocked.example" }, violations);
+            Assert.Equal(new[] { "0 other.example", "0 27.0.0.1", "1 blocked.example" }, violations);
         }
 
         [Fact]
@@ -51,6 +52,9 @@ namespace Obvorix.Tests.Bridator
             router.SetValue("section", "2");
             router.SetValue("section", "3");
             Assert.Equal("3", router.GetValue("section"));
+            router.SetValue("note", "");
+            router.SetValue("note", "seen");
+            Assert.Equal("seen", router.GetValue("note"));
             Assert.True(router.Store("answers.txt", "B,C"));
             Assert.False(router.Store(Path.Combine("..", "outside.txt"), "B,C"));
             Assert.Equal("B,C", router.Retrieve("answers.txt"));
