@@ -22,8 +22,8 @@ namespace EllaRen.UI
     {
         private List<Font> MyFonts { get; set; }
         /// <summary>
-        /// Static, so the embedded font is shared by every instance; each constructor call adds the
-        /// same font data to it again.
+        /// Static, so the embedded font is shared by every instance; the first constructor call adds
+        /// the font data to it.
         /// </summary>
         private static PrivateFontCollection MyInternalFonts { get; set; }
 
@@ -31,16 +31,15 @@ namespace EllaRen.UI
             : base()
         {
             MyFonts = new List<Font>();
+            if (MyInternalFonts != null)
+                return;
 
             byte[] fontData = Obvorix.UI.Controls.Properties.Resources.segoeuisl;
-            // The font bytes are pinned so the managed array cannot move while GDI+ copies them
-            // from the raw address.
+            // The font bytes stay pinned: GDI+ reads the font from this address for as long as the
+            // collection lives, so the handle is never freed.
             System.Runtime.InteropServices.GCHandle fontPointer = System.Runtime.InteropServices.GCHandle.Alloc(fontData,
                 System.Runtime.InteropServices.GCHandleType.Pinned);
             AddMemoryFonts(fontPointer.AddrOfPinnedObject(), fontData.Length);
-            // The handle is freed straight after adding, so the collection must not rely on this
-            // memory staying put.
-            fontPointer.Free();
         }
 
         private static void AddMemoryFonts(IntPtr Memory, int Length)
@@ -145,8 +144,8 @@ namespace EllaRen.UI
         /// </summary>
         public static OperationResult ControlLocalize(Control ControlToLocalize)
         {
-            // A fresh manager is created on every call, so each call loads the embedded font again
-            // and starts with an empty font cache.
+            // A fresh manager is created on every call, so each call starts with an empty font
+            // cache.
             TELBEZOControlLocalizationManager localizer = null;
             if (localizer == null)
                 localizer = new TELBEZOControlLocalizationManager();
