@@ -22,6 +22,8 @@ namespace Obvorix.Driver.BusinessLogic
 
 		private static readonly object WriteLock = new Object();
 
+		private static long _saveNumber, _writtenNumber;
+
 		public Exam Exam { get; private set; }
 
 		public Item CurrentItem { get { return Exam.Items[Exam.CurrentItem]; } }
@@ -170,21 +172,28 @@ namespace Obvorix.Driver.BusinessLogic
 
 		public void Save()
 		{
-			// Each save runs on bridator own thread and serializes the shared Exam object, so the
-			// written JSON is whatever state the exam holds when the thread runs.
-			var thread = new Thread( () => Save( Exam ) );
-			lock ( SaveLock ) thread.Start();
+			// The exam is serialized on the caller's thread, which is the one that changes it, and
+			// written on its own thread; a copy older than one already written is dropped.
+			string json;
+			long number;
+			lock ( SaveLock )
+			{
+				json = JsonConvert.SerializeObject( Exam, Formatting.Indented );
+				number = ++_saveNumber;
+			}
+			new Thread( () => Save( json, number ) ).Start();
 		}
 
-		private static void Save( Exam exam )
+		private static void Save( string json, long number )
 		{
 			// WriteLock is static, so saves from any instance and DeleteExam never write or delete
 			// at the same time.
 			lock ( WriteLock )
 			{
+				if ( number < _writtenNumber ) return;
+				_writtenNumber = number;
 				var startTime = DateTime.Now;
 				Log.Debug( "Beginning to save Exam state" );
-				var json = JsonConvert.SerializeObject( exam, Formatting.Indented );
 				// In QA mode the state is stored as plain JSON; otherwise it is encrypted with the
 				// session IV, which Restart then decrypts.
 				if ( !ExamProcessor.StartExamData.QAMode ) json = json.EncryptFile( ExamProcessor.StartExamData.IV );
