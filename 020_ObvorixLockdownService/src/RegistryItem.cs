@@ -532,7 +532,7 @@ namespace Obvorix.Lockdown.Service
                     // Original values are written as text, so a DWORD 1 comes back as the string
                     // "1". For example, an applied TaskMgr item with action AddedValue and no
                     // original value is stored as "0[?]1[?]4[?]<0>".
-                    sb.Append(item.OriginalValue == null ? "<0>" : item.OriginalValue); //special value indicating value was null for original value
+                    sb.Append(PersistedText(item.OriginalValue)); //special value indicating value was null for original value
                 }
             }
             encrypter.ClearText = sb.ToString();
@@ -551,7 +551,7 @@ namespace Obvorix.Lockdown.Service
                         sb.Append((int)item.ItemType); sb.Append(FIELD_SEPARATOR);
                         sb.Append((int)item.Status); sb.Append(FIELD_SEPARATOR);
                         sb.Append((int)item.RegistryAction); sb.Append(FIELD_SEPARATOR);
-                        sb.Append(item.OriginalValue == null ? "<0>" : item.OriginalValue); //special value indicating value was null for original value
+                        sb.Append(PersistedText(item.OriginalValue)); //special value indicating value was null for original value
 
                         // Root.Name gives strings such as "HKEY_USERS" that GetRootKey can parse.
                         // SubKey already includes the sid for user items.
@@ -568,6 +568,19 @@ namespace Obvorix.Lockdown.Service
                 }
             }
             return serializedItems;
+        }
+
+        /// <summary>
+        /// The text a value is persisted as: "&lt;0&gt;" for none, Base64 for binary data, the strings
+        /// joined by a null character for multi-string data, and the value's own text otherwise.
+        /// </summary>
+        private static object PersistedText(object value)
+        {
+            if (value is byte[] bytes)
+                return Convert.ToBase64String(bytes);
+            if (value is string[] strings)
+                return string.Join("\0", strings);
+            return value ?? "<0>";
         }
 
         /// <summary>
@@ -613,6 +626,11 @@ namespace Obvorix.Lockdown.Service
                                     string subKey = parsedFields[(int)SerializedFields.SUBKEY];
                                     string valueName = parsedFields[(int)SerializedFields.VALUE_NAME];
                                     RegistryValueKind valueKind = (RegistryValueKind)Enum.Parse(typeof(RegistryValueKind), parsedFields[(int)SerializedFields.VALUE_KIND]);
+                                    // Binary and multi-string values come back from the text PersistedText wrote.
+                                    if (originalValue != null && valueKind == RegistryValueKind.Binary)
+                                        originalValue = Convert.FromBase64String((string)originalValue);
+                                    else if (originalValue != null && valueKind == RegistryValueKind.MultiString)
+                                        originalValue = ((string)originalValue).Split('\0');
 
                                     // The root read back is HKEY_USERS rather than CurrentUser, so
                                     // the sid is not prefixed again. The original value is passed

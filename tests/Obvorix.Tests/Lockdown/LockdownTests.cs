@@ -136,18 +136,24 @@ namespace Obvorix.Tests.Lockdown
         public void RegistryItemsAppliedSerializedAndReadBackRestoreTheOriginals()
         {
             SetValue(@"\Software\ObvorixTest", "Name", "before", RegistryValueKind.String);
+            SetValue(@"\Software\ObvorixTest", "Bytes", new byte[] { 1, 2, 3 }, RegistryValueKind.Binary);
+            SetValue(@"\Software\ObvorixTest", "Lines", new[] { "a", "b" }, RegistryValueKind.MultiString);
             List<RegistryItem> items = new List<RegistryItem>
             {
                 RegistryHelper.CreatePredefinedItem(RegistryItem.RegistryItemType.TaskMgr, _sid, true),
                 new RegistryItem(RegistryItem.RegistryItemType.Custom, Registry.CurrentUser, "after", null, RegistryValueKind.String,
-                    @"Software\ObvorixTest", "Name", _sid, true)
+                    @"Software\ObvorixTest", "Name", _sid, true),
+                new RegistryItem(RegistryItem.RegistryItemType.Custom, Registry.CurrentUser, new byte[] { 9 }, null, RegistryValueKind.Binary,
+                    @"Software\ObvorixTest", "Bytes", _sid, true),
+                new RegistryItem(RegistryItem.RegistryItemType.Custom, Registry.CurrentUser, new[] { "z" }, null, RegistryValueKind.MultiString,
+                    @"Software\ObvorixTest", "Lines", _sid, true)
             };
             items.ForEach(item => item.Apply());
             Assert.Equal(1, Value(Policies, "DisableTaskMgr"));
             Assert.Equal("after", Value(@"\Software\ObvorixTest", "Name"));
 
             List<string> state = RegistryItem.Serialize(items);
-            Assert.Equal(2, state.Count);
+            Assert.Equal(4, state.Count);
             Assert.DoesNotContain("before", state[1]);
             List<RegistryItem> readBack = RegistryItem.Deserialize(state, _sid);
 
@@ -160,6 +166,8 @@ namespace Obvorix.Tests.Lockdown
             readBack.ForEach(item => item.Restore());
             Assert.Null(Value(Policies, "DisableTaskMgr"));
             Assert.Equal("before", Value(@"\Software\ObvorixTest", "Name"));
+            Assert.Equal(new byte[] { 1, 2, 3 }, Value(@"\Software\ObvorixTest", "Bytes"));
+            Assert.Equal(new[] { "a", "b" }, Value(@"\Software\ObvorixTest", "Lines"));
         }
 
         // a key deleted with no value in it is created again on restore
