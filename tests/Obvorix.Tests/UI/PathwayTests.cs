@@ -92,6 +92,9 @@ namespace Obvorix.Tests.UI
                         {
                             return false;
                         }
+                        // Editing the address leaves the test requirements to be looked up again.
+                        settings.AuthenticatedUser.TestRequirements = null;
+                        Click(Field<Control>(confirm, "c_EditRegisterProgramPic"));
                         Click(Field<Control>(confirm, "c_EditVerifyAddressPic"));
                         Click(Field<Control>(confirm, "c_EditPaymentPic"));
                         Click(Field<Control>(confirm, "c_EditExamGroupPic"));

@@ -1083,7 +1083,10 @@ namespace Obvorix.UI.Controls.PathwayControls
 		private void c_EditRegisterProgramPic_Click(object sender, EventArgs e)
 		{
 			string registrationUrl = string.Empty;
-			if (!string.IsNullOrEmpty(TELBEZOApplicationSettings.Instance.AuthenticatedUser.TestRequirements.RegistrationPage) && !TELBEZOApplicationSettings.Instance.AuthenticatedUser.TestRequirements.RegistrationPage.Contains("pages/SponsorInformation.aspx"))
+			// Editing the address clears the requirements, so they are looked up again first.
+			if (TELBEZOApplicationSettings.Instance.AuthenticatedUser.TestRequirements == null)
+				CheckExamRequirements(lookupData: true);
+			if (!string.IsNullOrEmpty(TELBEZOApplicationSettings.Instance.AuthenticatedUser.TestRequirements?.RegistrationPage) && !TELBEZOApplicationSettings.Instance.AuthenticatedUser.TestRequirements.RegistrationPage.Contains("pages/SponsorInformation.aspx"))
 			{
 				registrationUrl = $"https://%ServerName%/portal/{TELBEZOApplicationSettings.Instance.AuthenticatedUser.TestRequirements.RegistrationPage}?sessionid=%SessionID%&FromConsole=1&sponsorid={TELBEZOApplicationSettings.Instance.AuthenticatedUser.TestRequirements.SponsorID}";
 			}
