@@ -32,6 +32,7 @@ namespace Obvorix.Driver.BusinessLogic
         // private browser form variables
         private WebServer _nancyServer;
         private static ISecureBrowser _secureBrowser;
+        private Exception _browserError;
 
         public ExamProcessor(ExamStartData startData)
         {
@@ -221,7 +222,13 @@ namespace Obvorix.Driver.BusinessLogic
 
                     // The form runs bridator own message loop on a separate thread with a fixed en-us
                     // culture, so StartExam can wait on the event.
-                    var browserThread = new Thread(() => SetUpSecureBrowser(startUri, sbVersion, isLockdownEnabled, isQaMode))
+                    // A failure on that thread, such as a lockdown that does not engage, ends the wait and
+                    // is thrown from StartExam after the cleanup.
+                    var browserThread = new Thread(() =>
+                    {
+                        try { SetUpSecureBrowser(startUri, sbVersion, isLockdownEnabled, isQaMode); }
+                        catch (Exception ex) { _browserError = ex; ChromeFinishedEvent.Set(); }
+                    })
                     {
                         CurrentCulture = new CultureInfo("en-us"),
                         CurrentUICulture = new CultureInfo("en-us")
@@ -243,6 +250,8 @@ namespace Obvorix.Driver.BusinessLogic
             // disposed, or a disposal sets the event.
             ChromeFinishedEvent.WaitOne();
             _secureBrowser_Disposed();
+            if (_browserError != null)
+                throw _browserError;
             return;
 
         }
@@ -272,7 +281,7 @@ namespace Obvorix.Driver.BusinessLogic
                 // the Disposed hook and leaves the browser hanging.
                 _secureBrowser.LockdownMachine(true);
                 // This loop polls without sleeping until the browser reports lockdown, and it
-                // throws after more than 12 seconds.
+                // throws after more than 12 seconds; StartExam then throws it to its caller.
                 while (!isSecure)
                 {
                     if (!_secureBrowser.IsLockedDown)
