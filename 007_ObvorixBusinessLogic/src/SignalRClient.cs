@@ -69,7 +69,7 @@ namespace Obvorix.BusinessLogic
         public string ScoreReportURL { get; set; }
         public string JanusBaseURL { get; set; }
         public string DriverURL { get; set; }
-        private ObvorixServerTypes RequestedPlatform = ObvorixServerTypes.Dev;
+        private ObvorixServerTypes? RequestedPlatform;
 
         private bool reconnecting;
         public bool Disconnected { get; set; } = false;
@@ -399,7 +399,7 @@ namespace Obvorix.BusinessLogic
                 for(int i = 0; i < 10; i++)
                 {
                     // We received the platform from the server
-                    if (TELBEZOApplicationSettings.Instance.SignalRClient.RequestedPlatform != ObvorixServerTypes.Dev)
+                    if (TELBEZOApplicationSettings.Instance.SignalRClient.RequestedPlatform != null)
                     {
                         break;
                     }
@@ -409,12 +409,12 @@ namespace Obvorix.BusinessLogic
                 }
 
                 // Timed out
-                if (TELBEZOApplicationSettings.Instance.SignalRClient.RequestedPlatform == ObvorixServerTypes.Dev)
+                if (TELBEZOApplicationSettings.Instance.SignalRClient.RequestedPlatform == null)
                 {
                     throw new Exception("");
                 }
 
-                return TELBEZOApplicationSettings.Instance.SignalRClient.RequestedPlatform;
+                return TELBEZOApplicationSettings.Instance.SignalRClient.RequestedPlatform.Value;
             }
             catch(Exception e)
             {

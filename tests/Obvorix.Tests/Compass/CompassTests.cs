@@ -437,12 +437,17 @@ namespace Obvorix.Tests.Compass
                     }
                     Assert.Equal("880001", client.RegistrationID);
                     client.Register();
+                    // Dev is a platform the hub may ask for, not a sign that none came.
+                    new WebClient().UploadString(servers.Url("hub") + "/_stub/send/Platform", "[\"dev\"]");
+                    var awaited = Stopwatch.StartNew();
+                    Assert.Equal(ObvorixServerTypes.Dev, client.AwaitPlatform());
+                    Assert.True(awaited.Elapsed < TimeSpan.FromSeconds(9), awaited.Elapsed.ToString());
                     client.AllUploadsDone();
 
                     var statuses = JArray.Parse(new WebClient().DownloadString(servers.Url("hub") + "/_stub/hub/calls"))
                         .Where(call => (string)call["Method"] == "Status").Select(call => (int)call["Args"][0]).ToArray();
                     // Initializing is the client's first state, taken as acknowledged, so 101 may overtake 100 (and be sent again).
-                    Assert.Equal(new[] { 100, 101, 102, 106 }, statuses.Distinct().OrderBy(status => status));
+                    Assert.Equal(new[] { 100, 101, 102, 106, 109 }, statuses.Distinct().OrderBy(status => status));
                     Assert.Equal(SignalRClientStatusCodes.AllClientUploadsComplete, client.LastStatusServerReceived);
                 }
                 finally
