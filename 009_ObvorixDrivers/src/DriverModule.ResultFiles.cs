@@ -107,9 +107,9 @@ namespace Obvorix.Drivers
                 var arg = "";
                 if(processObj != null)
                 {
-                    // The arguments are read before the kill so the new process can be started
-                    // with them.
-                    arg = processObj.StartInfo.Arguments;
+                    // A process found by name holds no start arguments, so the new process is
+                    // started with those of the exam's start data.
+                    arg = searchResult.ProcessArguments;
                 }
                 Log.Info("Process path :" + searchResult.FullProcessName + ",Process args:" + arg);
                 if (processObj != null && !processObj.HasExited)
