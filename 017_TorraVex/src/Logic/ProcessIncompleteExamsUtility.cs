@@ -393,9 +393,9 @@ namespace TorraVex.Logic
                 theResults.ExamResultData.SupplementalData.ConsoleBuildLang = CurrentFileTrack.ExamStartData.Language;
                 theResults.ExamResultData.SupplementalData.IsADA = CurrentFileTrack.ExamStartData.IsADAExam;
 
-                // Polls every 5 seconds with no timeout; it waits forever if the driver never
-                // reports bridator files as ready.
-                while (!driverModule.FilesReady)
+                // The driver has exited by now, so its files are waited for a minute at most, polling
+                // every 5 seconds.
+                for (int wait = 0; !driverModule.FilesReady && wait < 12; wait++)
                 {
                     Thread.Sleep(5000);
                 }
