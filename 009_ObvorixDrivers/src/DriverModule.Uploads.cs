@@ -58,7 +58,10 @@ namespace Obvorix.Drivers
 
                 File.WriteAllBytes(uploadPath, bFile);
             }
-            catch (Exception){}
+            catch (Exception)
+            {
+                return false;
+            }
 
             // Keeps ExamFiles free of duplicate names when the same file is uploaded again.
             if (AddToExamFiles && !Driver.ExamFiles.Contains(fileName))
@@ -102,12 +105,13 @@ namespace Obvorix.Drivers
                 if (!Directory.Exists(Driver.UploadDirectory))
                     Directory.CreateDirectory(Driver.UploadDirectory);
 
-                // File.Copy does not overwrite, so copying onto an existing name throws and is
-                // swallowed, leaving the earlier file in place.
-                File.Copy(stringToUpload, uploadPath);
+                // A file left from an earlier run is replaced.
+                File.Copy(stringToUpload, uploadPath, true);
             }
             catch (Exception )
-            {}
+            {
+                return false;
+            }
 
             if(AddToExamFiles && !Driver.ExamFiles.Contains(fileName))
                 Driver.ExamFiles.Add(fileName);

@@ -130,7 +130,8 @@ namespace TorraVex.Logic
         }
 
         /// <summary>
-        /// Builds the response for the given next function and resets the driver's next command
+        /// Builds the response for the given next function and resets the driver's next command,
+        /// except for a ping's Continue
         /// </summary>
         /// <param name="nextFunction"></param>
         /// <returns></returns>
@@ -152,6 +153,10 @@ namespace TorraVex.Logic
                 case DriverFunction.GetResultBinFile:
                     postResponse = CreateResponse(Driver.StartExamData.CandidateExamID, nextFunction);
                     break;
+
+                case DriverFunction.Continue:
+                    // A ping leaves the pending command for the driver's next call
+                    return CreateResponse(null, nextFunction);
 
                 case DriverFunction.CleanupLog:
                 case DriverFunction.Close:
@@ -419,12 +424,13 @@ namespace TorraVex.Logic
                     Directory.CreateDirectory(Driver.UploadDirectory);
                 }
 
-                File.Copy(stringToUpload, Path.Combine(Driver.UploadDirectory, fileName)); 
+                File.Copy(stringToUpload, Path.Combine(Driver.UploadDirectory, fileName), true); 
                 
             }
             catch (Exception)
             {
-                // Errors are ignored; the upload counts as successful regardless
+                // A file that cannot be copied is not listed, and the upload fails
+                return false;
             }
 
             if (AddToExamFiles && !Driver.ExamFiles.Contains(fileName))
@@ -449,7 +455,8 @@ namespace TorraVex.Logic
             }
             catch (Exception)
             {
-                // Errors are ignored; the upload counts as successful regardless
+                // A file that cannot be written is not listed, and the upload fails
+                return false;
             }
 
             if (AddToExamFiles && !Driver.ExamFiles.Contains(fileName))

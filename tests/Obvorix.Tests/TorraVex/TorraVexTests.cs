@@ -82,10 +82,11 @@ namespace Obvorix.Tests.TorraVex
             File.WriteAllText(Path.Combine(wtd, "working", "880001.json"), "{\"CandidateExamID\":880001,\"TimeInvolved\":1200,\"NumTestStarts\":1}");
             File.WriteAllText(Path.Combine(wtd, "working", "880001.zip"), "bin");
             var track = Track(compass, "880001", wtd, 8);
+            var upload = Directory.CreateDirectory(Path.Combine(compass, "Results", "Upload")).FullName;
+            File.WriteAllText(Path.Combine(upload, "880001Results_Bin.zip"), "from an earlier run");
 
             var log = RunTorraVex(compass);
 
-            var upload = Path.Combine(compass, "Results", "Upload");
             Assert.Equal("activity of 880001", File.ReadAllText(Path.Combine(upload, "880001ActivityLog.log")));
             Assert.Equal("bin", File.ReadAllText(Path.Combine(upload, "880001Results_Bin.zip")));
             Assert.Contains("GetDriverLog for exam 880001", File.ReadAllText(Path.Combine(upload, "880001Driver.log")));
@@ -124,6 +125,20 @@ namespace Obvorix.Tests.TorraVex
 
             Assert.Contains("Starting results process for file 880006", log);
             Assert.Equal("activity of 880006", File.ReadAllText(Path.Combine(compass, "Results", "Upload", "880006ActivityLog.log")));
+            Assert.Contains("***TORRAVEX Finished", log);
+        }
+
+        [Fact]
+        public void AnActivityLogThatCannotBeWrittenIsNotTakenAndTheDriverCleansUpItsLog()
+        {
+            var compass = NewCompass();
+            Track(compass, "880007", Driver(compass, "WTD", "WTD.Driver.exe", "880007"), 8);
+            Directory.CreateDirectory(Path.Combine(compass, "Results", "Upload", "880007ActivityLog.log"));
+
+            var log = RunTorraVex(compass);
+
+            Assert.Contains("Next Function: CleanupLog", log);
+            Assert.DoesNotContain("Next Function: GetResultBinFile", log);
             Assert.Contains("***TORRAVEX Finished", log);
         }
 
